@@ -1,0 +1,2 @@
+[System.Serializable]
+public enum OBJ_TYPE{BIRD, BOAT, TIGER};

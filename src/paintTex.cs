@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class paintTex : MonoBehaviour {
+
+	public virtual void Main (){}
+}
