@@ -761,7 +761,7 @@ public class ManageUiMenu : MonoBehaviour {
 	/// and starts activateSlot. Image loads are only repeated when the cache holds fewer textures
 	/// than there are slots above 8.
 	/// </summary>
-	IEnumerator GenImg()
+	public IEnumerator GenImg()
 	{
 		string slotSaved=null;
 		string legacyString=null;

@@ -83,7 +83,15 @@ public class MoveMenu : MonoBehaviour
 
     }
 
-    public void snapToNum(int id){
+    public void snapToNum(int id){    // Puts the menu on page id (0-based) at once, as it opens.
+        if (isCalc){
+            calculatePageSnaps();
+            isCalc = false;
+        }
+        snapPage = Mathf.Clamp(id, 0, snapList.Count - 1);
+        Vector3 pos = sl.transform.position;
+        pos.x = snapList[snapPage];
+        sl.transform.position = pos;
     }
 
     public IEnumerator snapTo(string dotName){

@@ -97,10 +97,13 @@ public class ParentalGateActivate : MonoBehaviour
 		}
 	}
 
-	public virtual void reDir()
+	/// <summary>
+	/// True when a two-finger swipe from startPosition to finishPosition passes the gate named dr.
+	/// The build scene's ParentalControlManager judges its swipes here too.
+	/// </summary>
+	public static bool SwipePasses(string dr, Vector3 startPosition, Vector3 finishPosition)
 	{
 		bool wrongFinish = false;
-		string dr = gateName;
 		// Each gate name needs a swipe in its own direction of more than 40% of the screen height
 		// or width; for example, on a 1000 px tall screen "0g" needs a downward swipe of over 400
 		// px.
@@ -132,6 +135,12 @@ public class ParentalGateActivate : MonoBehaviour
 				wrongFinish = true;
 			}
 		}
+		return wrongFinish;
+	}
+
+	public virtual void reDir()
+	{
+		bool wrongFinish = SwipePasses(gateName, startPosition, finishPosition);
 		// When the swipe passes, the gate, its close collider and the armor collider are turned
 		// off, and the help, review and contact flags are set before leaving the app.
 		if (wrongFinish)

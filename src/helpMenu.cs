@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Linq;
 using Boo.Lang.Runtime;
 
 [Serializable]
@@ -101,6 +102,17 @@ public class helpMenuManager : MonoBehaviour {
 	}
 	
 	public virtual void Update () {}
+
+	/// <summary>
+	/// The card's arrow buttons are its children with a collider; MoveMenu turns them off while
+	/// the strip slides.
+	/// </summary>
+	public virtual int getArrowsCount () {
+		return GetComponentsInChildren<BoxCollider> (true).Length - (GetComponent<BoxCollider> () != null ? 1 : 0);
+	}
+	public virtual GameObject getArrowMenuMover (int i) {
+		return GetComponentsInChildren<BoxCollider> (true).Where (c => c.gameObject != gameObject).ElementAt (i).gameObject;
+	}
 	
 	/// <summary>
 	/// Slots named above 4 also have children at sorting order 3 with their own colliders; those
