@@ -139,10 +139,16 @@ namespace Host
 			return string.Format(CultureInfo.InvariantCulture, "{0} at ({1:F1}, {2:F1}, {3:F1}){4}", b.name, p.x, p.y, p.z, col);
 		}
 
-		/// <summary>The GUI buttons and sprites shown on screen, by name.</summary>
+		/// <summary>The GUI buttons and sprites shown on screen, by name (a GUITexture moved out of the screen is not shown).</summary>
 		public List<string> Shown =>
-			Engine.AllObjects.Where(g => g.activeInHierarchy && (g.GetComponent<GUITexture>() is GUITexture t && t.enabled || g.GetComponent<SpriteRenderer>() is SpriteRenderer s && s.enabled))
+			Engine.AllObjects.Where(g => g.activeInHierarchy && (g.GetComponent<GUITexture>() is GUITexture t && t.enabled && OnScreen(t) || g.GetComponent<SpriteRenderer>() is SpriteRenderer s && s.enabled))
 				.Select(g => g.name).Distinct().ToList();
+
+		static bool OnScreen(GUITexture t)
+		{
+			Rect r = t.GetScreenRect();
+			return r.xMax > 0 && r.xMin < Screen.width && r.yMax > 0 && r.yMin < Screen.height;
+		}
 
 		public List<string> Files =>
 			Directory.Exists(DataPath) ? Directory.GetFiles(DataPath, "*", SearchOption.AllDirectories).Select(f => Path.GetRelativePath(DataPath, f)).Where(f => f != "PlayerPrefs.txt").OrderBy(f => f).ToList() : new List<string>();

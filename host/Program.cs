@@ -8,7 +8,7 @@ using UnityEngine;
 namespace Host
 {
 	/// <summary>
-	/// The start: runs the game from level "Splash" and reads one command a line from standard input:
+	/// The start: runs the game from level "Splash" (or the level named after the data folder) and reads one command a line from standard input:
 	///   tap X Y | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | mdrag X1 Y1 X2 Y2 | swipe2 X1 Y1 X2 Y2 |
 	///   pinch X Y FROM TO | hold X Y SECONDS | key NAME | wait SECONDS | show | quit
 	/// Screen coordinates are pixels from the bottom left of a 1024x768 screen. After each command it
@@ -20,7 +20,7 @@ namespace Host
 		{
 			string data = args.Length > 0 ? args[0] : Path.Combine(Environment.CurrentDirectory, "playerdata");
 			Engine.Log = s => { if (Environment.GetEnvironmentVariable("GAME_LOG") == "1") Console.WriteLine("  log: " + s); };
-			var p = Player.Start(data);
+			var p = Player.Start(data, args.Length > 1 ? args[1] : "Splash");
 			var view = new View(p);
 			Console.WriteLine("data folder: " + data);
 			p.Wait(0.1f);

@@ -18,7 +18,7 @@ namespace UnityEngine
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		static int loading;
 		static string pendingLevel;
-		static GameObject mouseObject;
+		static GameObject mouseObject, mouseGui;
 
 		/// <summary>Builds a level's objects; given the requested name, returns the level's own name.</summary>
 		public static Func<string, string> LevelBuilder;
@@ -30,7 +30,7 @@ namespace UnityEngine
 		{
 			foreach (var g in Objects) g.destroyed = true;
 			Objects.Clear(); coroutines.Clear(); invokes.Clear(); doomed.Clear();
-			pendingLevel = null; mouseObject = null; loading = 0;
+			pendingLevel = null; mouseObject = mouseGui = null; loading = 0;
 			Time.Reset(); Input.Reset(); Application.Reset(); PlayerPrefs.Load();
 		}
 
@@ -173,24 +173,31 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>As Unity's SendMouseEvents: the topmost GUITexture hit and the nearest collider hit by a ray from
+		/// Camera.main each get their own OnMouseDown/Drag/Up (both, when both are hit).</summary>
 		static void MouseMessages()
 		{
 			if (Input.GetMouseButtonDown(0))
 			{
-				mouseObject = GUITexture.HitTop(Input.mousePosition)?.gameObject;
-				if (mouseObject == null && Camera.main != null &&
-					Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, float.PositiveInfinity, Physics.DefaultRaycastLayers))
-					mouseObject = hit.collider.gameObject;
+				mouseGui = GUITexture.HitTop(Input.mousePosition)?.gameObject;
+				mouseObject = RayHit();
+				Send(mouseGui, "OnMouseDown");
 				Send(mouseObject, "OnMouseDown");
 			}
-			else if (Input.GetMouseButton(0) && mouseObject != null) Send(mouseObject, "OnMouseDrag");
-			if (Input.GetMouseButtonUp(0) && mouseObject != null)
+			else if (Input.GetMouseButton(0)) { Send(mouseGui, "OnMouseDrag"); Send(mouseObject, "OnMouseDrag"); }
+			if (Input.GetMouseButtonUp(0))
 			{
-				var g = mouseObject; mouseObject = null;
+				var g = mouseGui; var o = mouseObject; mouseGui = mouseObject = null;
 				Send(g, "OnMouseUp");
-				if (g.activeInHierarchy && GUITexture.HitTop(Input.mousePosition)?.gameObject == g) Send(g, "OnMouseUpAsButton");
+				if (g != null && g.activeInHierarchy && GUITexture.HitTop(Input.mousePosition)?.gameObject == g) Send(g, "OnMouseUpAsButton");
+				Send(o, "OnMouseUp");
+				if (o != null && o.activeInHierarchy && RayHit() == o) Send(o, "OnMouseUpAsButton");
 			}
 		}
+
+		static GameObject RayHit() =>
+			Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, float.PositiveInfinity, Physics.DefaultRaycastLayers)
+				? hit.collider.gameObject : null;
 
 		static void Send(GameObject g, string msg)
 		{
@@ -302,6 +309,7 @@ namespace UnityEngine
 				g.destroyed = true;
 				Objects.Remove(g);
 				if (mouseObject == g) mouseObject = null;
+				if (mouseGui == g) mouseGui = null;
 			}
 			else if (o is Component c)
 			{

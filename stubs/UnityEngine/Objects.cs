@@ -19,7 +19,7 @@ namespace UnityEngine
 		static int nextId = 1;
 		readonly int id = nextId++;
 		internal bool destroyed;
-		public string name { get; set; } = "";
+		public virtual string name { get; set; } = "";
 		public HideFlags hideFlags { get; set; }
 
 		public int GetInstanceID() => id;
@@ -177,7 +177,8 @@ namespace UnityEngine
 		internal GameObject go;
 		public GameObject gameObject { get => go; internal set => go = value; }
 		public Transform transform => go.transform;
-		public new string name { get => go.name; set => go.name = value; }
+		/// <summary>As in Unity, a component's name is its GameObject's name, also when read through Object.</summary>
+		public override string name { get => go.name; set => go.name = value; }
 		public string tag { get => go.tag; set => go.tag = value; }
 		public bool CompareTag(string t) => go.tag == t;
 		public Component GetComponent(Type t) => go.GetComponent(t);

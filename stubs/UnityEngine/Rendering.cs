@@ -214,11 +214,12 @@ namespace UnityEngine
 	{
 		Mesh shared, own;
 		public Mesh sharedMesh { get => own ?? shared; set { shared = value; own = null; } }
-		/// <summary>The instance's own copy of the mesh, made on first use.</summary>
+		/// <summary>The instance's own copy of the mesh, made on first use. As in Unity, a mesh assigned here is not
+		/// owned by this filter: the next get returns a copy of it, so a shared asset is never changed.</summary>
 		public Mesh mesh
 		{
 			get { if (own == null && shared != null) own = shared.Copy(); return own; }
-			set { own = value; }
+			set { shared = value; own = null; }
 		}
 		void ICopyable.CopyTo(Component dst) => ((MeshFilter)dst).sharedMesh = sharedMesh;
 	}
