@@ -8,7 +8,8 @@ using UnityEngine;
 namespace Host
 {
 	/// <summary>
-	/// The start: runs the game from level "Splash" (or the level named after the data folder) and reads one command a line from standard input:
+	/// The start: runs the game from level "Splash" (or the level named after the data folder) and reads
+	/// one command a line from standard input:
 	///   tap X Y | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | mdrag X1 Y1 X2 Y2 | swipe2 X1 Y1 X2 Y2 |
 	///   pinch X Y FROM TO | hold X Y SECONDS | key NAME | wait SECONDS | show | quit
 	/// Screen coordinates are pixels from the bottom left of a 1024x768 screen. After each command it
