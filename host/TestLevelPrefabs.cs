@@ -87,9 +87,7 @@ namespace Host
 			var map = g.AddComponent<ColorUVMap>();
 			map.addGlow = addGlow; map.addGlow1 = addGlow1; map.addGlow2 = addGlow2; map.deleteGlow = deleteGlow;
 			g.AddComponent<FaceTouch>();
-			var spawn = g.AddComponent<SpawnCube>();
-			spawn.cube = DefaultCube;
-			spawn.cubeMesh = DefaultCube?.GetComponent<MeshFilter>().sharedMesh;
+			g.AddComponent<SpawnCube>();
 			foreach (var t in extra) g.AddComponent(t);
 			g.AddComponent<MoveToPosition>();
 			g.AddComponent<CheckIfVisible>();

@@ -16,11 +16,9 @@ namespace Host
 		{
 			var g = GuiButton(name, tag, x, y, w, h, z);
 			Add<LoadGUITexture>(g);
-			Add(g, typeof(T));
+			g.AddComponent(typeof(T));
 			return g;
 		}
-
-		static Component Add(GameObject g, System.Type t) => g.AddComponent(t);
 
 		static Texture2D Named(string name) => new Texture2D(4, 4) { name = name };
 
@@ -37,11 +35,10 @@ namespace Host
 			help.helpScreen = p.HelpScreen();
 			help.textureOn = Named("Help_On"); help.textureOff = Named("Help");
 			var newButton = Button<RestartBuild>("NewButton", "NewButton", 0.97f, 0.55f).GetComponent<RestartBuild>();
-			newButton.cube = p.DefaultCube;
 			newButton.model1 = Resources.Load<TextAsset>("model1");
 			GameObject Arrow(string n) { var a = GuiButton(n, null, 0.5f, 0.5f, 0.05f, 0.07f, 4); a.SetActive(false); return a; }
 			newButton.PUp = Arrow("PUp"); newButton.PDown = Arrow("PDown"); newButton.PLeft = Arrow("PLeft"); newButton.PRight = Arrow("PRight");
-			Button<PlaybackMode>("Playback Mode", "PlaybackMode", 0.97f, 0.675f).GetComponent<PlaybackMode>().cube = p.DefaultCube;
+			Button<PlaybackMode>("Playback Mode", "PlaybackMode", 0.97f, 0.675f);
 			Button<PlayButton>("PlayButton", "PlayButton", 0.97f, 0.675f, z: 2);
 			Button<NatCoderShareButton>("NatShareButton", "Natshare", 0.97f, 0.425f);
 			Button<CenterCamera>("CenterButton", "centerize", 0.97f, 0.3f);
