@@ -98,22 +98,7 @@ public static class PlayerPrefsX
 		return result;
 	}
 
-	// ---- string[] ----
-	// The game only reads string arrays (old-format saves, GenerateModelSet.importSave); the
-	// setter is here so such saves can be written and read back.
-
-	public static bool SetStringArray(string key, string[] stringArray)
-	{
-		if (stringArray == null) stringArray = new string[0];
-		StringBuilder sb = new StringBuilder();
-		foreach (string s in stringArray)
-		{
-			string item = s ?? string.Empty;
-			sb.Append(item.Length.ToString(CultureInfo.InvariantCulture)).Append(':').Append(item);
-		}
-		PlayerPrefs.SetString(key, sb.ToString());
-		return true;
-	}
+	// ---- string[] (old-format saves, read by GenerateModelSet.importSave) ----
 
 	public static string[] GetStringArray(string key)
 	{
