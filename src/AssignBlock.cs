@@ -177,8 +177,9 @@ public class AssignBlock : MonoBehaviour {
 				blcks.blockModelType = 3;
 				break;
 			
-			// Model5 leaves blockModelType unchanged, so the previous shape stays selected.
+			// Model5 is the minaret (MINARAFT).
 			case "Model5":
+				blcks.blockModelType = 4;
 				break;
 			
 			case "Model11":

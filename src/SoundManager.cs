@@ -39,8 +39,17 @@ public class SoundManager : MonoBehaviour
         build = GameObject.FindGameObjectWithTag("Build");
     }
 
+    /// <summary>
+    /// Each object sound plays while such objects exist and stops when the last one is gone.
+    /// </summary>
     public virtual void Update()
     {
+        if (waterNo > 0) playWater(); else stopWater();
+        if (gearNo > 0) playGear(); else stopGear();
+        if (propNo > 0) playProp(); else stopProp();
+        if (windmillNo > 0) playWindMill(); else stopWindMill();
+        if (birdNo > 0) playBird(); else stopBird();
+        if (tigerNo > 0) playTiger(); else stopTiger();
     }
 
     /// <summary>
