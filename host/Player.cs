@@ -139,9 +139,9 @@ namespace Host
 			return string.Format(CultureInfo.InvariantCulture, "{0} at ({1:F1}, {2:F1}, {3:F1}){4}", b.name, p.x, p.y, p.z, col);
 		}
 
-		/// <summary>The GUI buttons and sprites shown on screen, by name.</summary>
+		/// <summary>The GUI buttons and sprites shown on screen (a sprite's centre in the camera's view), by name.</summary>
 		public List<string> Shown =>
-			Engine.AllObjects.Where(g => g.activeInHierarchy && (g.GetComponent<GUITexture>() is GUITexture t && t.enabled || g.GetComponent<SpriteRenderer>() is SpriteRenderer s && s.enabled))
+			Engine.AllObjects.Where(g => g.activeInHierarchy && (g.GetComponent<GUITexture>() is GUITexture t && t.enabled || g.GetComponent<SpriteRenderer>() is SpriteRenderer s && s.enabled && s.isVisible))
 				.Select(g => g.name).Distinct().ToList();
 
 		public List<string> Files =>

@@ -36,7 +36,7 @@ namespace Host
 				{
 					switch (w[0])
 					{
-						case "quit": return 0;
+						case "quit": PlayerPrefs.Save(); return 0; // closing the app: Unity writes the prefs on quit
 						case "tap": p.Tap(F(1), F(2)); break;
 						case "drag": p.Drag(F(1), F(2), F(3), F(4)); break;
 						case "rdrag": p.Drag(F(1), F(2), F(3), F(4), button: 1); break;
@@ -58,6 +58,7 @@ namespace Host
 				view.Print();
 				if (Application.QuitCalled) { Console.WriteLine("the game quit"); return 0; }
 			}
+			PlayerPrefs.Save();
 			return 0;
 		}
 	}

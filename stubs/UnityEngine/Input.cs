@@ -127,7 +127,7 @@ namespace UnityEngine
 		public static readonly List<string> OpenedUrls = new List<string>();
 		public static bool QuitCalled { get; private set; }
 		public static void OpenURL(string url) => OpenedUrls.Add(url);
-		public static void Quit() => QuitCalled = true;
+		public static void Quit() { QuitCalled = true; PlayerPrefs.Save(); }
 		public static void LoadLevel(string name) => Engine.LoadLevel(name);
 		public static void LoadLevel(int index) => Engine.LoadLevel(index.ToString());
 		internal static void Reset() { OpenedUrls.Clear(); QuitCalled = false; loadedLevelName = ""; loadedLevel = -1; }

@@ -19,7 +19,7 @@ namespace UnityEngine
 		static int nextId = 1;
 		readonly int id = nextId++;
 		internal bool destroyed;
-		public string name { get; set; } = "";
+		public virtual string name { get; set; } = "";
 		public HideFlags hideFlags { get; set; }
 
 		public int GetInstanceID() => id;
@@ -127,6 +127,11 @@ namespace UnityEngine
 				var b = mf.sharedMesh.bounds; box.center = b.center; box.size = b.size;
 			}
 			if (c is MeshCollider mc && GetComponent<MeshFilter>() is MeshFilter f) mc.sharedMesh = f.sharedMesh;
+			// A box added to a sprite fits the sprite, 0.2 deep, as Unity sizes it.
+			if (c is BoxCollider sb && GetComponent<SpriteRenderer>() is SpriteRenderer sr && sr.sprite != null)
+			{
+				var b = sr.sprite.bounds; sb.center = b.center; sb.size = new Vector3(b.size.x, b.size.y, 0.2f);
+			}
 			Engine.Added(c);
 			return c;
 		}
@@ -177,7 +182,7 @@ namespace UnityEngine
 		internal GameObject go;
 		public GameObject gameObject { get => go; internal set => go = value; }
 		public Transform transform => go.transform;
-		public new string name { get => go.name; set => go.name = value; }
+		public override string name { get => go?.name ?? ""; set => go.name = value; }
 		public string tag { get => go.tag; set => go.tag = value; }
 		public bool CompareTag(string t) => go.tag == t;
 		public Component GetComponent(Type t) => go.GetComponent(t);
