@@ -98,7 +98,16 @@ public static class PlayerPrefsX
 		return result;
 	}
 
-	// ---- string[] (old-format saves, read by GenerateModelSet.importSave) ----
+	// ---- string[] (old-format saves, read by GenerateModelSet.importSave; the tests write one) ----
+
+	public static bool SetStringArray(string key, string[] stringArray)
+	{
+		StringBuilder sb = new StringBuilder();
+		foreach (string s in stringArray)
+			sb.Append(s.Length.ToString(CultureInfo.InvariantCulture)).Append(':').Append(s);
+		PlayerPrefs.SetString(key, sb.ToString());
+		return true;
+	}
 
 	public static string[] GetStringArray(string key)
 	{
