@@ -7,14 +7,14 @@ using Xunit;
 namespace Game.Tests
 {
 	/// <summary>
-	/// Level "Test" opened as the menu opens it: the slot keys are in PlayerPrefs as the game writes
-	/// them, "Current Slot" names the slot, then the level loads.
+	/// Level "Test", opened from the menu's carousel, or as a carousel tap opens it: the slot keys in
+	/// PlayerPrefs as the game writes them, "Current Slot" naming the slot, then the level.
 	/// </summary>
 	public class BuildLevelTests : Run
 	{
 		static readonly Vector2 Orange = new Vector2(0.207f, 0.504f), Red = new Vector2(0.09f, 0.77f);
 
-		/// <summary>Changes the saved PlayerPrefs between runs, as the menu does before it opens a slot.</summary>
+		/// <summary>Writes PlayerPrefs to the data folder before a start, as an earlier run left them.</summary>
 		void Prefs(Action change)
 		{
 			Application.persistentDataPath = Data;
@@ -22,10 +22,9 @@ namespace Game.Tests
 			PlayerPrefs.Save();
 		}
 
-		/// <summary>A saved slot, with the keys SaveAndLoadBuild.SaveGame writes; slot 1 is the tutorial's sample model.</summary>
-		void Slot(int n, bool tutorialDone, float camSize, int bg, params (Vector3 pos, Vector2 col)[] cubes) => Prefs(() =>
+		/// <summary>A saved slot past its tutorial, with the keys SaveAndLoadBuild.SaveGame writes.</summary>
+		void Slot(int n, float camSize, int bg, params (Vector3 pos, Vector2 col)[] cubes) => Prefs(() =>
 		{
-			PlayerPrefsX.SetBool("Generation Done", true);
 			PlayerPrefsX.SetVector3Array(n + " Positions", cubes.Select(c => c.pos).ToArray());
 			PlayerPrefsX.SetVector2Array(n + " Colors", cubes.Select(c => c.col).ToArray());
 			PlayerPrefsX.SetVector3Array(n + " Rotations", new Vector3[cubes.Length]);
@@ -37,12 +36,9 @@ namespace Game.Tests
 			PlayerPrefs.SetInt(n + " Cube Count", cubes.Length);
 			PlayerPrefs.SetFloat(n + " Camera Size", camSize);
 			PlayerPrefs.SetInt(n + " Bg", bg);
-			PlayerPrefsX.SetBool(n + "TutorialDone", tutorialDone);
+			PlayerPrefsX.SetBool(n + "TutorialDone", true);
 			PlayerPrefsX.SetBool(n + "SlotSaved", true);
 		});
-
-		void TutorialModel() => Slot(1, false, 5, 0, (new Vector3(0, 0, 0), Red), (new Vector3(1, 0, 0), Red), (new Vector3(-1, 0, 0), Red),
-			(new Vector3(0, 1, 0), Orange), (new Vector3(1, 1, 0), Red), (new Vector3(0, 0, 1), Red));
 
 		/// <summary>Opens a slot as a tap on the menu carousel does: "Current Slot", then level Test.</summary>
 		Player Open(int slot)
@@ -52,6 +48,28 @@ namespace Game.Tests
 			p.Wait(1.5f);
 			return p;
 		}
+
+		/// <summary>The menu after its first run (the sample models in slots 1 to 7), from the start.</summary>
+		Player Menu()
+		{
+			var p = Start();
+			p.Wait(4.5f);
+			Assert.Equal("Menu", p.Level);
+			return p;
+		}
+
+		/// <summary>Taps a slot of the menu's carousel.</summary>
+		static void TapSlot(Player p, string slot, float after = 1.5f)
+		{
+			Vector3 s = Camera.main.WorldToScreenPoint(GameObject.FindWithTag("MenuSlots").transform.Find(slot).position);
+			p.Tap(s.x, s.y, after);
+		}
+
+		static bool Tutorial => GameObject.Find("Finger(Clone)") != null;
+
+		/// <summary>Slot 3's sample (model2.txt) as the build shows it; the build stands at y -0.5.</summary>
+		static readonly string[] Sample3 = { "Cube at (0.0, -0.5, 0.0) colour (0.67, 0.50)", "Cube at (0.0, 0.5, 0.0) colour (0.67, 0.50)",
+			"Cube at (0.0, 1.5, 0.0) colour (0.67, 0.50)", "Cube at (1.0, -0.5, 0.0) colour (0.90, 0.25)" };
 
 		static void TapButton(Player p, string name, float after = 0.5f)
 		{
@@ -72,11 +90,25 @@ namespace Game.Tests
 		static readonly string[] Premium = { "ModelIcon5", "ModelIcon11", "ModelIcon12", "ModelIcon13", "ModelIcon14", "ModelIcon15", "ModelIcon19", "colBox", "Picker", "NatShareButton" };
 
 		[Fact]
-		public void OpeningASavedSlotRebuildsItsBlocksWithItsCameraAndBackground()
+		public void FromTheStartASampleSlotOpensAfterItsTutorialWithItsBlocksCameraAndBackground()
 		{
-			Slot(9, true, 6, 2, (new Vector3(0, 0, 0), Red), (new Vector3(1, 0, 0), Orange), (new Vector3(0, 1, 0), Red));
-			var p = Open(9);
+			var p = Menu();
+			TapSlot(p, "3");
 			Assert.Equal("Test", p.Level);
+			Assert.True(Tutorial);
+			Assert.Equal(6, p.Blocks.Count); // the tutorial builds on slot 1's sample
+			TapButton(p, "SkipButton", 1.5f);
+			Assert.Equal(Sample3, Blocks(p));
+			Assert.Equal(4, Camera.main.orthographicSize);
+			Assert.Equal("Evening", GameObject.Find("Background").GetComponent<GUITexture>().texture.name);
+		}
+
+		[Fact]
+		public void ASavedSlotOpensWithItsBlocksCameraAndBackground()
+		{
+			Slot(9, 6, 2, (new Vector3(0, 0, 0), Red), (new Vector3(1, 0, 0), Orange), (new Vector3(0, 1, 0), Red));
+			var p = Open(9);
+			Assert.False(Tutorial);
 			Assert.Equal(new[] { "Cube at (0.0, -0.5, 0.0) colour (0.09, 0.77)", "Cube at (1.0, -0.5, 0.0) colour (0.21, 0.50)", "Cube at (0.0, 0.5, 0.0) colour (0.09, 0.77)" }, Blocks(p));
 			Assert.Equal(6, Camera.main.orthographicSize);
 			Assert.Equal("Night", GameObject.Find("Background").GetComponent<GUITexture>().texture.name);
@@ -95,8 +127,8 @@ namespace Game.Tests
 		[Fact]
 		public void WithoutTheUnlockThePremiumIconsPaletteAndShareStayHidden()
 		{
-			Slot(9, true, 5, 0, (Vector3.zero, Red));
-			var p = Open(9);
+			Prefs(() => PlayerPrefsX.SetBool("12TutorialDone", true));
+			var p = Open(12);
 			Assert.Contains("UnlockPanel", p.Shown);
 			Assert.Contains("ModelIcon1", p.Shown);
 			Assert.Empty(Premium.Intersect(p.Shown));
@@ -110,59 +142,53 @@ namespace Game.Tests
 		[Fact]
 		public void WithTheUnlockSetThePremiumIconsPaletteAndShareAreShown()
 		{
-			Slot(9, true, 5, 0, (Vector3.zero, Red));
-			Prefs(() => PlayerPrefsX.SetBool("IAP", true));
-			var p = Open(9);
+			Prefs(() => { PlayerPrefsX.SetBool("12TutorialDone", true); PlayerPrefsX.SetBool("IAP", true); });
+			var p = Open(12);
 			Assert.Equal(Premium, Premium.Intersect(p.Shown));
 			Assert.DoesNotContain("UnlockPanel", p.Shown);
 		}
 
 		[Fact]
-		public void AFirstRunPlaysTheTutorialOnTheSampleThenLoadsTheSlot()
+		public void TheTutorialRunsToItsEndThenTheSlotLoads()
 		{
-			TutorialModel();
-			Slot(9, false, 5, 0, (Vector3.zero, Orange), (new Vector3(0, 1, 0), Orange));
-			var p = Open(9);
-			Assert.NotNull(GameObject.Find("Finger(Clone)"));
-			Assert.Equal(6, p.Blocks.Count);
+			var p = Menu();
+			TapSlot(p, "3");
 			Assert.Contains("SkipButton", p.Shown);
 			Assert.DoesNotContain("MenuButton", p.Shown);
 			int most = 0;
-			for (int s = 0; s < 40 && GameObject.Find("Finger(Clone)") != null; s++)
+			for (int s = 0; s < 40 && Tutorial; s++)
 			{
 				p.Wait(1);
 				most = Math.Max(most, p.Blocks.Count);
 			}
 			p.Wait(1.5f);
 			Assert.True(most > 6, "the finger's taps add blocks");
-			Assert.Equal(new[] { "Cube at (0.0, -0.5, 0.0) colour (0.21, 0.50)", "Cube at (0.0, 0.5, 0.0) colour (0.21, 0.50)" }, Blocks(p));
+			Assert.Equal(Sample3, Blocks(p));
 			Assert.Contains("MenuButton", p.Shown);
 			Assert.DoesNotContain("SkipButton", p.Shown);
-			Assert.Equal(1, PlayerPrefs.GetInt("9TutorialNo"));
+			Assert.Equal(1, PlayerPrefs.GetInt("3TutorialNo"));
 		}
 
 		[Fact]
-		public void SkipEndsTheTutorialAndTheFourthRunHasNone()
+		public void SkipEndsTheTutorialAndTheFourthOpeningHasNone()
 		{
-			TutorialModel();
-			Slot(9, false, 5, 0, (Vector3.zero, Orange));
+			var p = Menu();
 			for (int run = 1; run <= 4; run++)
 			{
-				var p = Open(9);
-				bool tutorial = GameObject.Find("Finger(Clone)") != null;
-				Assert.Equal(run < 4, tutorial);
-				if (tutorial)
+				TapSlot(p, "3");
+				Assert.Equal(run < 4, Tutorial);
+				if (run < 4)
 				{
 					TapButton(p, "SkipButton", 1.5f);
-					Assert.Null(GameObject.Find("Finger(Clone)"));
+					Assert.False(Tutorial);
 				}
-				Assert.Equal(new[] { "Cube at (0.0, -0.5, 0.0) colour (0.21, 0.50)" }, Blocks(p));
+				Assert.Equal(Sample3, Blocks(p));
 				Assert.Contains("MenuButton", p.Shown);
 				Assert.DoesNotContain("SkipButton", p.Shown);
-				TapButton(p, "MenuButton");
+				TapButton(p, "MenuButton", 1);
 				Assert.Equal("Menu", p.Level);
 			}
-			Assert.True(PlayerPrefsX.GetBool("9TutorialDone"));
+			Assert.True(PlayerPrefsX.GetBool("3TutorialDone"));
 		}
 
 		[Fact]
