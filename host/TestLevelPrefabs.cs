@@ -205,7 +205,8 @@ namespace Host
 
 		public GameObject HelpScreen()
 		{
-			var g = Levels.GuiButton("HelpScreen", null, 0.5f, -0.5f, 0.3f, 0.8f, 2);
+			// HelpScreen.Start sizes it to 0.3 x 0.8 of the screen from its own rect.
+			var g = Levels.GuiButton("HelpScreen", null, 0.5f, -0.5f, 1, 1, 2);
 			g.transform.SetParent(holder, false);
 			g.AddComponent<HelpScreen>();
 			return g;
