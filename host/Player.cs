@@ -139,6 +139,19 @@ namespace Host
 			return string.Format(CultureInfo.InvariantCulture, "{0} at ({1:F1}, {2:F1}, {3:F1}){4}", b.name, p.x, p.y, p.z, col);
 		}
 
+		/// <summary>The birds in the air: the flying "Bird" of each "aBird" (tag animObj).</summary>
+		public List<GameObject> Birds => GameObject.FindGameObjectsWithTag("animObj").Select(a => a.transform.Find("Bird")).Where(b => b != null).Select(b => b.gameObject).ToList();
+
+		/// <summary>A bird as the host prints it: where it is and where on the screen it is to be tapped.</summary>
+		public static string DescribeBird(GameObject b)
+		{
+			Vector3 p = b.transform.position, s = Camera.main.WorldToScreenPoint(p);
+			return string.Format(CultureInfo.InvariantCulture, "aBird at ({0:F1}, {1:F1}, {2:F1}), on screen ({3:F0}, {4:F0})", p.x, p.y, p.z, s.x, s.y);
+		}
+
+		/// <summary>The sounds playing, by the name of their AudioSource's object.</summary>
+		public List<string> Sounds => Engine.AllObjects.Where(g => g.activeInHierarchy && g.GetComponent<AudioSource>() is AudioSource a && a.isPlaying).Select(g => g.name).ToList();
+
 		/// <summary>The GUI buttons and sprites shown on screen (a GUITexture's rect on the screen, a sprite's centre in the camera's view), by name.</summary>
 		public List<string> Shown =>
 			Engine.AllObjects.Where(g => g.activeInHierarchy && (g.GetComponent<GUITexture>() is GUITexture t && t.enabled && OnScreen(t) || g.GetComponent<SpriteRenderer>() is SpriteRenderer s && s.enabled && s.isVisible))

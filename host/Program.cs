@@ -69,10 +69,10 @@ namespace Host
 	{
 		readonly Player p;
 		string level;
-		List<string> blocks = new List<string>(), shown = new List<string>(), files = new List<string>();
+		List<string> blocks = new List<string>(), shown = new List<string>(), files = new List<string>(), birds = new List<string>(), sounds = new List<string>();
 		int urls, shares;
 		public View(Player p) { this.p = p; }
-		public void Reset() { level = null; blocks = new List<string>(); shown = new List<string>(); }
+		public void Reset() { level = null; blocks = new List<string>(); shown = new List<string>(); birds = new List<string>(); sounds = new List<string>(); }
 
 		public void Print()
 		{
@@ -84,6 +84,16 @@ namespace Host
 				Console.WriteLine("blocks: " + b.Count);
 				foreach (var s in b) Console.WriteLine("  " + s);
 			}
+			var bd = p.Birds.Select(Player.DescribeBird).ToList();
+			if (!bd.SequenceEqual(birds))
+			{
+				birds = bd;
+				Console.WriteLine("birds: " + bd.Count);
+				foreach (var s in bd) Console.WriteLine("  " + s);
+			}
+			var sn = p.Sounds;
+			if (!sn.SequenceEqual(sounds)) Console.WriteLine("sounds playing: " + (sn.Count == 0 ? "none" : string.Join(", ", sn)));
+			sounds = sn;
 			var sh = p.Shown;
 			var on = sh.Except(shown).ToList(); var off = shown.Except(sh).ToList();
 			if (on.Count > 0) Console.WriteLine("shown: " + string.Join(", ", on));

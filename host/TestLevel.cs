@@ -45,6 +45,15 @@ namespace Host
 			Add<Light>(light);
 			Add<ParticleSystem>(Make("Explosion", "Explosion"));
 			Add<ParticleSystem>(Make("Rain", "rain"));
+			// Unity's rain sample: splash boxes under their manager, one on the build and one beyond the view.
+			var splashes = Add<RainsplashManager>(Make("RainSplashes"));
+			splashes.numberOfParticles = 40;
+			foreach (float x in new[] { 0f, 14f })
+			{
+				var box = Make("RainsplashBox", null, splashes.transform);
+				box.transform.position = new Vector3(x, -0.7f, 0);
+				Add<MeshFilter>(box); Add<MeshRenderer>(box); Add<RainsplashBox>(box);
+			}
 			Add<flurryInt>(Make("flurry", "flurry"));
 			Add<TextureDB>(Make("TextureDB", "allTextures"));
 

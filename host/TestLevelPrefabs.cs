@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -43,11 +44,40 @@ namespace Host
 		static Mesh MeshFor(string field)
 		{
 			string f = field.ToLowerInvariant();
-			if (f.StartsWith("plane") || f.StartsWith("water") || f.StartsWith("grass")) return Box(field, 1, 0.2f, 1);
+			if (f.StartsWith("water")) return WaterTop(Box(field, 1, 0.2f, 1));
+			if (f.StartsWith("plane") || f.StartsWith("grass")) return Box(field, 1, 0.2f, 1);
 			if (f.StartsWith("wedge") || f.StartsWith("quadspike") || f.StartsWith("window")) return Box(field, 1, 0.5f, 1);
 			if (f.StartsWith("arch")) return Box(field, 1, 0.08f, 1);
+			if (f.StartsWith("singlespike")) return Stairs();
 			if (f.StartsWith("door")) return Box(field, 1, 0.225f, 1);
 			return Box(field, 1, 1, 1);
+		}
+
+		/// <summary>The top face (vertices 4..7) in the order TextureChanger animates it: 6 and 4 on the far edge, 5 and 7 on the near one.</summary>
+		static Mesh WaterTop(Mesh m)
+		{
+			int[] to = { 0, 1, 2, 3, 5, 7, 6, 4 };
+			int At(int i) => i < to.Length ? to[i] : i;
+			Vector3[] v = m.vertices, nv = new Vector3[v.Length];
+			for (int i = 0; i < v.Length; i++) nv[At(i)] = v[i];
+			m.vertices = nv;
+			m.triangles = m.triangles.Select(At).ToArray();
+			return m;
+		}
+
+		/// <summary>Six steps of a sixth each, rising along local +y, local +z up (the stair stands at x 270): MoveHuman
+		/// and MoveTiger find the top and bottom treads by their upward normals.</summary>
+		static Mesh Stairs()
+		{
+			var v = new List<Vector3>(); var n = new List<Vector3>(); var t = new List<int>();
+			for (int i = 0; i < 6; i++)
+			{
+				var step = Mesh.Cube();
+				t.AddRange(step.triangles.Select(k => k + v.Count));
+				v.AddRange(step.vertices.Select(p => new Vector3(p.x, (p.y + 0.5f + i) / 6 - 0.5f, (p.z + 0.5f) * (i + 1) / 6 - 0.5f)));
+				n.AddRange(step.normals);
+			}
+			return new Mesh { name = "Stairs", vertices = v.ToArray(), normals = n.ToArray(), triangles = t.ToArray(), uv = new Vector2[v.Count], uv2 = new Vector2[v.Count] };
 		}
 
 		GameObject Glow(string name)
@@ -126,10 +156,10 @@ namespace Host
 			b.minarat = P("Minarat", Box("Minarat", 1, 1, 1));
 			Set(b.minarat, "MinaretSet", "Minaret", "Minaret_Plane", "Minaret_Sphere_Tip");
 			b.singlespike = P("Singlespike", Box("Singlespike", 1, 1, 1));
-			Part("Stairs", b.singlespike.transform);
+			Part("Stairs", b.singlespike.transform, b.singlespikeMesh);
 			b.door = P("Door", b.doorMesh);
 			var doorSet = Set(b.door, "DoorSet", "Door", "Door_Body");
-			doorSet.gameObject.AddComponent<Animator>();
+			doorSet.gameObject.AddComponent<Animator>().transitions = new[] { ("Base Layer.Start", "isStartRot", "Base Layer.Rot") };
 			doorSet.gameObject.AddComponent<DoorControl>();
 			b.becon = P("fBecon", Box("Becon", 1, 0.75f, 1));
 			Set(b.becon, "BeaconSet", "Beacon", "Beacon_Base").Find("Beacon").gameObject.AddComponent<Becon>();
@@ -155,6 +185,7 @@ namespace Host
 			// Creatures walk the build; their set is the animated child the Move* script drives.
 			b.dog = P("aDog", Box("Dog", 1, 1, 1));
 			var sheep = Animated("SheepSet", b.dog.transform, false, typeof(MoveDog)).transform;
+			sheep.localPosition = new Vector3(0, -0.335f, 0); // MoveDog: feet 0.165 below the set, on the tile top
 			foreach (var s in new[] { "Sheep_Left_Back_Leg", "Sheep_Right_Back_Leg", "Sheep_Left_Front_Leg", "Sheep_Right_Front_Leg", "Sheep_Body" }) Part(s, sheep);
 			Part("Sheep_Nose", Part("Sheep_Head", sheep).transform);
 			b.human = P("aHuman", Box("Human", 1, 1, 1));
@@ -162,9 +193,10 @@ namespace Host
 			human.localPosition = new Vector3(0, -0.15f, 0);
 			foreach (var s in new[] { "Human_Body", "Human_Head", "Human_Left_Hand", "Human_Right_Hand", "Human_Left_Leg", "Human_Right_Leg" }) Part(s, human);
 			b.boat = P("aBoat", Box("Boat", 1, 1, 1));
-			Animated("BoatSet", b.boat.transform, true, typeof(MoveBoat));
+			Animated("BoatSet", b.boat.transform, true, typeof(MoveBoat)).transform.localPosition = new Vector3(0, -0.4f, 0); // MoveBoat: 0.1 above the water top
 			b.tiger = P("aTiger", Box("Tiger", 1, 1, 1));
 			var tiger = Animated("TigerSet", b.tiger.transform, false, typeof(MoveTiger)).transform;
+			tiger.localPosition = new Vector3(0, -0.22f, 0); // MoveTiger: feet 0.28 below the set
 			foreach (var s in new[] { "Tiger_Left_Back_Leg1", "Tiger_Right_Back_Leg1", "Tiger_Left_Front_Leg1", "Tiger_Right_Front_Leg4", "Tiger_Body1", "Tiger_Head" }) Part(s, tiger);
 		}
 

@@ -1,6 +1,7 @@
 // Stand-in for Unity's player loop (UnityEngine): object registry, message dispatch by reflection,
-// Awake/OnEnable/Start/Update/LateUpdate/OnGUI, coroutines, Invoke, mouse messages, Instantiate,
-// Destroy at the end of the frame and LoadLevel. The host drives it with Engine.Frame().
+// Awake/OnEnable/Start/Update/LateUpdate/OnGUI, coroutines, Invoke, mouse messages, culling messages
+// (OnBecameVisible/OnBecameInvisible), Instantiate, Destroy at the end of the frame and LoadLevel.
+// The host drives it with Engine.Frame().
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -149,6 +150,8 @@ namespace UnityEngine
 			RunCoroutines(false);
 			RunStarts();
 			foreach (var b in ActiveBehaviours()) if (Live(b) && b.enabled && b.started) Call(b, "LateUpdate");
+			// Culling, as rendering does: scripts that listen hear when their renderer enters or leaves the view.
+			foreach (var b in ActiveBehaviours()) if (Live(b) && b.started && Find(b.GetType(), "OnBecameVisible") != null) b.GetComponent<Renderer>()?.CheckVisible();
 			foreach (var b in ActiveBehaviours()) if (Live(b) && b.enabled && b.started) Call(b, "OnGUI");
 			RunCoroutines(true);
 			Destroyed();

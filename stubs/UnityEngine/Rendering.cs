@@ -440,7 +440,8 @@ namespace UnityEngine
 		public bool IsName(string n) => nameHash == Animator.StringToHash(n) || nameHash == Animator.StringToHash("Base Layer." + n);
 	}
 
-	/// <summary>No controller asset: Play sets the state and time; normalizedTime advances with game time and speed (one unit a second).</summary>
+	/// <summary>No controller asset: Play sets the state and time; normalizedTime advances with game time and speed (one unit a second);
+	/// the host's transitions change state on a bool.</summary>
 	public class Animator : Behaviour
 	{
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -467,7 +468,15 @@ namespace UnityEngine
 			startNorm = normalizedTime; startTime = Time.time;
 		}
 		public void Play(int hash, int layer, float normalizedTime) { state = hash; startNorm = normalizedTime; startTime = Time.time; }
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { nameHash = state, normalizedTime = Norm };
+		/// <summary>The controller's transitions, which the host gives as the asset would: from a state, once a bool
+		/// parameter is true, to another state (full paths, "Base Layer.Rot"). Taken when the state is next read.</summary>
+		public (string from, string when, string to)[] transitions = new (string, string, string)[0];
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer)
+		{
+			foreach (var t in transitions)
+				if (state == StringToHash(t.from) && GetBool(t.when)) Play(StringToHash(t.to), layer, 0);
+			return new AnimatorStateInfo { nameHash = state, normalizedTime = Norm };
+		}
 		public void SetBool(string n, bool v) => parameters[n] = v;
 		public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
 		public void SetFloat(string n, float v) => parameters[n] = v;
