@@ -13,7 +13,8 @@ namespace Host
 	///   tap X Y | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | mdrag X1 Y1 X2 Y2 | swipe2 X1 Y1 X2 Y2 |
 	///   pinch X Y FROM TO | hold X Y SECONDS | key NAME | wait SECONDS | show | quit
 	/// Screen coordinates are pixels from the bottom left of a 1024x768 screen. After each command it
-	/// prints what changed for the player: the level, the blocks, what is shown, URLs, files, shares.
+	/// prints what changed for the player: the level, the blocks, what is shown, the parental gate, URLs,
+	/// files, shares.
 	/// </summary>
 	public static class Program
 	{
@@ -71,8 +72,10 @@ namespace Host
 		string level;
 		List<string> blocks = new List<string>(), shown = new List<string>(), files = new List<string>();
 		int urls, shares;
+		string gate;
+		static readonly Dictionary<string, string> GateWay = new() { ["0g"] = "down", ["1g"] = "left", ["2g"] = "right", ["3g"] = "up" };
 		public View(Player p) { this.p = p; }
-		public void Reset() { level = null; blocks = new List<string>(); shown = new List<string>(); }
+		public void Reset() { level = gate = null; blocks = new List<string>(); shown = new List<string>(); }
 
 		public void Print()
 		{
@@ -89,6 +92,11 @@ namespace Host
 			if (on.Count > 0) Console.WriteLine("shown: " + string.Join(", ", on));
 			if (off.Count > 0) Console.WriteLine("hidden: " + string.Join(", ", off));
 			shown = sh;
+			// The build scene has no gate art: the open gate shows as the swipe it asks for.
+			var pc = GameObject.Find("ParentalControlManager")?.GetComponent<ParentalControlManager>();
+			string g = pc != null && pc.OpenedParentalControl ? pc.gateName : null;
+			if (g != gate) Console.WriteLine(g != null ? "parental gate: swipe two fingers " + GateWay[g] + " over 40% of the screen" : "parental gate closed");
+			gate = g;
 			foreach (var u in Application.OpenedUrls.Skip(urls)) Console.WriteLine("opened URL: " + u);
 			urls = Application.OpenedUrls.Count;
 			foreach (var s in ShareSheet.Shared.Skip(shares)) Console.WriteLine("share sheet got: " + s);

@@ -52,7 +52,23 @@ namespace Host
 			var capture = Button<TakeScreenshot>("CaptureButton", "CaptureScreenshot", 0.59f, 0.175f);
 			Add<CameraFlash>(capture).flashTex = p.FlashTexture();
 			Button<OpenLoadMenu>("LoadButton", "LoadButton", 0.03f, 0.945f);
-			Add<MoveGrid>(GuiButton("Grid", "Grid", -0.5f, 0.933f, 0.9f, 0.12f, 5));
+			var grid = GuiButton("Grid", "Grid", -0.5f, 0.933f, 0.9f, 0.12f, 1); // z 1, as MoveGrid moves it
+			Add<MoveGrid>(grid);
+			for (int i = 1; i <= 6; i++)
+			{
+				var slot = GuiButton(i + "_Build", null, -0.42f + 0.168f * (i - 1), 0, 0.15f, 0.9f, 1);
+				slot.transform.SetParent(grid.transform, false);
+				Add<GridBuildSelect>(slot).slot = i;
+			}
+			// Its save button (SaveButton, DisplayThumbnail) in the new one's place, with the
+			// thumbnail that flies to the load button; not in this layout, so built off.
+			var oldSave = Button<SaveButton>("OldSaveButton", "SaveButton", 0.97f, 0.8f);
+			Add<DisplayThumbnail>(oldSave);
+			var snap = GuiButton("SaveTexture", null, 0, 0, 0.33f / 0.06f, 0.33f / 0.08f, 0);
+			snap.GetComponent<GUITexture>().texture = null;
+			snap.transform.SetParent(oldSave.transform, false);
+			Add<MoveSavedTexture>(snap);
+			oldSave.SetActive(false);
 			Add<RotatableGuiItem>(Make("LoadingIcon", "LoadingIcon")).enabled = false;
 			GuiButton("SaveThumbnail", "test", 0.5f, 0.5f, 0.33f, 0.33f, 8).GetComponent<GUITexture>().enabled = false;
 			GuiButton("BirdGlow", "birdGlow", 0.5f, 0.5f, 0.05f, 0.07f, 8).GetComponent<GUITexture>().enabled = false;

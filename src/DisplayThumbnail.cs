@@ -29,6 +29,8 @@ public class DisplayThumbnail : MonoBehaviour
 		{
 			print("Loading from Resources " + slot);
 			tex.texture =  (Texture2D) Resources.Load("New_Build",typeof(Texture2D));
+			// No thumbnail flies to the load button, so the save ends here.
+			GetComponent<SaveButton>().SaveComplete();
 		}
 		else
 		{

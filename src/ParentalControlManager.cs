@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Parental gate of the build scene: a share request opens it; a two-finger swipe in the shown
-/// direction over 40% of the screen passes it and calls sendToInterrupt; a tap outside cancels it.
+/// direction over 40% of the screen passes it and calls sendToInterrupt; a one-finger tap cancels it
+/// on its release, so the buttons that check OpenedParentalControl on the press stay blocked.
 /// </summary>
 [Serializable]
 public class ParentalControlManager : MonoBehaviour
@@ -22,10 +23,13 @@ public class ParentalControlManager : MonoBehaviour
 
 	private Vector3 startPosition;
 
+	private bool tapBegan;
+
 	public virtual void OpenParentalControl()
 	{
 		shareClicked = true;
 		OpenedParentalControl = true;
+		tapBegan = false;
 		gateName = UnityEngine.Random.Range(0, 4) + "g";
 	}
 
@@ -55,7 +59,11 @@ public class ParentalControlManager : MonoBehaviour
 				}
 			}
 		}
-		else if (Input.touchCount == 0 && Input.GetMouseButtonUp(0))
+		else if (Input.touchCount == 0 && Input.GetMouseButtonDown(0))
+			tapBegan = true;
+		// Only a tap pressed while the gate is open cancels it: the release of the share press
+		// that opened it does not.
+		else if (tapBegan && Input.GetMouseButtonUp(0))
 			CloseParentalControl();
 	}
 }
