@@ -68,6 +68,7 @@ namespace Host
 		/// <summary>Press at one point, move in steps to another, release there.</summary>
 		public void Drag(float x1, float y1, float x2, float y2, int steps = 10, int button = 0, float after = 0.5f)
 		{
+			if (button != 0) { Input.SetMouse(new Vector3(x1, y1, 0), false); Frame(); } // a mouse is at the start before its button goes down
 			for (int i = 0; i <= steps; i++)
 			{
 				float t = (float)i / steps;
@@ -138,6 +139,11 @@ namespace Host
 			string col = uv2.Length > 0 ? string.Format(CultureInfo.InvariantCulture, " colour ({0:F2}, {1:F2})", uv2[0].x, uv2[0].y) : "";
 			return string.Format(CultureInfo.InvariantCulture, "{0} at ({1:F1}, {2:F1}, {3:F1}){4}", b.name, p.x, p.y, p.z, col);
 		}
+
+		/// <summary>The main camera as the player sees its view: zoom (orthographic size), position, facing, and the background's scale.</summary>
+		public string CameraView => UnityEngine.Camera.main is UnityEngine.Camera c && GameObject.FindWithTag("BackgroundImage") is GameObject bg
+			? string.Format(CultureInfo.InvariantCulture, "size {0:F2} at ({1:F1}, {2:F1}, {3:F1}) facing {4:F0}, background x{5:F2}", c.orthographicSize,
+				c.transform.position.x, c.transform.position.y, c.transform.position.z, c.transform.eulerAngles.y, bg.transform.localScale.x) : null;
 
 		/// <summary>The GUI buttons and sprites shown on screen (a GUITexture's rect on the screen, a sprite's centre in the camera's view), by name.</summary>
 		public List<string> Shown =>

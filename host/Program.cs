@@ -13,7 +13,7 @@ namespace Host
 	///   tap X Y | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | mdrag X1 Y1 X2 Y2 | swipe2 X1 Y1 X2 Y2 |
 	///   pinch X Y FROM TO | hold X Y SECONDS | key NAME | wait SECONDS | show | quit
 	/// Screen coordinates are pixels from the bottom left of a 1024x768 screen. After each command it
-	/// prints what changed for the player: the level, the blocks, what is shown, URLs, files, shares.
+	/// prints what changed for the player: the level, the blocks, the camera, what is shown, URLs, files, shares.
 	/// </summary>
 	public static class Program
 	{
@@ -68,11 +68,11 @@ namespace Host
 	class View
 	{
 		readonly Player p;
-		string level;
+		string level, camera;
 		List<string> blocks = new List<string>(), shown = new List<string>(), files = new List<string>();
 		int urls, shares;
 		public View(Player p) { this.p = p; }
-		public void Reset() { level = null; blocks = new List<string>(); shown = new List<string>(); }
+		public void Reset() { level = camera = null; blocks = new List<string>(); shown = new List<string>(); }
 
 		public void Print()
 		{
@@ -84,6 +84,8 @@ namespace Host
 				Console.WriteLine("blocks: " + b.Count);
 				foreach (var s in b) Console.WriteLine("  " + s);
 			}
+			string cam = p.CameraView;
+			if (cam != camera) { camera = cam; if (cam != null) Console.WriteLine("camera: " + cam); }
 			var sh = p.Shown;
 			var on = sh.Except(shown).ToList(); var off = shown.Except(sh).ToList();
 			if (on.Count > 0) Console.WriteLine("shown: " + string.Join(", ", on));

@@ -19,7 +19,7 @@ namespace Host
 			// Scene objects the scripts find by name or tag.
 			var cam = MainCamera(4, Vector3.zero);
 			cam.transform.rotation = Quaternion.Euler(30, 45, 0);
-			cam.transform.position = new Vector3(0, -0.5f, 0) - cam.transform.forward * 30;
+			cam.transform.position = new Vector3(0, -0.5f, 0) - cam.transform.forward * 600; // far off, as MoveAwayFromOrigin's speed needs (the screen corner past z -361)
 			Add<AudioListener>(cam.gameObject);
 			Add<ApplyScreenTexture>(cam.gameObject);
 			var hand = Add<Camera>(Make("HandCamera", "HandCamera", cam.transform));

@@ -42,6 +42,8 @@ namespace Host
 			Button<PlayButton>("PlayButton", "PlayButton", 0.97f, 0.675f, z: 2);
 			Button<NatCoderShareButton>("NatShareButton", "Natshare", 0.97f, 0.425f);
 			Button<CenterCamera>("CenterButton", "centerize", 0.97f, 0.3f);
+			foreach (var (n, y, dir) in new[] { ("ZoomInButton", 0.55f, -0.005), ("ZoomOutButton", 0.45f, 0.005) }) // held: ZoomButton adds dir to the size each frame
+				Add<ZoomButton>(GuiButton(n, null, 0.04f, y, 0.06f, 0.08f)).dir = dir;
 			var save = Button<SaveGameToSlot>("SaveButton", "SaveButton", 0.97f, 0.8f);
 			var autosaveText = GuiButton("AutosaveText", null, 0.5f, 0.9f, 0.2f, 0.05f, 9);
 			autosaveText.SetActive(false);
