@@ -1199,8 +1199,8 @@ public class SaveAndLoadBuild : MonoBehaviour
 		if(!global.GetComponent< GlobalVariables>().isAnimatedObjMove)
 			global.GetComponent< GlobalVariables> ().isAnimatedObjMove = true;
 		isSaving = false;
-		// "Current Slot" is written back from the stored value, but the currentSlot field is not
-		// restored here and stays on the autosave slot.
+		// "Current Slot" and the currentSlot field are both put back to the player's slot.
+		currentSlot = tempcurrentSlot;
 		PlayerPrefs.SetInt("Current Slot", tempcurrentSlot);
 		
 	}
