@@ -33,8 +33,8 @@ namespace Game.Tests
 		/// <summary>A build of slot 3's sample saved in slot n by an earlier run (the keys SaveGame writes).</summary>
 		static void Saved(int n)
 		{
-			foreach (var k in new[] { " Positions", " Colors", " Rotations", " Type", " Pattern", " High Point", " Low Point", " On Stairs", " Cube Count", " Bg" })
-				if (PlayerPrefs.HasKey("3" + k)) PlayerPrefs.SetString(n + k, PlayerPrefs.GetString("3" + k));
+			foreach (var k in new[] { " Positions", " Colors", " Rotations", " Type", " Pattern", " High Point", " Low Point", " On Stairs" })
+				PlayerPrefs.SetString(n + k, PlayerPrefs.GetString("3" + k));
 			PlayerPrefs.SetInt(n + " Cube Count", PlayerPrefs.GetInt("3 Cube Count"));
 			PlayerPrefsX.SetBool(n + "TutorialDone", true);
 			PlayerPrefsX.SetBool(n + "SlotSaved", true);
@@ -131,22 +131,23 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// Where a save from a slot lands: a slot above 8 in place; otherwise the first slot from 9
-		/// not saved, else a new slot, else (all MaxSlots used) the rotating overwrite at
-		/// (MaxSlots + OverShoot) % MaxSlots, which moves OverShoot on.
+		/// Where a save from a slot lands, with slots 9..UsedSlots saved but one left free: a slot
+		/// above 8 in place; otherwise the first slot from 9 not saved, else a new slot, else (all
+		/// MaxSlots used) the rotating overwrite at (MaxSlots + OverShoot) % MaxSlots, which moves
+		/// OverShoot on.
 		/// </summary>
 		[Theory]
-		[InlineData("10", 10, new[] { 9, 10 }, 10, 10)] // in place
-		[InlineData("3", 11, new[] { 9, 11 }, 10, 11)] // first free
-		[InlineData("3", 10, new[] { 9, 10 }, 11, 11)] // new
-		[InlineData("3", 100, new int[0], 12, 100)] // overwrite when full (every slot 9..100 saved)
-		public void SlotChoice(string open, int used, int[] saved, int expected, int usedAfter)
+		[InlineData("10", 10, 0, 10, 10)] // in place
+		[InlineData("3", 11, 10, 10, 11)] // first free
+		[InlineData("3", 10, 0, 11, 11)] // new
+		[InlineData("3", 100, 0, 12, 100)] // overwrite when full
+		public void SlotChoice(string open, int used, int free, int expected, int usedAfter)
 		{
 			var p = Launch(() =>
 			{
 				PlayerPrefs.SetInt("UsedSlots", used);
 				PlayerPrefsX.SetBool("3TutorialDone", true);
-				foreach (int n in used == 100 ? Enumerable.Range(9, 92) : saved) Saved(n);
+				foreach (int n in Enumerable.Range(9, used - 8).Where(n => n != free)) Saved(n);
 				PlayerPrefs.SetInt("OverShoot", 12);
 			});
 			Open(p, open);
