@@ -52,8 +52,6 @@ public class TextureDB : MonoBehaviour
 		
 		// The menu loads only after the autosave coroutine has finished.
 		yield return StartCoroutine(((SaveAndLoadBuild)GameObject.Find("GlobalVariables").GetComponent(typeof(SaveAndLoadBuild))).saveToAutoSave1());
-		// As the Menu button does, the menu page is chosen before the menu loads.
-		((SaveAndLoadBuild)GameObject.Find("GlobalVariables").GetComponent(typeof(SaveAndLoadBuild))).snap.sanpTo();
 		Application.LoadLevel("menu");
 
 	}

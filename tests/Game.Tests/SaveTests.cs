@@ -185,7 +185,6 @@ namespace Game.Tests
 			Assert.Equal("Menu", p.Level);
 			Assert.Equal(5, Count(-1));
 			Assert.Equal(4, Count(9));
-			Assert.Equal(2, PlayerPrefs.GetInt("SnapPageNum"));
 			Assert.Equal(9, PlayerPrefs.GetInt("Current Slot"));
 			Assert.False(Application.QuitCalled);
 			p.Key(KeyCode.Escape);
