@@ -83,12 +83,12 @@ public class MoveMenu : MonoBehaviour
 
     }
 
-    public void snapToNum(int id){    // Puts the menu on page id (0-based) at once, as it opens.
+    public void snapToNum(int id){    // Puts the menu at once on page id (0-based, six slots a page), at its first slot.
         if (isCalc){
             calculatePageSnaps();
             isCalc = false;
         }
-        snapPage = Mathf.Clamp(id, 0, snapList.Count - 1);
+        snapPage = Mathf.Clamp(id * 6, 0, snapList.Count - 1);
         Vector3 pos = sl.transform.position;
         pos.x = snapList[snapPage];
         sl.transform.position = pos;

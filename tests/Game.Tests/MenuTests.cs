@@ -64,19 +64,19 @@ namespace Game.Tests
 			{
 				PlayerPrefs.SetInt("UsedSlots", 10);
 				PlayerPrefsX.SetBool("10SlotSaved", true);
-				PlayerPrefs.SetInt("SnapPageNum", 3);
+				PlayerPrefs.SetInt("SnapPageNum", 2);
 				var red = new Texture2D(8, 8);
 				red.SetPixels(Enumerable.Repeat(Color.red, 64).ToArray());
 				File.WriteAllBytes(Path.Combine(Data, "saveSlot10.jpg"), red.EncodeToJPG());
 			});
-			Assert.Equal("3", Centred);
+			Assert.Equal("7", Centred);
 			var thumb = Slot("10").transform.Find("saveSpr").GetComponent<SpriteRenderer>();
 			Assert.True(thumb.enabled);
 			Color c = thumb.sprite.texture.GetPixel(4, 4);
 			Assert.True(c.r > 0.9f && c.g < 0.1f && c.b < 0.1f);
 
 			p.Drag(700, 650, 300, 650);
-			Assert.Equal("4", Centred);
+			Assert.Equal("8", Centred);
 			p.Tap(512, 31); // the page dot
 			Assert.Equal("1", Centred);
 		}
@@ -93,7 +93,7 @@ namespace Game.Tests
 		[Fact]
 		public void DeletingASlotAsksFirstAndCancelKeepsIt()
 		{
-			var p = Menu(() => { PlayerPrefsX.SetBool("9SlotSaved", true); PlayerPrefs.SetInt("SnapPageNum", 9); });
+			var p = Menu(() => { PlayerPrefsX.SetBool("9SlotSaved", true); PlayerPrefs.SetInt("SnapPageNum", 2); });
 			var x = Slot("9").transform.Find("sCircled_X").gameObject;
 			var panel = GameObject.Find("panel");
 			Assert.True(Shows(x));
