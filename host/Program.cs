@@ -10,7 +10,7 @@ namespace Host
 	/// <summary>
 	/// The start: runs the game from level "Splash" (or the level named after the data folder) and reads
 	/// one command a line from standard input:
-	///   tap X Y | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | mdrag X1 Y1 X2 Y2 | swipe2 X1 Y1 X2 Y2 |
+	///   tap X Y [SECONDS] | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | mdrag X1 Y1 X2 Y2 | swipe2 X1 Y1 X2 Y2 |
 	///   pinch X Y FROM TO | hold X Y SECONDS | key NAME | wait SECONDS | show | quit
 	/// Screen coordinates are pixels from the bottom left of a 1024x768 screen. After each command it
 	/// prints what changed for the player: the level, the blocks, what is shown, URLs, files, shares.
@@ -38,7 +38,7 @@ namespace Host
 					switch (w[0])
 					{
 						case "quit": PlayerPrefs.Save(); return 0; // closing the app: Unity writes the prefs on quit
-						case "tap": p.Tap(F(1), F(2)); break;
+						case "tap": p.Tap(F(1), F(2), w.Length > 3 ? F(3) : 0.5f); break;
 						case "drag": p.Drag(F(1), F(2), F(3), F(4)); break;
 						case "rdrag": p.Drag(F(1), F(2), F(3), F(4), button: 1); break;
 						case "mdrag": p.Drag(F(1), F(2), F(3), F(4), button: 2); break;

@@ -187,14 +187,15 @@ namespace UnityEngine
 		public void MarkDynamic() { }
 		internal Mesh Copy() => new Mesh { name = name, verts = verts, norms = norms, uvs = uvs, uvs2 = uvs2, cols = cols, tris = tris };
 
-		/// <summary>A unit cube of 24 vertices; triangle pairs 0/1..10/11 are the faces Back, Top, Front, Bottom, Right, Left.</summary>
+		/// <summary>A unit cube of 24 vertices; triangle pairs 0/1..10/11 are the faces Back, Top, Front, Bottom, Right, Left
+		/// as the game names them (as Unity's cube lays them out): +z, +y, -z, -y, -x, +x.</summary>
 		public static Mesh Cube()
 		{
 			var faces = new (Vector3 n, Vector3 u, Vector3 v)[]
 			{
-				(Vector3.back, Vector3.right, Vector3.up), (Vector3.up, Vector3.right, Vector3.forward),
-				(Vector3.forward, Vector3.left, Vector3.up), (Vector3.down, Vector3.right, Vector3.back),
-				(Vector3.right, Vector3.forward, Vector3.up), (Vector3.left, Vector3.back, Vector3.up),
+				(Vector3.forward, Vector3.left, Vector3.up), (Vector3.up, Vector3.right, Vector3.forward),
+				(Vector3.back, Vector3.right, Vector3.up), (Vector3.down, Vector3.right, Vector3.back),
+				(Vector3.left, Vector3.back, Vector3.up), (Vector3.right, Vector3.forward, Vector3.up),
 			};
 			var v = new List<Vector3>(); var n = new List<Vector3>(); var uv = new List<Vector2>(); var t = new List<int>();
 			foreach (var (fn, fu, fv) in faces)
