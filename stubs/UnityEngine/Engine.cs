@@ -199,10 +199,11 @@ namespace UnityEngine
 			Camera.main != null && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out RaycastHit hit, float.PositiveInfinity, Physics.DefaultRaycastLayers)
 				? hit.collider.gameObject : null;
 
+		/// <summary>Unity sends mouse messages with SendMessage, which reaches disabled behaviours too.</summary>
 		static void Send(GameObject g, string msg)
 		{
 			if (g == null || !g.activeInHierarchy) return;
-			foreach (var b in Behaviours(g).ToList()) if (b.enabled && Live(b)) Call(b, msg);
+			foreach (var b in Behaviours(g).ToList()) if (Live(b)) Call(b, msg);
 		}
 
 		// ---- coroutines ----

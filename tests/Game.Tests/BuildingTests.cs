@@ -70,8 +70,8 @@ namespace Game.Tests
 		{
 			var p = Start();
 			p.Wait(4.5f);
-			p.Tap(964, 384, 1.5f);   // slot 3
-			p.Tap(100, 650, 1.5f);   // Skip the tutorial
+			p.Tap(964, 384);         // slot 3, then Skip the tutorial at once
+			p.Tap(100, 650, 1.5f);
 			Assert.Equal(4, p.Blocks.Count);
 			TapFace(p, p.Blocks[2], Vector3.up, 0.1f);
 			Assert.NotNull(Glow);
