@@ -13,7 +13,7 @@ namespace Game.Tests
 	public class BuildingTests : Run
 	{
 		static readonly Vector2 Red = new Vector2(0.09f, 0.77f);
-		const int Cube = 0, Water = 9, Dog = 19;
+		const int Cube = 0, Water = 9; // save types
 
 		/// <summary>Opens a saved slot past its tutorial, as a menu tap does: the pieces (save type, position in the build) as SaveAndLoadBuild writes them.</summary>
 		Player Open(float camSize, bool iap, params (int type, Vector3 pos)[] pieces)
