@@ -137,18 +137,24 @@ public partial class MoveHuman {
 	}
 	
 	/// <summary>
-	/// The tile the figure was walking to is gone: it dies as in checkIfAlive.
+	/// The figure's tile is gone (checkIfAlive, or the tile it was walking to): it dies.
 	/// </summary>
 	private void loseTile (){
 		Vector3 viewPoint = Camera.main.WorldToViewportPoint(transform.position);
+		// The explosion only plays when the figure is inside the camera viewport, meaning both
+		// viewport coordinates lie in 0..1.
 		if (!(viewPoint.x < 0 || viewPoint.x > 1 || viewPoint.y < 0 || viewPoint.y > 1)){
 			explosion.transform.position = transform.position; 
 			explosion.GetComponent <ParticleSystem>().Play();
 		}
+		
+		// Guards the counter so humanNo drops only once, since this method can run again
+		// before the Destroy takes effect at the end of the frame.
 		if (!isDeleting){
 			isDeleting=true;
 			flurryObj.humanNo= flurryObj.humanNo-1;
 		}
+		
 		Destroy(transform.parent.gameObject);
 	}
 }
