@@ -10,10 +10,11 @@ namespace Host
 	/// <summary>
 	/// The start: runs the game from level "Splash" (or the level named after the data folder) and reads
 	/// one command a line from standard input:
-	///   tap X Y | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | mdrag X1 Y1 X2 Y2 | swipe2 X1 Y1 X2 Y2 |
+	///   tap X Y [SECONDS] | drag X1 Y1 X2 Y2 | rdrag X1 Y1 X2 Y2 | mdrag X1 Y1 X2 Y2 | swipe2 X1 Y1 X2 Y2 |
 	///   pinch X Y FROM TO | hold X Y SECONDS | key NAME | wait SECONDS | show | quit
 	/// Screen coordinates are pixels from the bottom left of a 1024x768 screen. After each command it
-	/// prints what changed for the player: the level, the blocks, what is shown, URLs, files, shares.
+	/// prints what changed for the player: the level, the blocks, the camera, what is shown, the parental
+	/// gate, URLs, files, shares.
 	/// </summary>
 	public static class Program
 	{
@@ -38,7 +39,7 @@ namespace Host
 					switch (w[0])
 					{
 						case "quit": PlayerPrefs.Save(); return 0; // closing the app: Unity writes the prefs on quit
-						case "tap": p.Tap(F(1), F(2)); break;
+						case "tap": p.Tap(F(1), F(2), w.Length > 3 ? F(3) : 0.5f); break;
 						case "drag": p.Drag(F(1), F(2), F(3), F(4)); break;
 						case "rdrag": p.Drag(F(1), F(2), F(3), F(4), button: 1); break;
 						case "mdrag": p.Drag(F(1), F(2), F(3), F(4), button: 2); break;
@@ -68,11 +69,13 @@ namespace Host
 	class View
 	{
 		readonly Player p;
-		string level;
+		string level, camera;
 		List<string> blocks = new List<string>(), shown = new List<string>(), files = new List<string>(), birds = new List<string>(), sounds = new List<string>();
 		int urls, shares;
+		string gate;
+		static readonly Dictionary<string, string> GateWay = new() { ["0g"] = "down", ["1g"] = "left", ["2g"] = "right", ["3g"] = "up" };
 		public View(Player p) { this.p = p; }
-		public void Reset() { level = null; blocks = new List<string>(); shown = new List<string>(); birds = new List<string>(); sounds = new List<string>(); }
+		public void Reset() { level = gate = camera = null; blocks = new List<string>(); shown = new List<string>(); birds = new List<string>(); sounds = new List<string>(); }
 
 		public void Print()
 		{
@@ -94,11 +97,18 @@ namespace Host
 			var sn = p.Sounds;
 			if (!sn.SequenceEqual(sounds)) Console.WriteLine("sounds playing: " + (sn.Count == 0 ? "none" : string.Join(", ", sn)));
 			sounds = sn;
+			string cam = p.CameraView;
+			if (cam != camera) { camera = cam; if (cam != null) Console.WriteLine("camera: " + cam); }
 			var sh = p.Shown;
 			var on = sh.Except(shown).ToList(); var off = shown.Except(sh).ToList();
 			if (on.Count > 0) Console.WriteLine("shown: " + string.Join(", ", on));
 			if (off.Count > 0) Console.WriteLine("hidden: " + string.Join(", ", off));
 			shown = sh;
+			// The build scene has no gate art: the open gate shows as the swipe it asks for.
+			var pc = GameObject.Find("ParentalControlManager")?.GetComponent<ParentalControlManager>();
+			string g = pc != null && pc.OpenedParentalControl ? pc.gateName : null;
+			if (g != gate) Console.WriteLine(g != null ? "parental gate: swipe two fingers " + GateWay[g] + " over 40% of the screen" : "parental gate closed");
+			gate = g;
 			foreach (var u in Application.OpenedUrls.Skip(urls)) Console.WriteLine("opened URL: " + u);
 			urls = Application.OpenedUrls.Count;
 			foreach (var s in ShareSheet.Shared.Skip(shares)) Console.WriteLine("share sheet got: " + s);
