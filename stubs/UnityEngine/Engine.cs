@@ -151,7 +151,8 @@ namespace UnityEngine
 			RunStarts();
 			foreach (var b in ActiveBehaviours()) if (Live(b) && b.enabled && b.started) Call(b, "LateUpdate");
 			// Culling, as rendering does: scripts that listen hear when their renderer enters or leaves the view.
-			foreach (var b in ActiveBehaviours()) if (Live(b) && b.started && Find(b.GetType(), "OnBecameVisible") != null) b.GetComponent<Renderer>()?.CheckVisible();
+			foreach (var b in ActiveBehaviours()) if (Live(b) && b.started && (Find(b.GetType(), "OnBecameVisible") ?? Find(b.GetType(), "OnBecameInvisible")) != null)
+				b.GetComponent<Renderer>()?.CheckVisible();
 			foreach (var b in ActiveBehaviours()) if (Live(b) && b.enabled && b.started) Call(b, "OnGUI");
 			RunCoroutines(true);
 			Destroyed();

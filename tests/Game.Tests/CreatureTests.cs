@@ -72,13 +72,13 @@ namespace Game.Tests
 		{
 			var p = Open(6, false, Floor(0, 3, 0, 2), new[] { B(Water, 3, 0.6f, 0), B(Water, 3, 0.6f, 1), B(Water, 3, 0.6f, 2),
 				B(Boat, 3, 1.2f, 0), B(Sheep, 0, 1, 0), B(Human, 1, 1, 2) });
-			var start = new[] { "aDog", "aHuman", "aBoat" }.Select(n => At(p, n)).ToArray();
-			var seen = new List<Vector3>[3];
-			for (int i = 0; i < 3; i++) seen[i] = new List<Vector3>();
+			string[] names = { "aDog", "aHuman", "aBoat" };
+			var start = names.Select(n => At(p, n)).ToArray();
+			var seen = names.Select(n => new List<Vector3>()).ToArray();
 			for (int s = 0; s < 60; s++)
 			{
 				p.Wait(0.25f);
-				for (int i = 0; i < 3; i++) seen[i].Add(At(p, new[] { "aDog", "aHuman", "aBoat" }[i]));
+				for (int i = 0; i < 3; i++) seen[i].Add(At(p, names[i]));
 			}
 			for (int i = 0; i < 3; i++) Assert.Contains(seen[i], v => Vector3.Distance(v, start[i]) > 0.9f);
 			// The boat sails the water column only; the sheep and the human keep off it (their tiles are covered).
