@@ -1,7 +1,7 @@
 // Stand-in for Unity's rendering types (UnityEngine): nothing is drawn. Textures hold real pixels
 // (PNG/JPG through StbImageSharp and StbImageWriteSharp), meshes hold their arrays, renderers give
 // bounds, cameras project for real, GUITexture hit-tests in viewport units, and lights, particles,
-// audio and the animator keep what is set.
+// audio and the animator keep what is set (the animator also takes the transitions the host gives).
 using System;
 using System.Collections.Generic;
 using System.IO;
