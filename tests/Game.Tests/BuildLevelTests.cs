@@ -22,32 +22,11 @@ namespace Game.Tests
 			PlayerPrefs.Save();
 		}
 
-		/// <summary>A saved slot past its tutorial, with the keys SaveAndLoadBuild.SaveGame writes.</summary>
-		void Slot(int n, float camSize, int bg, params (Vector3 pos, Vector2 col)[] cubes) => Prefs(() =>
-		{
-			PlayerPrefsX.SetVector3Array(n + " Positions", cubes.Select(c => c.pos).ToArray());
-			PlayerPrefsX.SetVector2Array(n + " Colors", cubes.Select(c => c.col).ToArray());
-			PlayerPrefsX.SetVector3Array(n + " Rotations", new Vector3[cubes.Length]);
-			PlayerPrefsX.SetIntArray(n + " Type", new int[cubes.Length]);
-			PlayerPrefsX.SetIntArray(n + " Pattern", new int[cubes.Length]);
-			PlayerPrefsX.SetVector3Array(n + " High Point", new Vector3[cubes.Length]);
-			PlayerPrefsX.SetVector3Array(n + " Low Point", new Vector3[cubes.Length]);
-			PlayerPrefsX.SetIntArray(n + " On Stairs", new int[cubes.Length]);
-			PlayerPrefs.SetInt(n + " Cube Count", cubes.Length);
-			PlayerPrefs.SetFloat(n + " Camera Size", camSize);
-			PlayerPrefs.SetInt(n + " Bg", bg);
-			PlayerPrefsX.SetBool(n + "TutorialDone", true);
-			PlayerPrefsX.SetBool(n + "SlotSaved", true);
-		});
+		/// <summary>A saved slot of plain cubes (position, colour) past its tutorial.</summary>
+		void Slot(int n, float camSize, int bg, params (Vector3 pos, Vector2 col)[] cubes) =>
+			SaveSlot(n, camSize, bg, cubes.Select(c => (0, c.pos, Vector3.zero, c.col)).ToArray());
 
-		/// <summary>Opens a slot as a tap on the menu carousel does: "Current Slot", then level Test.</summary>
-		Player Open(int slot)
-		{
-			Prefs(() => PlayerPrefs.SetInt("Current Slot", slot));
-			var p = Start("Test");
-			p.Wait(1.5f);
-			return p;
-		}
+		Player Open(int slot) => OpenSlot(slot);
 
 		/// <summary>The menu after its first run (the sample models in slots 1 to 7), from the start.</summary>
 		Player Menu()
@@ -71,19 +50,12 @@ namespace Game.Tests
 		static readonly string[] Sample3 = { "Cube at (0.0, -0.5, 0.0) colour (0.67, 0.50)", "Cube at (0.0, 0.5, 0.0) colour (0.67, 0.50)",
 			"Cube at (0.0, 1.5, 0.0) colour (0.67, 0.50)", "Cube at (1.0, -0.5, 0.0) colour (0.90, 0.25)" };
 
-		static void TapButton(Player p, string name, float after = 0.5f)
-		{
-			Rect r = GameObject.Find(name).GetComponent<GUITexture>().GetScreenRect();
-			p.Tap(r.center.x, r.center.y, after);
-		}
-
 		static void TapTop(Player p, GameObject block, float after)
 		{
 			Vector3 s = Camera.main.WorldToScreenPoint(block.transform.position + Vector3.up * 0.5f);
 			p.Tap(s.x, s.y, after);
 		}
 
-		static string[] Blocks(Player p) => p.Blocks.Select(Player.Describe).ToArray();
 
 		static GlobalVariables Global => GameObject.Find("GlobalVariables").GetComponent<GlobalVariables>();
 

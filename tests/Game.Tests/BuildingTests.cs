@@ -18,24 +18,8 @@ namespace Game.Tests
 		/// <summary>Opens a saved slot past its tutorial, as a menu tap does: the pieces (save type, position in the build) as SaveAndLoadBuild writes them.</summary>
 		Player Open(float camSize, bool iap, params (int type, Vector3 pos)[] pieces)
 		{
-			Application.persistentDataPath = Data;
-			int n = pieces.Length;
-			PlayerPrefsX.SetVector3Array("9 Positions", pieces.Select(c => c.pos).ToArray());
-			PlayerPrefsX.SetVector2Array("9 Colors", Enumerable.Repeat(Red, n).ToArray());
-			PlayerPrefsX.SetIntArray("9 Type", pieces.Select(c => c.type).ToArray());
-			foreach (var k in new[] { "Rotations", "High Point", "Low Point" }) PlayerPrefsX.SetVector3Array("9 " + k, new Vector3[n]);
-			PlayerPrefsX.SetIntArray("9 Pattern", new int[n]);
-			PlayerPrefsX.SetIntArray("9 On Stairs", new int[n]);
-			PlayerPrefs.SetInt("9 Cube Count", n);
-			PlayerPrefs.SetFloat("9 Camera Size", camSize);
-			PlayerPrefsX.SetBool("9TutorialDone", true);
-			PlayerPrefsX.SetBool("9SlotSaved", true);
-			PlayerPrefsX.SetBool("IAP", iap);
-			PlayerPrefs.SetInt("Current Slot", 9);
-			PlayerPrefs.Save();
-			var p = Start("Test");
-			p.Wait(1.5f);
-			return p;
+			SaveSlot(9, camSize, 0, pieces.Select(c => (c.type, c.pos, Vector3.zero, Red)).ToArray());
+			return OpenSlot(9, iap);
 		}
 
 		Player OneCube(bool iap = false) => Open(4, iap, (Cube, Vector3.zero));
@@ -55,13 +39,7 @@ namespace Game.Tests
 			TapFace(p, b, dir, 1);
 		}
 
-		static void TapButton(Player p, string name, float after = 0.5f)
-		{
-			Rect r = GameObject.Find(name).GetComponent<GUITexture>().GetScreenRect();
-			p.Tap(r.center.x, r.center.y, after);
-		}
 
-		static string[] Blocks(Player p) => p.Blocks.Select(Player.Describe).ToArray();
 		static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 		static GameObject Glow => GameObject.Find("Add_Glow");
 

@@ -25,26 +25,8 @@ namespace Game.Tests
 
 		Player Open(float camSize, bool iap, params IEnumerable<(int type, Vector3 pos, Vector3 rot)>[] parts)
 		{
-			var items = parts.SelectMany(p => p).ToArray();
-			Application.persistentDataPath = Data;
-			PlayerPrefsX.SetVector3Array("9 Positions", items.Select(c => c.pos).ToArray());
-			PlayerPrefsX.SetVector2Array("9 Colors", items.Select(c => new Vector2(0.09f, 0.77f)).ToArray());
-			PlayerPrefsX.SetVector3Array("9 Rotations", items.Select(c => c.rot).ToArray());
-			PlayerPrefsX.SetIntArray("9 Type", items.Select(c => c.type).ToArray());
-			PlayerPrefsX.SetIntArray("9 Pattern", new int[items.Length]);
-			PlayerPrefsX.SetVector3Array("9 High Point", new Vector3[items.Length]);
-			PlayerPrefsX.SetVector3Array("9 Low Point", new Vector3[items.Length]);
-			PlayerPrefsX.SetIntArray("9 On Stairs", new int[items.Length]);
-			PlayerPrefs.SetInt("9 Cube Count", items.Length);
-			PlayerPrefs.SetFloat("9 Camera Size", camSize);
-			PlayerPrefsX.SetBool("9TutorialDone", true);
-			PlayerPrefsX.SetBool("9SlotSaved", true);
-			PlayerPrefs.SetInt("Current Slot", 9);
-			if (iap) PlayerPrefsX.SetBool("IAP", true);
-			PlayerPrefs.Save();
-			var p = Start("Test");
-			p.Wait(0.5f);
-			return p;
+			SaveSlot(9, camSize, 0, parts.SelectMany(p => p).Select(c => (c.type, c.pos, c.rot, new Vector2(0.09f, 0.77f))).ToArray());
+			return OpenSlot(9, iap, wait: 0.5f);
 		}
 
 		static GameObject One(Player p, string name) => p.Blocks.FirstOrDefault(b => b.name == name);
@@ -61,11 +43,6 @@ namespace Game.Tests
 		/// <summary>Two taps within 0.2 s: a piece's face (glow, then delete) or a bird.</summary>
 		static void DoubleTap(Player p, Func<Vector3> world) { Tap(p, world(), 0); Tap(p, world(), 1); }
 
-		static void TapButton(Player p, string name)
-		{
-			Rect r = GameObject.Find(name).GetComponent<GUITexture>().GetScreenRect();
-			p.Tap(r.center.x, r.center.y);
-		}
 
 		[Fact]
 		public void SheepHumanAndBoatWalkFromBlockToBlockTheBoatOnlyOnWater()

@@ -27,7 +27,6 @@ namespace Game.Tests
 			return p;
 		}
 
-		static string[] Blocks(Player p) => p.Blocks.Select(Player.Describe).ToArray();
 		static Camera Cam => Camera.main;
 		static Transform Build => GameObject.FindWithTag("Build").transform;
 		static bool ConfirmShown(Player p) => p.Shown.Contains("ConfirmButton");

@@ -58,7 +58,6 @@ namespace Game.Tests
 			p.Tap(100, 650, 1);
 		}
 
-		static string[] Blocks(Player p) => p.Blocks.Select(Player.Describe).ToArray();
 		static int Count(int slot) => PlayerPrefs.GetInt(slot + " Cube Count");
 		bool Thumbnail(string file) => File.Exists(Path.Combine(Data, file)) && new Texture2D(2, 2).LoadImage(File.ReadAllBytes(Path.Combine(Data, file)));
 		static int ThumbnailWidth(string slot) => Slot(slot).Find("saveSpr").GetComponent<SpriteRenderer>().sprite.texture.width;

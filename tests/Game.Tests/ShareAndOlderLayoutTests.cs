@@ -14,29 +14,10 @@ namespace Game.Tests
 	/// </summary>
 	public class ShareAndOlderLayoutTests : Run
 	{
-		/// <summary>Opens a slot past its tutorial, as a menu tap does; "IAP" only when a test sets it.</summary>
-		Player Open(int slot, bool iap, Action prefs = null)
-		{
-			Application.persistentDataPath = Data;
-			PlayerPrefs.SetInt("Current Slot", slot);
-			PlayerPrefsX.SetBool(slot + "TutorialDone", true);
-			PlayerPrefsX.SetBool("IAP", iap);
-			prefs?.Invoke();
-			PlayerPrefs.Save();
-			var p = Start("Test");
-			p.Wait(1.5f);
-			return p;
-		}
-
 		static ParentalControlManager Gate => GameObject.Find("ParentalControlManager").GetComponent<ParentalControlManager>();
 		static NatcorderManager Recorder => GameObject.Find("NatCorderManager").GetComponent<NatcorderManager>();
 		static bool PlaybackOn => GameObject.Find("Playback Mode").GetComponent<PlaybackMode>().playbackOn;
 
-		static void TapButton(Player p, string name, float after = 0.5f)
-		{
-			Rect r = GameObject.Find(name).GetComponent<GUITexture>().GetScreenRect();
-			p.Tap(r.center.x, r.center.y, after);
-		}
 
 		/// <summary>Two fingers across 80% (or, short, 30%) of the screen in the gate's direction, or against it.</summary>
 		static void Swipe(Player p, bool right, float part = 0.8f, float after = 0.5f)
@@ -68,7 +49,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheRightSwipeRecordsAPlaybackAndTheShareSheetGetsTheClip()
 		{
-			var p = Open(12, true);
+			var p = OpenSlot(12, true);
 			TapTop(p, p.Blocks[0]);
 			Assert.Equal(2, p.Blocks.Count);
 			TapButton(p, "NatShareButton");
@@ -93,7 +74,7 @@ namespace Game.Tests
 		[Fact]
 		public void ATapAfterTheLastBlockShowsStopsTheRecordingAtOnce()
 		{
-			var p = Open(12, true);
+			var p = OpenSlot(12, true);
 			TapButton(p, "NatShareButton");
 			Swipe(p, true);
 			p.Wait(0.5f);
@@ -108,7 +89,7 @@ namespace Game.Tests
 		[Fact]
 		public void AWrongOrShortSwipeOrATapSharesNothing()
 		{
-			var p = Open(12, true);
+			var p = OpenSlot(12, true);
 			TapButton(p, "NatShareButton");
 			Assert.True(Gate.OpenedParentalControl);
 			Swipe(p, false);
@@ -129,7 +110,7 @@ namespace Game.Tests
 		[Fact]
 		public void WhileTheGateIsOpenPlaybackAndSaveAreBlockedAndTheirTapClosesIt()
 		{
-			var p = Open(12, true);
+			var p = OpenSlot(12, true);
 			TapButton(p, "NatShareButton");
 			TapButton(p, "Playback Mode", 2);
 			Assert.False(PlaybackOn);
@@ -143,7 +124,7 @@ namespace Game.Tests
 		[Fact]
 		public void WithoutTheUnlockNoTapOpensTheGate()
 		{
-			var p = Open(12, false);
+			var p = OpenSlot(12, false);
 			Assert.DoesNotContain("NatShareButton", p.Shown);
 			for (int y = 300; y <= 360; y += 20) p.Tap(993, y);
 			Assert.False(Gate.OpenedParentalControl);
@@ -153,7 +134,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheCaptureButtonSavesTheScreenAndFlashes()
 		{
-			var p = Open(12, false);
+			var p = OpenSlot(12, false);
 			Switch("CaptureButton", true);
 			p.Frame();
 			Rect r = GameObject.Find("CaptureButton").GetComponent<GUITexture>().GetScreenRect();
@@ -200,7 +181,7 @@ namespace Game.Tests
 		public void TheOlderSaveButtonSavesAndTheThumbnailFliesToTheLoadButton()
 		{
 			var shot = new Texture2D(8, 6);
-			var p = Open(12, false, () => PlayerPrefs.SetString("12 Grid Image", Convert.ToBase64String(shot.EncodeToPNG())));
+			var p = OpenSlot(12, false, () => PlayerPrefs.SetString("12 Grid Image", Convert.ToBase64String(shot.EncodeToPNG())));
 			TapTop(p, p.Blocks[0]);
 			OlderSaveButton(p);
 			var load = GameObject.Find("LoadButton").GetComponent<GUITexture>();
@@ -219,7 +200,7 @@ namespace Game.Tests
 		[Fact]
 		public void WithNoThumbnailStoredTheOlderSaveButtonStillUnlocks()
 		{
-			var p = Open(12, false);
+			var p = OpenSlot(12, false);
 			OlderSaveButton(p);
 			TapButton(p, "OldSaveButton", 2);
 			Assert.Equal(1, PlayerPrefs.GetInt("12 Cube Count"));
