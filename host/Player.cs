@@ -125,8 +125,6 @@ namespace Host
 		}
 
 		// ---- what a player sees ----
-		public static GameObject Find(string name) => GameObject.Find(name);
-
 		/// <summary>The blocks of the build (tag "Cube"), in creation order.</summary>
 		public List<GameObject> Blocks => GameObject.FindGameObjectsWithTag("Cube").ToList();
 

@@ -77,23 +77,20 @@ namespace Host
 		public View(Player p) { this.p = p; }
 		public void Reset() { level = gate = camera = null; blocks = new List<string>(); shown = new List<string>(); birds = new List<string>(); sounds = new List<string>(); }
 
+		/// <summary>Prints a list with its count when it changed.</summary>
+		static void List(string label, List<string> now, ref List<string> before)
+		{
+			if (now.SequenceEqual(before)) return;
+			before = now;
+			Console.WriteLine(label + ": " + now.Count);
+			foreach (var s in now) Console.WriteLine("  " + s);
+		}
+
 		public void Print()
 		{
 			if (p.Level != level) { level = p.Level; Console.WriteLine("level: " + level); }
-			var b = p.Blocks.Select(Player.Describe).ToList();
-			if (!b.SequenceEqual(blocks))
-			{
-				blocks = b;
-				Console.WriteLine("blocks: " + b.Count);
-				foreach (var s in b) Console.WriteLine("  " + s);
-			}
-			var bd = p.Birds.Select(Player.DescribeBird).ToList();
-			if (!bd.SequenceEqual(birds))
-			{
-				birds = bd;
-				Console.WriteLine("birds: " + bd.Count);
-				foreach (var s in bd) Console.WriteLine("  " + s);
-			}
+			List("blocks", p.Blocks.Select(Player.Describe).ToList(), ref blocks);
+			List("birds", p.Birds.Select(Player.DescribeBird).ToList(), ref birds);
 			var sn = p.Sounds;
 			if (!sn.SequenceEqual(sounds)) Console.WriteLine("sounds playing: " + (sn.Count == 0 ? "none" : string.Join(", ", sn)));
 			sounds = sn;

@@ -64,7 +64,6 @@ namespace UnityEngine
 			Application.loadedLevelName = level;
 			Application.loadedLevel++;
 			EndLoad();
-			foreach (var b in Objects.Where(g => g.activeInHierarchy).SelectMany(Behaviours).ToList()) Call(b, "OnLevelWasLoaded", new object[] { Application.loadedLevel });
 		}
 
 		internal static IEnumerable<MonoBehaviour> Behaviours(GameObject g) => g.components.OfType<MonoBehaviour>().Where(b => !b.destroyed);
