@@ -48,7 +48,7 @@ public class GenerateModelSet : MonoBehaviour
 		
 	}
 	 /// <summary>
-	 /// Copies older saves from slots 1 to 6 into slots 8 onward, adding the fields the newer
+	 /// Copies older saves from slots 1 to 6 into slots 9 onward, adding the fields the newer
 	 /// format expects. It must run before the sample models are written, because those overwrite
 	 /// slots 1 to 7 under the same key names.
 	 /// </summary>
@@ -61,9 +61,9 @@ public class GenerateModelSet : MonoBehaviour
 		float lh;
 		string texJson = null;
 		
-		// Starts at 7 and is raised before each write, so the first imported build lands in slot 8
-		// and slot 7 stays free for the last sample model.
-		currentSlot = 7;
+		// Starts at 8 and is raised before each write, so the first imported build lands in slot 9,
+		// after the sample models in slots 1 to 7 and the autosave slot 8.
+		currentSlot = 8;
 		
 		// Only six old slots are read; a build stored in an old slot 7 or higher is never
 		// imported.
@@ -75,7 +75,7 @@ public class GenerateModelSet : MonoBehaviour
 			cubeCount = PlayerPrefs.GetInt(keyForCubeCount);
 			
 			// Empty old slots are skipped without using a new slot number, so imported builds are
-			// packed with no gaps. For example, old slots 2 and 5 become slots 8 and 9.
+			// packed with no gaps. For example, old slots 2 and 5 become slots 9 and 10.
 			if ((cubeCount > 0)) {
 				currentSlot+= 1;
 				importSlotsNo+= 1;

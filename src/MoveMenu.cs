@@ -136,7 +136,6 @@ public class MoveMenu : MonoBehaviour
     }
     
     public void setupToMove(){    // Turns off all the menu's mouse events.
-        startPos = sl.transform.position.x;
         autoSave.GetComponent<BoxCollider>().enabled = false;
         for (int i = 0; i < sl.transform.childCount; i++){
             sl.transform.GetChild(i).GetComponent<BoxCollider>().enabled = false;
@@ -162,7 +161,8 @@ public class MoveMenu : MonoBehaviour
         }
         setupToMove1();
     }
-    public void setupToMove1(){    // Records the position of the mouse.
+    public void setupToMove1(){    // Records the position of the mouse and of the menu.
+        startPos = sl.transform.position.x;
         ex = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         ex.z = 0;
         // ex is moved every drag frame, while dex stays at the press point so diff measures the

@@ -479,6 +479,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 	public virtual void LoadCubePositions(){
 		lowestPoint = Vector3.zero;
 		flurryObj.resetCount();
+		soundMan.gearNo = soundMan.waterNo = soundMan.tigerNo = soundMan.propNo = soundMan.windmillNo = soundMan.birdNo = 0;
 		// Rotation is reset before rebuilding so that TransformPoint for the ground below works on
 		// an unrotated build.
 		build.transform.rotation = Quaternion.identity;

@@ -139,6 +139,7 @@ namespace Game.Tests
 			Assert.Contains("MenuButton", p.Shown);
 			Assert.DoesNotContain("SkipButton", p.Shown);
 			Assert.Equal(1, PlayerPrefs.GetInt("3TutorialNo"));
+			Assert.Empty(p.Sounds); // the tutorial's gear is gone with it
 		}
 
 		[Fact]

@@ -45,8 +45,9 @@ namespace Game.Tests
 				Assert.True(PlayerPrefsX.GetBool(i + "SlotSaved"));
 				Assert.Equal(File.ReadAllLines(Path.Combine(Resources.Folder, files[i - 1] + ".txt")).Length - 4, PlayerPrefs.GetInt(i + " Cube Count"));
 			}
-			Assert.Equal(2, PlayerPrefs.GetInt("8 Cube Count"));
-			Assert.True(PlayerPrefsX.GetBool("8legacy"));
+			Assert.Equal(2, PlayerPrefs.GetInt("9 Cube Count"));
+			Assert.True(PlayerPrefsX.GetBool("9legacy"));
+			Assert.False(PlayerPrefsX.GetBool("8legacy")); // slot 8 is the autosave's
 			Assert.Equal(10, PlayerPrefs.GetInt("UsedSlots"));
 			Assert.Equal(100, PlayerPrefs.GetInt("MaxSlots"));
 			Assert.Equal(1, PlayerPrefs.GetInt("SnapPageNum"));
@@ -79,6 +80,18 @@ namespace Game.Tests
 			Assert.Equal("8", Centred);
 			p.Tap(512, 31); // the page dot
 			Assert.Equal("1", Centred);
+		}
+
+		[Fact]
+		public void ADragStartedOnASlotMovesTheStripBackAndOpensNothing()
+		{
+			var p = Menu();
+			p.Drag(800, 384, 200, 384);
+			p.Drag(800, 384, 200, 384);
+			Assert.Equal("5", Centred);
+			p.Drag(300, 384, 900, 384);
+			Assert.Equal("Menu", p.Level);
+			Assert.Equal("3", Centred);
 		}
 
 		[Fact]
