@@ -31,6 +31,7 @@ namespace Host
 			Application.persistentDataPath = dataPath;
 			Engine.Reset();
 			ShareSheet.Shared.Clear();
+			AppStore.Said.Clear();
 			UnityEngine.Random.InitState(1);
 			Engine.LevelBuilder = Levels.Build;
 			var p = new Player(dataPath);

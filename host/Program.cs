@@ -14,7 +14,7 @@ namespace Host
 	///   pinch X Y FROM TO | hold X Y SECONDS | key NAME | wait SECONDS | show | quit
 	/// Screen coordinates are pixels from the bottom left of a 1024x768 screen. After each command it
 	/// prints what changed for the player: the level, the blocks, the camera, what is shown, the parental
-	/// gate, URLs, files, shares.
+	/// gate, URLs, files, shares, the store's answers.
 	/// </summary>
 	public static class Program
 	{
@@ -71,7 +71,7 @@ namespace Host
 		readonly Player p;
 		string level, camera;
 		List<string> blocks = new List<string>(), shown = new List<string>(), files = new List<string>(), birds = new List<string>(), sounds = new List<string>();
-		int urls, shares;
+		int urls, shares, said;
 		string gate;
 		static readonly Dictionary<string, string> GateWay = new() { ["0g"] = "down", ["1g"] = "left", ["2g"] = "right", ["3g"] = "up" };
 		public View(Player p) { this.p = p; }
@@ -110,6 +110,8 @@ namespace Host
 			urls = Application.OpenedUrls.Count;
 			foreach (var s in ShareSheet.Shared.Skip(shares)) Console.WriteLine("share sheet got: " + s);
 			shares = ShareSheet.Shared.Count;
+			foreach (var s in AppStore.Said.Skip(said)) Console.WriteLine("store: " + s);
+			said = AppStore.Said.Count;
 			var f = p.Files;
 			foreach (var n in f.Except(files)) Console.WriteLine("file written: " + n);
 			files = f;

@@ -48,7 +48,9 @@ namespace Host
 			var autosaveText = GuiButton("AutosaveText", null, 0.5f, 0.9f, 0.2f, 0.05f, 9);
 			autosaveText.SetActive(false);
 			save.GetComponent<SaveGameToSlot>().autosaveText = autosaveText;
-			Add<OnBuyPanelDisabler>(GuiButton("UnlockPanel", "unlock", 0.55f, 0.07f, 0.325f, 0.08f, 3));
+			var unlock = GuiButton("UnlockPanel", "unlock", 0.55f, 0.07f, 0.325f, 0.08f, 3);
+			Add<OnBuyPanelDisabler>(unlock);
+			Add<AppStore>(unlock); // the store's purchase window that the panel opens
 
 			// Older layout, switched off by ManagePlatform on tablets.
 			var capture = Button<TakeScreenshot>("CaptureButton", "CaptureScreenshot", 0.59f, 0.175f);

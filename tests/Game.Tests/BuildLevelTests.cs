@@ -186,13 +186,18 @@ namespace Game.Tests
 		{
 			Prefs(() => PlayerPrefsX.SetBool("12TutorialDone", true));
 			var p = Open(12);
-			TapButton(p, "UnlockPanel");
+			TapButton(p, "UnlockPanel", 0.1f);
 			var g = Global;
 			Assert.True(g.noMenuWindow && g.noSaveWindow && g.noHelpWindow && g.noWindow && g.sideTouched);
-			TapButton(p, "HelpButton");
+			TapButton(p, "HelpButton", 0.1f);
 			Assert.Null(GameObject.Find("Help Screen"));
-			TapButton(p, "MenuButton");
+			TapButton(p, "MenuButton", 0.1f);
 			Assert.Equal("Test", p.Level);
+			p.Wait(1); // the store's window closes, unpaid
+			Assert.Equal(new[] { "asked to buy", "answered unpaid" }, AppStore.Said);
+			TapButton(p, "MenuButton");
+			Assert.Equal("Menu", p.Level);
+			Assert.False(PlayerPrefsX.GetBool("IAP"));
 		}
 	}
 }
