@@ -9,8 +9,9 @@ namespace Game.Tests
 {
 	/// <summary>
 	/// Creatures, birds, object sounds and animated surfaces on level "Test". No icon places a
-	/// creature, so each test opens slot 9 saved with them, with the keys SaveAndLoadBuild.SaveGame
-	/// writes (type codes as it saves them), as a carousel tap opens a slot.
+	/// creature: the first test opens sample slot 7 from the start, the others slot 9 saved with
+	/// them, with the keys SaveAndLoadBuild.SaveGame writes (type codes as it saves them), as a
+	/// carousel tap opens a slot.
 	/// </summary>
 	public class CreatureTests : Run
 	{
@@ -43,6 +44,27 @@ namespace Game.Tests
 		/// <summary>Two taps within 0.2 s: a piece's face (glow, then delete) or a bird.</summary>
 		static void DoubleTap(Player p, Func<Vector3> world) { Tap(p, world(), 0); Tap(p, world(), 1); }
 
+
+		[Fact]
+		public void FromTheStartSampleSlot7HasItsCreaturesMovingAndItsObjectSoundsPlaying()
+		{
+			var p = Start();
+			p.Wait(4.5f);
+			p.Drag(800, 384, 200, 384); // two carousel drags bring slot 7 in at the right
+			p.Drag(800, 384, 200, 384);
+			p.Tap(964, 384);            // slot 7, then Skip its tutorial
+			p.Tap(100, 650, 1.5f);
+			string[] names = { "aDog", "aHuman", "aBoat" };
+			var start = names.Select(n => At(p, n)).ToArray();
+			var moved = new bool[3];
+			for (int s = 0; s < 40; s++)
+			{
+				p.Wait(0.25f);
+				for (int i = 0; i < 3; i++) moved[i] |= Vector3.Distance(At(p, names[i]), start[i]) > 0.5f;
+			}
+			Assert.Equal(new[] { true, true, true }, moved);
+			Assert.Superset(new HashSet<string> { "WaterSound", "WindmillSound", "PropellerSound" }, new HashSet<string>(p.Sounds));
+		}
 
 		[Fact]
 		public void SheepHumanAndBoatWalkFromBlockToBlockTheBoatOnlyOnWater()
