@@ -73,11 +73,11 @@ public class ColorUVMap : MonoBehaviour
 			this.mesh = meshFilter.mesh;
 			this.mesh2 = meshFilter.mesh;
 			this.mesh3 = meshFilter.mesh;
+			// Copies of the mesh's UV and colour arrays. Changing them has no effect until they
+			// are assigned back to the mesh.
+			this.uvs = this.mesh.uv;
+			this.meshC = this.mesh.colors;
 		}
-		// Copies of the mesh's UV and colour arrays. Changing them has no effect until they are
-		// assigned back to the mesh.
-		this.uvs = this.mesh.uv;
-		this.meshC = this.mesh.colors;
 		// A fresh piece starts with no pending face tap.
 		this.RemoveAllTouches();
 		// Uses the string overload, which goes through SetUVs and leaves the texture coordinates
@@ -418,7 +418,7 @@ public class ColorUVMap : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Maps a palette colour to its atlas cell, then shrinks the existing UVs into that cell.
+	/// Maps a palette colour to its atlas cell, then shrinks the mesh's own UVs into that cell.
 	/// Matching compares the ToString text of both colours, which Unity rounds to three decimals,
 	/// so a colour must match a table entry to that precision. A colour not in the table falls to
 	/// cell (0,0).
@@ -427,7 +427,10 @@ public class ColorUVMap : MonoBehaviour
 	{
 		Vector2 vector = new Vector2(0, 0);
 		this.mesh = ((MeshFilter) GetComponent(typeof(MeshFilter))).mesh;
-		this.uvs = this.mesh.uv;
+		// The mesh's UVs from before the first call are kept, so each call shrinks those afresh.
+		if (this.baseUVs == null)
+			this.baseUVs = this.mesh.uv;
+		this.uvs = (Vector2[]) this.baseUVs.Clone();
 		// Cells go left to right, eight per row, starting at the top row y=7. For entry k, x = k %
 		// 8 and y = 7 - k / 8. For example, entry 10 gives (2, 6) and entry 38 gives (6, 3).
 		if (vCol.ToString().Equals(this.allCols[0].ToString()))
@@ -745,8 +748,7 @@ public class ColorUVMap : MonoBehaviour
 			}
 		}
 		// Each cell is 1/8 of the texture. For example, for cell (2, 6), a UV of (0.5, 0.5)
-		// becomes (0.0625 + 0.25, 0.0625 + 0.75) = (0.3125, 0.8125). The input UVs are read back
-		// from the mesh, so the result depends on what the mesh already holds.
+		// becomes (0.0625 + 0.25, 0.0625 + 0.75) = (0.3125, 0.8125).
 		for (int i = 0; i < this.uvs.Length; i++)
 		{
 			this.uvs[i].x = this.uvs[i].x * 0.125f + vector.x * 0.125f;
@@ -805,13 +807,13 @@ public class ColorUVMap : MonoBehaviour
 	public virtual IEnumerator SideHitOnce(int side, UnityScript.Lang.Array vertPos, Vector3 faceNormal)
 	{
 		yield return new WaitForSeconds(0.3f);
-		// When only one piece is left, DeleteCube keeps it and shows delete glows instead. Here
-		// those glows are removed after a short pause and the piece accepts taps again.
+		// When only one plain piece is left, DeleteCube keeps it and shows delete glows instead.
+		// Here those glows are removed after a short pause and the piece accepts taps again.
 		if (this.cubeDeleted)
 		{
 			GameObject[] cubes;
 			cubes = GameObject.FindGameObjectsWithTag("Cube");
-			if (cubes.Length == 1)
+			if (cubes.Length - (this.flurryObj.dogNo + this.flurryObj.tigerNo + this.flurryObj.humanNo + this.flurryObj.boatNo) == 1)
 			{
 				this.cubeDeleted = false;
 				this.sideTouched = false;
@@ -1376,10 +1378,9 @@ public class ColorUVMap : MonoBehaviour
 					}
 					else
 					{
-						// A plain piece that would leave only animals is kept. The flag is reset
-						// so it can be tapped again.
+						// A plain piece that would leave only animals is kept. The flag stays set,
+						// so the pending SideHitOnce adds nothing and lets it be tapped again.
 						this.SetDeletedColor();
-						this.cubeDeleted = false;
 					}
 				}
 			}
@@ -1421,11 +1422,11 @@ public class ColorUVMap : MonoBehaviour
 
 	/// <summary>
 	/// Glides the build toward targetPos and snaps the last 0.05. The lerp factor is speed * t, and
-	/// t grows by the frame time, so with speed 5 the factor reaches 1 once t reaches 0.2 s.
-	/// Nothing shown resets t, so a later run continues from the value t has already reached.
+	/// t grows by the frame time from 0, so with speed 5 the factor reaches 1 once t reaches 0.2 s.
 	/// </summary>
 	public virtual IEnumerator Go()
 	{
+		this.t = 0;
 		while (Vector3.Distance(this.build.transform.position, this.targetPos) > 0.05f)
 		{
 			print("running");
@@ -2009,17 +2010,17 @@ public class ColorUVMap : MonoBehaviour
 					Vector3 tempRotation;
 					float tempy;
 					Vector3 tempRotationy;
-					// Uses a 270 turn on the right face, where HitFaceRight uses 90.
+					// Turned 90 as HitFaceRight turns the glow of the same face.
 					if (this.transform.localEulerAngles.x == 0 || this.transform.localEulerAngles.x == 180)
 					{
-						temp = add.transform.localEulerAngles.z + 270;
+						temp = add.transform.localEulerAngles.z + 90;
 						tempRotation = add.transform.localEulerAngles;
 						tempRotation.z = temp;
 						add.transform.localEulerAngles = tempRotation;
 					}
 					else
 					{
-						tempy = add.transform.localEulerAngles.y + 270;
+						tempy = add.transform.localEulerAngles.y + 90;
 						tempRotationy = add.transform.localEulerAngles;
 						tempRotationy.y = tempy;
 						add.transform.localEulerAngles = tempRotationy;
@@ -2165,6 +2166,7 @@ public class ColorUVMap : MonoBehaviour
 	private string color;
 	private Color colorVal;
 	private Vector2[] uvs;
+	private Vector2[] baseUVs;
 	private Color[] meshC;
 	private Mesh mesh3;
 	private Mesh mesh2;

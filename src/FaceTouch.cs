@@ -43,7 +43,8 @@ public class FaceTouch : MonoBehaviour {
 
 		// Cylinder, fChimney, Arch, Wedge and Quadspike get a cube helper with a MeshCollider
 		// placed over them, so the ray below can hit that cube's triangles. The helper is
-		// destroyed at the end of this method.
+		// destroyed right after; Destroy waits for the end of the frame, so the ray still hits it
+		// and no return below leaves it in the scene.
 		if (this.name == "Cylinder" || this.name == "fChimney") {
 			bCube = GameObject.CreatePrimitive(PrimitiveType.Cube);
 			(bCube.GetComponent(typeof(BoxCollider)) as BoxCollider).enabled = false;
@@ -74,9 +75,11 @@ public class FaceTouch : MonoBehaviour {
 			bCube.transform.localScale = new Vector3(1.01f, 0.51f, 1.01f);
 			bCube.AddComponent(typeof(MeshCollider));
 		}
+		if (bCube != null) {
+			Destroy(bCube);
+		}
 
-		// In tutorial mode the method returns here, before the flags are set. Any helper cube made
-		// above is not destroyed on this path.
+		// In tutorial mode the method returns here, before the flags are set.
 		if (global.tutorialOn)
 			return;
 
@@ -297,9 +300,6 @@ public class FaceTouch : MonoBehaviour {
 				map.HitFaceBottom(v, hit.normal);
 			}
 		} 
-		if (bCube != null) {
-			Destroy(bCube);
-		}
 	}
 
     public virtual void Main()

@@ -139,10 +139,8 @@ public class MoveFinger : MonoBehaviour {
 	/// TakeAction.
 	/// </summary>
 	public virtual void StopSequences(){
-		// Stopping by name only affects coroutines started with the string overload.
-		StopCoroutine("StartSequence");
-		StopCoroutine("MoveTo");
-		StopCoroutine("StartNextAction");
+		// StartSequence, MoveTo and StartNextAction all run on this hand, so this stops them all.
+		StopAllCoroutines();
 		
 		GameObject[] blocks = GameObject.FindGameObjectsWithTag ("Cube");
 		foreach (GameObject b in blocks) {
@@ -273,9 +271,7 @@ public class MoveFinger : MonoBehaviour {
 		
 		//pick given model
 		else if (index == 5) {
-			// Dividing by 1 leaves the speed at 2.8 times the base until the next division at
-			// index 20 brings it back.
-			moveSpeed/= 1;
+			moveSpeed/= 2.8f;
 			StartCoroutine(StartNextAction());
 			return;
 		}//switch done //move to first cube

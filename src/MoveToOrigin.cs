@@ -31,21 +31,20 @@ public class MoveToOrigin : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Stop comes first so a new countdown does not overlap a Go that is already running; the move
-	/// is skipped if a side was touched during the wait.
+	/// Stop comes first so a new countdown does not overlap a Go that is already running; t holds
+	/// the start of the newest countdown, which alone moves. The move is skipped if a side was
+	/// touched during the wait.
 	/// </summary>
 	public virtual IEnumerator StartTicking()
 	{
 		Stop();
-		t = 0;
-		while (t < 1)
+		float start = t = Time.time;
+		while (Time.time - start < 1)
 		{
-			t += Time.deltaTime;
 			yield return null;
 		}
-		if (!global.sideTouched)
+		if (t == start && !global.sideTouched)
 			Move();
-		t = 0;
 	}
 
 	public virtual void Move()

@@ -75,6 +75,7 @@ public class PlaybackMode : MonoBehaviour
 	public virtual void  HideCubes (){
 		
 		index = 0;
+		isStopUnHide = false;
 		// Collected before hiding, because FindGameObjectsWithTag returns only active objects.
 		// This array is the only way back to the hidden pieces.
 		cubes = GameObject.FindGameObjectsWithTag("Cube");
@@ -96,7 +97,7 @@ public class PlaybackMode : MonoBehaviour
 	}
 	
 	public virtual IEnumerator  StartRotation (){
-		yRotation = build.transform.rotation.y;
+		yRotation = build.transform.localEulerAngles.y;
 		
 		//rotate right/left randomly
 		int rotateDir = UnityEngine.Random.Range(-1, 1);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 
 [System.Serializable]
 public class RestartBuild : MonoBehaviour {
@@ -128,7 +129,7 @@ public class RestartBuild : MonoBehaviour {
 		{
 			string val = splitArr[1];
 			val = val.Substring(7);
-			float ypos = float.Parse(val);
+			float ypos = float.Parse(val, CultureInfo.InvariantCulture);
 			Vector3 pos = GameObject.FindGameObjectWithTag("Light").transform.position;
 			pos.y = ypos;
 			GameObject.FindGameObjectWithTag("Light").transform.position = pos;
@@ -136,12 +137,12 @@ public class RestartBuild : MonoBehaviour {
 		else if(i==2)
 		{
 			//Just set max cam size.
-			@global.maxCamSize = float.Parse(splitArr[2].Substring(5));
+			@global.maxCamSize = float.Parse(splitArr[2].Substring(5), CultureInfo.InvariantCulture);
 			global.SetMaxCamSize();
 		}
 		else if(i==3)
 		{
-			((Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera))).orthographicSize = float.Parse(splitArr[1].Substring(5));
+			((Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera))).orthographicSize = float.Parse(splitArr[1].Substring(5), CultureInfo.InvariantCulture);
 			bg.Zoom(((Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera))).orthographicSize);
 		}
 		else if(i==4)
@@ -166,9 +167,9 @@ public class RestartBuild : MonoBehaviour {
 				//turn off shadow cast
 				blk.transform.Find("Shadow").gameObject.SetActive(false);
 				
-				((ColorUVMap)(blk.GetComponent(typeof(ColorUVMap)))).SetColor(new Vector2(float.Parse(splitArr[4]), float.Parse(splitArr[5])));
-				blk.transform.localPosition = new Vector3(float.Parse(splitArr[1]), float.Parse(splitArr[2]), float.Parse(splitArr[3]));
-				blk.transform.localEulerAngles = new Vector3(float.Parse(splitArr[8]), float.Parse(splitArr[9]), float.Parse(splitArr[10]));
+				((ColorUVMap)(blk.GetComponent(typeof(ColorUVMap)))).SetColor(new Vector2(float.Parse(splitArr[4], CultureInfo.InvariantCulture), float.Parse(splitArr[5], CultureInfo.InvariantCulture)));
+				blk.transform.localPosition = new Vector3(float.Parse(splitArr[1], CultureInfo.InvariantCulture), float.Parse(splitArr[2], CultureInfo.InvariantCulture), float.Parse(splitArr[3], CultureInfo.InvariantCulture));
+				blk.transform.localEulerAngles = new Vector3(float.Parse(splitArr[8], CultureInfo.InvariantCulture), float.Parse(splitArr[9], CultureInfo.InvariantCulture), float.Parse(splitArr[10], CultureInfo.InvariantCulture));
 				
 			}
 			if(splitArr[0] == "Cube")
@@ -185,17 +186,17 @@ public class RestartBuild : MonoBehaviour {
 				//turn off shadow cast
 				blk.transform.Find("Shadow").gameObject.SetActive(false);
 				
-				((ColorUVMap)(blk.GetComponent(typeof(ColorUVMap)))).SetColor(new Vector2(float.Parse(splitArr[4]), float.Parse(splitArr[5])));
+				((ColorUVMap)(blk.GetComponent(typeof(ColorUVMap)))).SetColor(new Vector2(float.Parse(splitArr[4], CultureInfo.InvariantCulture), float.Parse(splitArr[5], CultureInfo.InvariantCulture)));
 				((SwitchPatterns)(blk.GetComponent(typeof(SwitchPatterns)))).setIndex(int.Parse(splitArr[7]));
 				((SwitchPatterns)(blk.GetComponent(typeof(SwitchPatterns)))).switchTex();
 				
-				blk.transform.localPosition = new Vector3(float.Parse(splitArr[1]), float.Parse(splitArr[2]), float.Parse(splitArr[3]));
-				blk.transform.localEulerAngles = new Vector3(float.Parse(splitArr[8]), float.Parse(splitArr[9]), float.Parse(splitArr[10]));
+				blk.transform.localPosition = new Vector3(float.Parse(splitArr[1], CultureInfo.InvariantCulture), float.Parse(splitArr[2], CultureInfo.InvariantCulture), float.Parse(splitArr[3], CultureInfo.InvariantCulture));
+				blk.transform.localEulerAngles = new Vector3(float.Parse(splitArr[8], CultureInfo.InvariantCulture), float.Parse(splitArr[9], CultureInfo.InvariantCulture), float.Parse(splitArr[10], CultureInfo.InvariantCulture));
 			}
 			// Runs for every line after the header, whatever its type, so field 2 must always
 			// parse as a float.
-			if(float.Parse(splitArr[2])<maxDisplace.y)
-				maxDisplace.y=float.Parse(splitArr[2]);
+			if(float.Parse(splitArr[2], CultureInfo.InvariantCulture)<maxDisplace.y)
+				maxDisplace.y=float.Parse(splitArr[2], CultureInfo.InvariantCulture);
 		}
 		line = reader.ReadLine();
 	}

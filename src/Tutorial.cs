@@ -18,7 +18,7 @@ public class Tutorial : MonoBehaviour
 		fingerObject = (GameObject)Instantiate(finger, new Vector3(0.26f, 5.23f, 0.76f),  finger.transform.rotation);
 
 		//start sequence
-		StartCoroutine(((MoveFinger)fingerObject.GetComponent(typeof(MoveFinger))).StartSequence());
+		((MoveFinger)fingerObject.GetComponent(typeof(MoveFinger))).StartCoroutine("StartSequence");
 		
 	}
 

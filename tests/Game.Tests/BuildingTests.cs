@@ -149,6 +149,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheLastPlainBlockUnderASheepIsKeptAndGrowsNothing()
+		{
+			var p = Open(4, false, (Cube, Vector3.zero), (19, Vector3.up));
+			var cube = p.Blocks[0];
+			DoubleTap(p, cube, Vector3.left);
+			Assert.Equal(2, p.Blocks.Count);
+			Assert.Empty(GameObject.FindGameObjectsWithTag("Glow"));
+			TapFace(p, cube, Vector3.left);
+			Assert.Equal(3, p.Blocks.Count);
+		}
+
+		[Fact]
 		public void EachShapeIconSelectsItsShapeAndOnlyItIsHighlighted()
 		{
 			// Bases 2 apart, tapped from the back so no new piece hides the next face.

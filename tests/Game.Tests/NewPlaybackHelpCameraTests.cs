@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -44,6 +45,7 @@ namespace Game.Tests
 			Assert.False(ConfirmShown(p));
 			Assert.Equal(Sample3, Blocks(p));
 			p.Tap(RightX, NewY, 1);
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // a device with a decimal comma reads model1 alike
 			p.Tap(389, 323, 0.2f); // Confirm
 			Assert.False(ConfirmShown(p));
 			float Spread() => p.Blocks.Max(b => Vector3.Distance(b.transform.position, new Vector3(0, 0, 0)));
@@ -58,6 +60,7 @@ namespace Game.Tests
 			Assert.Equal(3, GameObject.Find("GlobalVariables").GetComponent<diagnostics>().cubeNo);
 			p.Tap(RightX, NewY, 1);
 			Assert.True(ConfirmShown(p)); // the locks are cleared
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		}
 
 		[Fact]
@@ -81,8 +84,10 @@ namespace Game.Tests
 		public void PlaybackHidesTheBlocksShowsThemOneByOneWhileTheBuildTurnsAndATapEndsIt()
 		{
 			var p = Slot3();
+			p.Drag(150, 600, 406, 600); // a quarter turn first: playback turns on from there
 			p.Tap(RightX, PlayY, 0.1f);
 			Assert.Empty(p.Blocks);
+			Assert.InRange(Build.eulerAngles.y, 250, 290);
 			var counts = new System.Collections.Generic.List<int>();
 			float turn = Build.eulerAngles.y;
 			for (int i = 0; i < 12; i++) { p.Wait(0.1f); counts.Add(p.Blocks.Count); }
