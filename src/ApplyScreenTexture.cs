@@ -44,6 +44,8 @@ public class ApplyScreenTexture : MonoBehaviour {
 			texture.Apply ();
 
 			SaveTextureToString(texture);
+			// Only its PNG is kept, so the capture is released.
+			Destroy(texture);
 
 			grab = false;
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Boo.Lang.Runtime;
@@ -119,9 +120,9 @@ public class GenerateModelSet : MonoBehaviour
 					
 					rotList.Add(Vector3.zero);
 					// Converts a colour name into the palette coordinate the newer format stores.
-					// An unknown name adds nothing, which leaves colorList shorter than the
-					// position array.
-					var match1_switchStatement = colorNames[j];
+					// A missing or unknown name gets red, as an empty slot starts with, so colorList
+					// stays as long as the position array.
+					var match1_switchStatement = j < colorNames.Length ? colorNames[j] : null;
 					switch (match1_switchStatement) {
 						case "Orange":
 						colorList.Add(new Vector2(0.207f, 0.77f));
@@ -130,6 +131,7 @@ public class GenerateModelSet : MonoBehaviour
 						colorList.Add(new Vector2(0.548f, 0.77f));
 						break;
 						case "Red":
+						default:
 						colorList.Add(new Vector2(0.09f, 0.77f));
 						break;
 						case "Green":
@@ -265,15 +267,14 @@ public class GenerateModelSet : MonoBehaviour
 					// removed by Substring with the offset shown.
 					if (skipcount==1){
 						
-						// float.Parse uses the current culture, so a device whose decimal
-						// separator is a comma can fail to parse these files.
-						lightheight = (float.Parse(strArray[1].Substring(7)));
+						// The files write numbers with a dot, read the same in every culture.
+						lightheight = (float.Parse(strArray[1].Substring(7), CultureInfo.InvariantCulture));
 						
 					}else if(skipcount==2){
-						maxcamsize = (float.Parse(strArray[2].Substring(5)));
+						maxcamsize = (float.Parse(strArray[2].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 3){
-						camsize = (float.Parse(strArray[1].Substring(5)));
+						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
 						skipcount2 = (int.Parse(strArray[1].Substring(7)));
@@ -282,13 +283,13 @@ public class GenerateModelSet : MonoBehaviour
 						// ignored; fields 1 to 17 give position, colour, type, pattern, rotation,
 						// high point, low point and the stairs flag. A short or malformed line
 						// throws and stops the rest of the generation.
-						posList.Add(new Vector3(float.Parse(strArray[1]), float.Parse(strArray[2]), float.Parse(strArray[3])));
-						colorList.Add(new Vector2(float.Parse(strArray[4]), float.Parse(strArray[5])));
+						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
+						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
 						typeList.Add(int.Parse(strArray[6]));
 						patternIndexList.Add(int.Parse(strArray[7]));
-						rotList.Add(new Vector3(float.Parse(strArray[8]), float.Parse(strArray[9]), float.Parse(strArray[10])));
-						highList.Add(new Vector3(float.Parse(strArray[11]), float.Parse(strArray[12]), float.Parse(strArray[13])));
-						lowList.Add(new Vector3(float.Parse(strArray[14]), float.Parse(strArray[15]), float.Parse(strArray[16])));
+						rotList.Add(new Vector3(float.Parse(strArray[8], CultureInfo.InvariantCulture), float.Parse(strArray[9], CultureInfo.InvariantCulture), float.Parse(strArray[10], CultureInfo.InvariantCulture)));
+						highList.Add(new Vector3(float.Parse(strArray[11], CultureInfo.InvariantCulture), float.Parse(strArray[12], CultureInfo.InvariantCulture), float.Parse(strArray[13], CultureInfo.InvariantCulture)));
+						lowList.Add(new Vector3(float.Parse(strArray[14], CultureInfo.InvariantCulture), float.Parse(strArray[15], CultureInfo.InvariantCulture), float.Parse(strArray[16], CultureInfo.InvariantCulture)));
 						onStairsList.Add(int.Parse(strArray[17]));
 					}
 					
@@ -310,24 +311,24 @@ public class GenerateModelSet : MonoBehaviour
 					skipcount+= 1;
 					if (skipcount==1){
 						
-						lightheight = (float.Parse(strArray[1].Substring(7)));
+						lightheight = (float.Parse(strArray[1].Substring(7), CultureInfo.InvariantCulture));
 						
 					}else if(skipcount==2){
-						maxcamsize = (float.Parse(strArray[2].Substring(5)));
+						maxcamsize = (float.Parse(strArray[2].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 3){
-						camsize = (float.Parse(strArray[1].Substring(5)));
+						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
 						skipcount2 = (int.Parse(strArray[1].Substring(7)));
 					}else{
-						posList.Add(new Vector3(float.Parse(strArray[1]), float.Parse(strArray[2]), float.Parse(strArray[3])));
-						colorList.Add(new Vector2(float.Parse(strArray[4]), float.Parse(strArray[5])));
+						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
+						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
 						typeList.Add(int.Parse(strArray[6]));
 						patternIndexList.Add(int.Parse(strArray[7]));
-						rotList.Add(new Vector3(float.Parse(strArray[8]), float.Parse(strArray[9]), float.Parse(strArray[10])));
-						highList.Add(new Vector3(float.Parse(strArray[11]), float.Parse(strArray[12]), float.Parse(strArray[13])));
-						lowList.Add(new Vector3(float.Parse(strArray[14]), float.Parse(strArray[15]), float.Parse(strArray[16])));
+						rotList.Add(new Vector3(float.Parse(strArray[8], CultureInfo.InvariantCulture), float.Parse(strArray[9], CultureInfo.InvariantCulture), float.Parse(strArray[10], CultureInfo.InvariantCulture)));
+						highList.Add(new Vector3(float.Parse(strArray[11], CultureInfo.InvariantCulture), float.Parse(strArray[12], CultureInfo.InvariantCulture), float.Parse(strArray[13], CultureInfo.InvariantCulture)));
+						lowList.Add(new Vector3(float.Parse(strArray[14], CultureInfo.InvariantCulture), float.Parse(strArray[15], CultureInfo.InvariantCulture), float.Parse(strArray[16], CultureInfo.InvariantCulture)));
 						onStairsList.Add(int.Parse(strArray[17]));
 					}
 					
@@ -350,24 +351,24 @@ public class GenerateModelSet : MonoBehaviour
 					skipcount+= 1;
 					if (skipcount==1){
 						
-						lightheight = (float.Parse(strArray[1].Substring(7)));
+						lightheight = (float.Parse(strArray[1].Substring(7), CultureInfo.InvariantCulture));
 						
 					}else if(skipcount==2){
-						maxcamsize = (float.Parse(strArray[2].Substring(5)));
+						maxcamsize = (float.Parse(strArray[2].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 3){
-						camsize = (float.Parse(strArray[1].Substring(5)));
+						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
 						skipcount2 = (int.Parse(strArray[1].Substring(7)));
 					}else{
-						posList.Add(new Vector3(float.Parse(strArray[1]), float.Parse(strArray[2]), float.Parse(strArray[3])));
-						colorList.Add(new Vector2(float.Parse(strArray[4]), float.Parse(strArray[5])));
+						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
+						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
 						typeList.Add(int.Parse(strArray[6]));
 						patternIndexList.Add(int.Parse(strArray[7]));
-						rotList.Add(new Vector3(float.Parse(strArray[8]), float.Parse(strArray[9]), float.Parse(strArray[10])));
-						highList.Add(new Vector3(float.Parse(strArray[11]), float.Parse(strArray[12]), float.Parse(strArray[13])));
-						lowList.Add(new Vector3(float.Parse(strArray[14]), float.Parse(strArray[15]), float.Parse(strArray[16])));
+						rotList.Add(new Vector3(float.Parse(strArray[8], CultureInfo.InvariantCulture), float.Parse(strArray[9], CultureInfo.InvariantCulture), float.Parse(strArray[10], CultureInfo.InvariantCulture)));
+						highList.Add(new Vector3(float.Parse(strArray[11], CultureInfo.InvariantCulture), float.Parse(strArray[12], CultureInfo.InvariantCulture), float.Parse(strArray[13], CultureInfo.InvariantCulture)));
+						lowList.Add(new Vector3(float.Parse(strArray[14], CultureInfo.InvariantCulture), float.Parse(strArray[15], CultureInfo.InvariantCulture), float.Parse(strArray[16], CultureInfo.InvariantCulture)));
 						onStairsList.Add(int.Parse(strArray[17]));
 					}
 					
@@ -390,24 +391,24 @@ public class GenerateModelSet : MonoBehaviour
 					skipcount+= 1;
 					if (skipcount==1){
 						
-						lightheight = (float.Parse(strArray[1].Substring(7)));
+						lightheight = (float.Parse(strArray[1].Substring(7), CultureInfo.InvariantCulture));
 						
 					}else if(skipcount==2){
-						maxcamsize = (float.Parse(strArray[2].Substring(5)));
+						maxcamsize = (float.Parse(strArray[2].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 3){
-						camsize = (float.Parse(strArray[1].Substring(5)));
+						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
 						skipcount2 = (int.Parse(strArray[1].Substring(7)));
 					}else{
-						posList.Add(new Vector3(float.Parse(strArray[1]), float.Parse(strArray[2]), float.Parse(strArray[3])));
-						colorList.Add(new Vector2(float.Parse(strArray[4]), float.Parse(strArray[5])));
+						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
+						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
 						typeList.Add(int.Parse(strArray[6]));
 						patternIndexList.Add(int.Parse(strArray[7]));
-						rotList.Add(new Vector3(float.Parse(strArray[8]), float.Parse(strArray[9]), float.Parse(strArray[10])));
-						highList.Add(new Vector3(float.Parse(strArray[11]), float.Parse(strArray[12]), float.Parse(strArray[13])));
-						lowList.Add(new Vector3(float.Parse(strArray[14]), float.Parse(strArray[15]), float.Parse(strArray[16])));
+						rotList.Add(new Vector3(float.Parse(strArray[8], CultureInfo.InvariantCulture), float.Parse(strArray[9], CultureInfo.InvariantCulture), float.Parse(strArray[10], CultureInfo.InvariantCulture)));
+						highList.Add(new Vector3(float.Parse(strArray[11], CultureInfo.InvariantCulture), float.Parse(strArray[12], CultureInfo.InvariantCulture), float.Parse(strArray[13], CultureInfo.InvariantCulture)));
+						lowList.Add(new Vector3(float.Parse(strArray[14], CultureInfo.InvariantCulture), float.Parse(strArray[15], CultureInfo.InvariantCulture), float.Parse(strArray[16], CultureInfo.InvariantCulture)));
 						onStairsList.Add(int.Parse(strArray[17]));
 					}
 					
@@ -430,24 +431,24 @@ public class GenerateModelSet : MonoBehaviour
 					skipcount+= 1;
 					if (skipcount==1){
 						
-						lightheight = (float.Parse(strArray[1].Substring(7)));
+						lightheight = (float.Parse(strArray[1].Substring(7), CultureInfo.InvariantCulture));
 						
 					}else if(skipcount==2){
-						maxcamsize = (float.Parse(strArray[2].Substring(5)));
+						maxcamsize = (float.Parse(strArray[2].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 3){
-						camsize = (float.Parse(strArray[1].Substring(5)));
+						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
 						skipcount2 = (int.Parse(strArray[1].Substring(7)));
 					}else{
-						posList.Add(new Vector3(float.Parse(strArray[1]), float.Parse(strArray[2]), float.Parse(strArray[3])));
-						colorList.Add(new Vector2(float.Parse(strArray[4]), float.Parse(strArray[5])));
+						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
+						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
 						typeList.Add(int.Parse(strArray[6]));
 						patternIndexList.Add(int.Parse(strArray[7]));
-						rotList.Add(new Vector3(float.Parse(strArray[8]), float.Parse(strArray[9]), float.Parse(strArray[10])));
-						highList.Add(new Vector3(float.Parse(strArray[11]), float.Parse(strArray[12]), float.Parse(strArray[13])));
-						lowList.Add(new Vector3(float.Parse(strArray[14]), float.Parse(strArray[15]), float.Parse(strArray[16])));
+						rotList.Add(new Vector3(float.Parse(strArray[8], CultureInfo.InvariantCulture), float.Parse(strArray[9], CultureInfo.InvariantCulture), float.Parse(strArray[10], CultureInfo.InvariantCulture)));
+						highList.Add(new Vector3(float.Parse(strArray[11], CultureInfo.InvariantCulture), float.Parse(strArray[12], CultureInfo.InvariantCulture), float.Parse(strArray[13], CultureInfo.InvariantCulture)));
+						lowList.Add(new Vector3(float.Parse(strArray[14], CultureInfo.InvariantCulture), float.Parse(strArray[15], CultureInfo.InvariantCulture), float.Parse(strArray[16], CultureInfo.InvariantCulture)));
 						onStairsList.Add(int.Parse(strArray[17]));
 					}
 					
@@ -470,24 +471,24 @@ public class GenerateModelSet : MonoBehaviour
 					skipcount+= 1;
 					if (skipcount==1){
 						
-						lightheight = (float.Parse(strArray[1].Substring(7)));
+						lightheight = (float.Parse(strArray[1].Substring(7), CultureInfo.InvariantCulture));
 						
 					}else if(skipcount==2){
-						maxcamsize = (float.Parse(strArray[2].Substring(5)));
+						maxcamsize = (float.Parse(strArray[2].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 3){
-						camsize = (float.Parse(strArray[1].Substring(5)));
+						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
 						skipcount2 = (int.Parse(strArray[1].Substring(7)));
 					}else{
-						posList.Add(new Vector3(float.Parse(strArray[1]), float.Parse(strArray[2]), float.Parse(strArray[3])));
-						colorList.Add(new Vector2(float.Parse(strArray[4]), float.Parse(strArray[5])));
+						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
+						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
 						typeList.Add(int.Parse(strArray[6]));
 						patternIndexList.Add(int.Parse(strArray[7]));
-						rotList.Add(new Vector3(float.Parse(strArray[8]), float.Parse(strArray[9]), float.Parse(strArray[10])));
-						highList.Add(new Vector3(float.Parse(strArray[11]), float.Parse(strArray[12]), float.Parse(strArray[13])));
-						lowList.Add(new Vector3(float.Parse(strArray[14]), float.Parse(strArray[15]), float.Parse(strArray[16])));
+						rotList.Add(new Vector3(float.Parse(strArray[8], CultureInfo.InvariantCulture), float.Parse(strArray[9], CultureInfo.InvariantCulture), float.Parse(strArray[10], CultureInfo.InvariantCulture)));
+						highList.Add(new Vector3(float.Parse(strArray[11], CultureInfo.InvariantCulture), float.Parse(strArray[12], CultureInfo.InvariantCulture), float.Parse(strArray[13], CultureInfo.InvariantCulture)));
+						lowList.Add(new Vector3(float.Parse(strArray[14], CultureInfo.InvariantCulture), float.Parse(strArray[15], CultureInfo.InvariantCulture), float.Parse(strArray[16], CultureInfo.InvariantCulture)));
 						onStairsList.Add(int.Parse(strArray[17]));
 					}
 					
@@ -510,24 +511,24 @@ public class GenerateModelSet : MonoBehaviour
 					skipcount+= 1;
 					if (skipcount==1){
 						
-						lightheight = (float.Parse(strArray[1].Substring(7)));
+						lightheight = (float.Parse(strArray[1].Substring(7), CultureInfo.InvariantCulture));
 						
 					}else if(skipcount==2){
-						maxcamsize = (float.Parse(strArray[2].Substring(5)));
+						maxcamsize = (float.Parse(strArray[2].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 3){
-						camsize = (float.Parse(strArray[1].Substring(5)));
+						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
 						skipcount2 = (int.Parse(strArray[1].Substring(7)));
 					}else{
-						posList.Add(new Vector3(float.Parse(strArray[1]), float.Parse(strArray[2]), float.Parse(strArray[3])));
-						colorList.Add(new Vector2(float.Parse(strArray[4]), float.Parse(strArray[5])));
+						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
+						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
 						typeList.Add(int.Parse(strArray[6]));
 						patternIndexList.Add(int.Parse(strArray[7]));
-						rotList.Add(new Vector3(float.Parse(strArray[8]), float.Parse(strArray[9]), float.Parse(strArray[10])));
-						highList.Add(new Vector3(float.Parse(strArray[11]), float.Parse(strArray[12]), float.Parse(strArray[13])));
-						lowList.Add(new Vector3(float.Parse(strArray[14]), float.Parse(strArray[15]), float.Parse(strArray[16])));
+						rotList.Add(new Vector3(float.Parse(strArray[8], CultureInfo.InvariantCulture), float.Parse(strArray[9], CultureInfo.InvariantCulture), float.Parse(strArray[10], CultureInfo.InvariantCulture)));
+						highList.Add(new Vector3(float.Parse(strArray[11], CultureInfo.InvariantCulture), float.Parse(strArray[12], CultureInfo.InvariantCulture), float.Parse(strArray[13], CultureInfo.InvariantCulture)));
+						lowList.Add(new Vector3(float.Parse(strArray[14], CultureInfo.InvariantCulture), float.Parse(strArray[15], CultureInfo.InvariantCulture), float.Parse(strArray[16], CultureInfo.InvariantCulture)));
 						onStairsList.Add(int.Parse(strArray[17]));
 					}
 					

@@ -54,13 +54,13 @@ public class GridBuildSelect : MonoBehaviour {
 	}
 	/// <summary>
 	/// The loading icon is shown first, and the one-second wait lets it appear before the load
-	/// starts; every slot is disabled so no second touch starts another load during the grid's
-	/// exit.
+	/// starts; every slot is disabled at once so no second touch starts another load during the
+	/// wait or the grid's exit.
 	/// </summary>
 	public virtual IEnumerator OnTouch () {
 		((RotatableGuiItem)loadIcon.GetComponent (typeof(RotatableGuiItem))).enabled = true;
-		yield return new WaitForSeconds (1);
 		DisableAllGridButtons ();
+		yield return new WaitForSeconds (1);
 		saveManager.LoadSlot (slot);
 		((MoveGrid)grid.GetComponent (typeof(MoveGrid))).MoveOutOfView ();
 		yield break;

@@ -642,6 +642,7 @@ public class ManageUiMenu : MonoBehaviour {
 					yield return ASwww;
 
 					ASwww.LoadImageIntoTexture(autosavetex);
+					ASwww.Dispose();
 					ASspr = Sprite.Create(autosavetex,new Rect(0,0,autosavetex.width, autosavetex.height),new Vector2(0.5f,0.5f));
 
 
@@ -690,6 +691,7 @@ public class ManageUiMenu : MonoBehaviour {
 					yield return ASwww;
 
 					ASwww.LoadImageIntoTexture(autosavetex);
+					ASwww.Dispose();
 					ASspr = Sprite.Create(autosavetex,new Rect(0,0,autosavetex.width, autosavetex.height),new Vector2(0.5f,0.5f));
 
 
@@ -805,6 +807,7 @@ public class ManageUiMenu : MonoBehaviour {
 						yield return www;
 						
 						www.LoadImageIntoTexture(tex);
+						www.Dispose();
 					}
 					texs.FillElement(tex,int.Parse(sl.transform.GetChild(i).name)-8);
 				}

@@ -36,9 +36,10 @@ public class MoveGrid : MonoBehaviour {
 	public virtual IEnumerator Move(){
 		loadIcon.GetComponent<RotatableGuiItem>().enabled = false;
 		while (Vector3.Distance(transform.position,targetPos) > 0.05f) {			
-			// Moves at a constant speed and snaps once within 0.05; starting Move again without
-			// stopping the old one runs both at once.
-			transform.position = transform.position + (targetPos - transform.position).normalized * speed * Time.deltaTime;
+			// Moves at a constant speed without passing the target and snaps once within 0.05;
+			// starting Move again without stopping the old one runs both at once, toward the same
+			// target.
+			transform.position = Vector3.MoveTowards(transform.position, targetPos, speed * Time.deltaTime);
 			yield return null;
 		}
 		

@@ -69,8 +69,8 @@ public class MoveMenu : MonoBehaviour
             numPage = PlayerPrefs.GetInt("MaxPageNum");
         }
 
-        // snapList is never cleared, so each run while isCalc is set appends another set of points
-        // after the old ones.
+        // Each run starts the points afresh.
+        snapList.Clear();
         for (int i = 0; i < PlayerPrefs.GetInt("UsedSlots"); i++){
             if (i == 0){
                 snapList.Add(sl.transform.position.x);
@@ -139,10 +139,9 @@ public class MoveMenu : MonoBehaviour
         autoSave.GetComponent<BoxCollider>().enabled = false;
         for (int i = 0; i < sl.transform.childCount; i++){
             sl.transform.GetChild(i).GetComponent<BoxCollider>().enabled = false;
-            // Only children named above 7 get their sortingOrder 3 sub-colliders turned off, while
-            // snapper turns them back on for names above 4; every child name must parse as an
-            // integer.
-            if (int.Parse(sl.transform.GetChild(i).name) > 7){
+            // Children named above 4 get their sortingOrder 3 sub-colliders turned off, as snapper
+            // turns them back on; every child name must parse as an integer.
+            if (int.Parse(sl.transform.GetChild(i).name) > 4){
                 for (int j = 0; j < sl.transform.GetChild(i).transform.childCount; j++){
                     if (sl.transform.GetChild(i).GetChild(j).GetComponent<SpriteRenderer>().sortingOrder == 3){
                         sl.transform.GetChild(i).GetChild(j).GetComponent<BoxCollider>().enabled = false;
@@ -181,9 +180,10 @@ public class MoveMenu : MonoBehaviour
             temp.x = topRight.x;
         }float off = temp.x - ex.x;
         float diff = temp.x - dex.x;
-        // Moves only when the drag changed and the new position stays within 0.5 beyond the first
-        // and last snap points; snapList must not be empty.
-        if (off != oldOff && startPos + off < snapList[0] + 0.5f && startPos + off > snapList[snapList.Count -1] - 0.5f){
+        // Moves only when the drag changed and the whole drag stays within 0.5 beyond the first and
+        // last snap points, and stops beyond them; snapList must not be empty.
+        bool inside = startPos + diff < snapList[0] + 0.5f && startPos + diff > snapList[snapList.Count -1] - 0.5f;
+        if (off != oldOff && inside){
             // Drags within 1 unit of the page held at press leave the strip still.
             if (Mathf.Abs(startPos + diff - snapList[snapPage]) > 1){
                 startTime = Time.time;
@@ -193,6 +193,9 @@ public class MoveMenu : MonoBehaviour
                 target = 0;
                 isMover = false;
             }
+        } else if (!inside){
+            target = 0;
+            isMover = false;
         }
         oldOff = off;
         ex.x = temp.x;

@@ -142,6 +142,10 @@ public class SaveAndLoadBuild : MonoBehaviour
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
 		foreach(GameObject uaa in cubes)
 			Destroy(uaa);
+		// Birds are removed too; LoadCubePositions makes the slot's own.
+		GameObject[] birds = GameObject.FindGameObjectsWithTag("animObj");
+		foreach(GameObject uaa in birds)
+			Destroy(uaa);
 		StartCoroutine(LoadGame(0));
 	}
 

@@ -37,9 +37,10 @@ public class TextureDB : MonoBehaviour
 
 	public void Update(){
 
-		// Escape does nothing while either flag is set; in scene "Test" it stores the picker
-		// position and autosaves before going to "menu".
-		if(!isNoExit && !isNoExitSave && Input.GetKey(KeyCode.Escape)){
+		// A press of Escape counts once, however long it is held, and does nothing while either
+		// flag is set; in scene "Test" it stores the picker position and autosaves before going
+		// to "menu".
+		if(!isNoExit && !isNoExitSave && Input.GetKeyDown(KeyCode.Escape)){
 			if(Application.loadedLevelName == "Test"){
 				((BlockType)GameObject.Find("Blks").GetComponent(typeof(BlockType))).pickerLoc.x = GameObject.FindGameObjectWithTag("picker").transform.position.x;
 				((BlockType)GameObject.Find("Blks").GetComponent(typeof(BlockType))).pickerLoc.y = GameObject.FindGameObjectWithTag("picker").transform.position.y;
@@ -57,6 +58,8 @@ public class TextureDB : MonoBehaviour
 	}
 	public void FillElement(Texture2D tex, int i) {
 		while(TexList.Count < i + 1) TexList.Add(new Texture2D(Screen.width/3, Screen.height/3, TextureFormat.RGB24, false));	
+		// The placeholder or earlier texture is destroyed before it is replaced, as in OverwriteElement.
+		DestroyObject(TexList[i]);
 		TexList[i]  = tex;
 	}
 

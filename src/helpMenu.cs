@@ -94,8 +94,7 @@ public class helpMenuManager : MonoBehaviour {
 		((BoxCollider)GetComponent (typeof(BoxCollider))).size = _tempSizeX;
 		float _tempY;
 		Vector3 _tempSizeY;
-		// The new height is derived from size.x, not size.y.
-		_tempY = ((BoxCollider)GetComponent (typeof(BoxCollider))).size.x * scaler.y;
+		_tempY = ((BoxCollider)GetComponent (typeof(BoxCollider))).size.y * scaler.y;
 		_tempSizeY = ((BoxCollider)GetComponent (typeof(BoxCollider))).size;
 		_tempSizeY.y = _tempY;
 		((BoxCollider)GetComponent (typeof(BoxCollider))).size = _tempSizeY;

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Host;
@@ -31,9 +32,9 @@ namespace Game.Tests
 		public void FirstRunWritesTheSampleSlotsAndImportsOldSaves()
 		{
 			Application.persistentDataPath = Data;
-			PlayerPrefs.SetInt("1 Cube Count", 2);
-			PlayerPrefsX.SetVector3Array("1 Positions", new[] { Vector3.zero, Vector3.up });
-			PlayerPrefsX.SetStringArray("1 Colors", new[] { "Red", "Blue" });
+			PlayerPrefs.SetInt("1 Cube Count", 3);
+			PlayerPrefsX.SetVector3Array("1 Positions", new[] { Vector3.zero, Vector3.up, Vector3.right });
+			PlayerPrefsX.SetStringArray("1 Colors", new[] { "Red", "Blue" }); // one colour short
 			PlayerPrefs.Save();
 			var p = Start();
 			p.Wait(4.5f);
@@ -45,7 +46,8 @@ namespace Game.Tests
 				Assert.True(PlayerPrefsX.GetBool(i + "SlotSaved"));
 				Assert.Equal(File.ReadAllLines(Path.Combine(Resources.Folder, files[i - 1] + ".txt")).Length - 4, PlayerPrefs.GetInt(i + " Cube Count"));
 			}
-			Assert.Equal(2, PlayerPrefs.GetInt("9 Cube Count"));
+			Assert.Equal(3, PlayerPrefs.GetInt("9 Cube Count"));
+			Assert.Equal(3, PlayerPrefsX.GetVector2Array("9 Colors").Length);
 			Assert.True(PlayerPrefsX.GetBool("9legacy"));
 			Assert.False(PlayerPrefsX.GetBool("8legacy")); // slot 8 is the autosave's
 			Assert.Equal(10, PlayerPrefs.GetInt("UsedSlots"));
@@ -56,6 +58,18 @@ namespace Game.Tests
 			PlayerPrefs.Save();
 			Start("Menu").Wait(1);
 			Assert.Equal(99, PlayerPrefs.GetInt("3 Cube Count"));
+		}
+
+		[Fact]
+		public void UnderACommaCultureTheSampleSlotsKeepTheirNumbers()
+		{
+			var p = Start();
+			var culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try { p.Wait(4.5f); }
+			finally { CultureInfo.CurrentCulture = culture; }
+			Assert.Equal(new Vector2(0.09f, 0.77f), PlayerPrefsX.GetVector2Array("1 Colors")[0]);
+			Assert.Equal(7, Enumerable.Range(1, 7).Count(i => PlayerPrefsX.GetBool(i + "SlotSaved")));
 		}
 
 		[Fact]
@@ -80,6 +94,20 @@ namespace Game.Tests
 			Assert.Equal("8", Centred);
 			p.Tap(512, 31); // the page dot
 			Assert.Equal("1", Centred);
+		}
+
+		[Fact]
+		public void ADragPastTheLastSlotHoldsTheStripWithinHalfAUnitOfIt()
+		{
+			var p = Menu(() => PlayerPrefs.SetInt("SnapPageNum", 2));
+			var strip = GameObject.FindWithTag("MenuSlots").transform;
+			float last = strip.position.x - 2 * GameObject.FindWithTag("MenuBg").GetComponent<MoveMenu>().snapInc; // slot 9, two on from 7
+			for (int x = 900; x >= 100; x -= 80) { Input.SetMouse(new Vector3(x, 650, 0), true); p.Frame(); }
+			p.Wait(0.5f); // held still
+			Assert.True(strip.position.x > last - 0.5f, strip.position.x + " past " + last);
+			Input.SetMouse(new Vector3(100, 650, 0), false);
+			p.Wait(0.5f);
+			Assert.Equal("9", Centred);
 		}
 
 		[Fact]

@@ -180,7 +180,10 @@ namespace Game.Tests
 			var p = Launch(() => Saved(9));
 			Open(p, "9");
 			p.Tap(512, 592, 1);
-			p.Key(KeyCode.Escape, 1);
+			Input.SetKey(KeyCode.Escape, true); // held for a few frames
+			p.Wait(0.2f);
+			Input.SetKey(KeyCode.Escape, false);
+			p.Wait(1);
 			Assert.Equal("Menu", p.Level);
 			Assert.Equal(5, Count(-1));
 			Assert.Equal(4, Count(9));

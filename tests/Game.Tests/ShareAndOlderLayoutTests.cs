@@ -154,13 +154,19 @@ namespace Game.Tests
 			p.Tap(964, 384, 1.5f); // slot 3 of the carousel: its tutorial, skipped
 			TapButton(p, "SkipButton", 1.5f);
 			Assert.Equal(4, p.Blocks.Count);
+			TapButton(p, "ModelIcon20"); // a bird in the sky
+			p.Tap(300, 600);
+			TapButton(p, "ModelIcon1");
+			Assert.Single(p.Birds);
 			Switch("LoadButton", true);
 			var grid = Switch("Grid", true);
 			p.Tap(8, 726); // the load button, left of the Menu button
 			Assert.Equal(0.5f, grid.transform.position.x);
-			p.Tap(115, 726, 2); // slot 1 of the grid, between the Menu and Red buttons
+			p.Tap(115, 726, 0.1f); // slot 1 of the grid, between the Menu and Red buttons
+			TapButton(p, "2_Build", 2); // a second tap within the load's wait
 			Assert.Equal(1, PlayerPrefs.GetInt("Current Slot"));
 			Assert.Equal(6, p.Blocks.Count); // slot 1's sample
+			Assert.Empty(p.Birds);
 			Assert.Equal(-0.5f, grid.transform.position.x);
 			p.Tap(8, 726);
 			p.Tap(500, 300);
