@@ -174,6 +174,7 @@ public class MoveBoat : MonoBehaviour {
 			// The boat may only move onto tiles named "fWater".
 			if(targetTile.name != "fWater"){
 				Debug.Log("Cannot move to that block");
+				h[1] = h[0];
 				wayPointCalc = 0;
 				isCalculating = false;
 
@@ -216,6 +217,7 @@ public class MoveBoat : MonoBehaviour {
 			// lying flat.
 			if(Vector3.Magnitude(pos0-pos1) <0.3f || Vector3.Magnitude(pos0-pos2) <0.3f || Vector3.Magnitude(pos0-pos3) <0.3f){
 				Debug.Log("The planes orientation is wrong");
+				h[1] = h[0];
 				wayPointCalc = 0;
 				isCalculating = false;
 			}else{
@@ -229,6 +231,7 @@ public class MoveBoat : MonoBehaviour {
 			// Starts 0.02 below the surface so a block sitting on the tile is hit within 0.4.
 			if(Physics.Raycast(checkpos,new Vector3(0,1,0),0.4f)){
 				Debug.Log("Top is blocked.Cannot move.");
+				h[1] = h[0];
 				wayPointCalc = 0;
 				isCalculating = false;
 

@@ -385,9 +385,9 @@ public partial class MoveHuman : MonoBehaviour {
 				if (targetTile.name == "Door" || targetTile.name == "Arch"){
 					transform.LookAt (new Vector3(targetTile.transform.position.x,transform.position.y,targetTile.transform.position.z));
 					humanDirection = (build.transform.InverseTransformDirection(transform.forward)).normalized;
-					// A door or arch is only passable when its local X rotation is exactly 270.
-					// Float equality means a value that is off by rounding fails this test.
-					if (targetTile.transform.localEulerAngles.x == 270){
+					// A door or arch is only passable when it stands upright, its local X rotation
+					// 270 give or take the rounding it reads back with.
+					if (Mathf.Abs(targetTile.transform.localEulerAngles.x - 270) < 0.1f){
 						center = build.transform.InverseTransformPoint(targetTile.transform.position);
 						wayPointCalc = 3;
 					}

@@ -47,6 +47,8 @@ public class MoveObjs : MonoBehaviour
             if (Physics.Raycast (transform.position, (targetG.transform.position - startPos).normalized, out hit, 1)) {
                 if (hit.collider.name != "Target") {
                     Debug.Log("Not Moving");
+                    // The blocked step is taken back, so the object goes on from where it stopped.
+                    para -= 0.04f;
                 } else {
                     transform.position = interPoint;
                 }

@@ -229,9 +229,9 @@ public class MoveTiger : MonoBehaviour
             {
                 isTarget = false;
 
-                targetPosOffset = new Vector3(0, 6 * i, 0);
-                // The step angle 6*i is applied to the already rotated direction, so rotations
-                // accumulate (0, 6, 18, 36 degrees...) rather than stepping evenly by 6.
+                targetPosOffset = new Vector3(0, 6, 0);
+                // Each cast turns the direction a further 6 degrees, so the 60 casts sweep the
+                // circle evenly.
                 direction = Quaternion.Euler(targetPosOffset.x, targetPosOffset.y, targetPosOffset.z) * direction;
                 hits = Physics.RaycastAll(position, direction, 5f);
 
@@ -343,7 +343,7 @@ public class MoveTiger : MonoBehaviour
                         }
                     }
                 }
-                Debug.Log("IUSBEFIUEWFB" +  h[0].name); 
+                Debug.Log("IUSBEFIUEWFB" +  h[0]); 
                 
                 isCalculating = false;
             }
@@ -648,9 +648,7 @@ public class MoveTiger : MonoBehaviour
                             if(itr != 2)
                             {
                                 position.y -= 0.38f;
-                                // The lower cast uses rayTable[i] for i 0 and 1 rather than the
-                                // stair direction, so it probes two diagonal and side neighbours.
-                                if (Physics.Raycast(position, rayTable[i], out hit, rayDist[i]))
+                                if (Physics.Raycast(position, direction, out hit, moveDistFor))
                                 {
                                     if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
                                     {
@@ -669,9 +667,10 @@ public class MoveTiger : MonoBehaviour
 
 
 
-                            // Height is restored before the direction is flipped for the second
-                            // pass.
-                            position.y += 0.38f;
+                            // Height is restored, where the lower cast dropped it, before the
+                            // direction is flipped for the second pass.
+                            if (itr != 2)
+                                position.y += 0.38f;
                             Debug.Log("Shootign rays onstairs " + direction);
                             if (Mathf.Abs(direction.x - 1) < 0.001f)
                                 direction.x = -1;

@@ -89,8 +89,9 @@ namespace Game.Tests
 		public void TheHumanClimbsTheStairsAndPassesTheDoorAndTheArch()
 		{
 			// A corridor along z: the stair rises to the -z end, a door and an arch stand on walls to the west.
+			// The door's upright turn was saved as it can read back from its quaternion, a little off 270.
 			var p = Open(6, false, Floor(0, 0, -3, 2), new[] { B(Stairs, 0, 1, -2, 0), B(Cube, 0, 1, -3),
-				B(Cube, -1, 1, 0), B(Door, -0.3875f, 1, 0, 90), B(Cube, -1, 1, 2), B(Arch, -0.46f, 1, 2, 90), B(Human, 0, 1, 1) });
+				B(Cube, -1, 1, 0), (Door, new Vector3(-0.3875f, 1, 0), new Vector3(270.02f, 90, 0)), B(Cube, -1, 1, 2), B(Arch, -0.46f, 1, 2, 90), B(Human, 0, 1, 1) });
 			var door = GameObject.Find("Door").transform.Find("DoorSet").GetComponent<DoorControl>();
 			bool up = false, inDoor = false, inArch = false, opened = false, closed = false;
 			for (int s = 0; s < 600 && !(up && inDoor && inArch && closed); s++)
@@ -139,6 +140,18 @@ namespace Game.Tests
 			Assert.Equal(new[] { "Cube" }, p.Blocks.Select(b => b.name).Distinct());
 			Assert.Equal((0, 0), (Counts.humanNo, Counts.tigerNo));
 			Assert.DoesNotContain("TigerSound", p.Sounds);
+		}
+
+		[Fact]
+		public void TheBoatOutlivesABlockBesideItThatItTurnedFrom()
+		{
+			// One water tile: the boat's only neighbour is the cube at its side, which it picks and refuses.
+			var p = Open(6, false, Floor(0, 2, 0, 1), new[] { B(Water, 0, 0.6f, 0), B(Boat, 0, 1.2f, 0), B(Cube, 1, 1, 0) });
+			p.Wait(3);
+			DoubleTap(p, () => new Vector3(1, 0.5f, -0.5f));
+			Assert.Null(p.Blocks.FirstOrDefault(b => b.name == "Cube" && b.transform.position.y > 0));
+			Assert.NotNull(One(p, "aBoat"));
+			Assert.Equal(1, Counts.boatNo);
 		}
 
 		[Fact]
