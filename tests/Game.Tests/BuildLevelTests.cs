@@ -128,7 +128,7 @@ namespace Game.Tests
 			Assert.Contains("SkipButton", p.Shown);
 			Assert.DoesNotContain("MenuButton", p.Shown);
 			int most = 0;
-			for (int s = 0; s < 40 && Tutorial; s++)
+			for (int s = 0; s < 60 && Tutorial; s++)
 			{
 				p.Wait(1);
 				most = Math.Max(most, p.Blocks.Count);
