@@ -68,7 +68,7 @@ public class ColorUVMap : MonoBehaviour
 		this.spawn = (SpawnCube) GetComponent(typeof(SpawnCube));
 		// All three mesh fields start on the same instance. ResetUVs(Vector2) repoints mesh2 and
 		// mesh3 only for the multi-part prefabs that use them.
-		if ((UnityEngine.Object) meshFilter != (UnityEngine.Object) null)
+		if (meshFilter != null)
 		{
 			this.mesh = meshFilter.mesh;
 			this.mesh2 = meshFilter.mesh;
@@ -155,9 +155,9 @@ public class ColorUVMap : MonoBehaviour
 		int i;
 		// Runs before the if/else chain below. After it, the name is tested again against that
 		// chain.
-		if (((UnityEngine.Object) this).name == "fGear")
+		if (this.name == "fGear")
 		{
-			this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("Gear").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+			this.mesh = ((MeshFilter) this.transform.Find("Gear").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 			this.uvs = this.mesh.uv;
 			i = 0;
 			for (; i < this.uvs.Length; i++)
@@ -167,9 +167,9 @@ public class ColorUVMap : MonoBehaviour
 			}
 			this.mesh.uv2 = this.uvs;
 		}
-		if (((UnityEngine.Object) this).name == "fWheel")
+		if (this.name == "fWheel")
 		{
-			this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("Wheel").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+			this.mesh = ((MeshFilter) this.transform.Find("Wheel").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 			this.uvs = this.mesh.uv;
 			i = 0;
 			for (; i < this.uvs.Length; i++)
@@ -181,13 +181,13 @@ public class ColorUVMap : MonoBehaviour
 		}
 		else
 		{
-			if (((UnityEngine.Object) this).name == "fPropeller")
+			if (this.name == "fPropeller")
 			{
 				// The propeller has two sub-meshes and each needs its own uv2 array sized to its
 				// own vertex count. The shared uvs buffer is reloaded from each mesh before it is
 				// written.
-				this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("Propellor").Find("pCube4").gameObject).GetComponent(typeof(MeshFilter))).mesh;
-				this.mesh2 = ((MeshFilter) ((GameObject) this.transform.Find("Propellor").Find("polySurface1").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+				this.mesh = ((MeshFilter) this.transform.Find("Propellor").Find("pCube4").gameObject.GetComponent(typeof(MeshFilter))).mesh;
+				this.mesh2 = ((MeshFilter) this.transform.Find("Propellor").Find("polySurface1").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 				this.uvs = this.mesh.uv;
 				i = 0;
 				for (; i < this.uvs.Length; i++)
@@ -207,9 +207,9 @@ public class ColorUVMap : MonoBehaviour
 			}
 			else
 			{
-				if (((UnityEngine.Object) this).name == "Singlespike")
+				if (this.name == "Singlespike")
 				{
-					this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("Stairs").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+					this.mesh = ((MeshFilter) this.transform.Find("Stairs").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 					this.uvs = this.mesh.uv;
 					i = 0;
 					for (; i < this.uvs.Length; i++)
@@ -221,13 +221,13 @@ public class ColorUVMap : MonoBehaviour
 				}
 				else
 				{
-					if (((UnityEngine.Object) this).name == "Minarat")
+					if (this.name == "Minarat")
 					{
 						// This piece has three separately coloured parts, and all of them get the
 						// same coordinate.
-						this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("MinaretSet").Find("Minaret").gameObject).GetComponent(typeof(MeshFilter))).mesh;
-						this.mesh2 = ((MeshFilter) ((GameObject) this.transform.Find("MinaretSet").Find("Minaret_Plane").gameObject).GetComponent(typeof(MeshFilter))).mesh;
-						this.mesh3 = ((MeshFilter) ((GameObject) this.transform.Find("MinaretSet").Find("Minaret_Sphere_Tip").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+						this.mesh = ((MeshFilter) this.transform.Find("MinaretSet").Find("Minaret").gameObject.GetComponent(typeof(MeshFilter))).mesh;
+						this.mesh2 = ((MeshFilter) this.transform.Find("MinaretSet").Find("Minaret_Plane").gameObject.GetComponent(typeof(MeshFilter))).mesh;
+						this.mesh3 = ((MeshFilter) this.transform.Find("MinaretSet").Find("Minaret_Sphere_Tip").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 						this.uvs = this.mesh.uv;
 						i = 0;
 						for (; i < this.uvs.Length; i++)
@@ -255,11 +255,11 @@ public class ColorUVMap : MonoBehaviour
 					}
 					else
 					{
-						if (((UnityEngine.Object) this).name == "Pyramid")
+						if (this.name == "Pyramid")
 						{
-							this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("PyramidSet").Find("Plane_Cube").gameObject).GetComponent(typeof(MeshFilter))).mesh;
-							this.mesh2 = ((MeshFilter) ((GameObject) this.transform.Find("PyramidSet").Find("Pyramid_New").gameObject).GetComponent(typeof(MeshFilter))).mesh;
-							this.mesh3 = ((MeshFilter) ((GameObject) this.transform.Find("PyramidSet").Find("Pyramid_New_Sphere").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+							this.mesh = ((MeshFilter) this.transform.Find("PyramidSet").Find("Plane_Cube").gameObject.GetComponent(typeof(MeshFilter))).mesh;
+							this.mesh2 = ((MeshFilter) this.transform.Find("PyramidSet").Find("Pyramid_New").gameObject.GetComponent(typeof(MeshFilter))).mesh;
+							this.mesh3 = ((MeshFilter) this.transform.Find("PyramidSet").Find("Pyramid_New_Sphere").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 							this.uvs = this.mesh.uv;
 							i = 0;
 							for (; i < this.uvs.Length; i++)
@@ -287,9 +287,9 @@ public class ColorUVMap : MonoBehaviour
 						}
 						else
 						{
-							if (((UnityEngine.Object) this).name == "fFlag")
+							if (this.name == "fFlag")
 							{
-								this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("FlagSet").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+								this.mesh = ((MeshFilter) this.transform.Find("FlagSet").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 								this.uvs = this.mesh.uv;
 								i = 0;
 								for (; i < this.uvs.Length; i++)
@@ -301,10 +301,10 @@ public class ColorUVMap : MonoBehaviour
 							}
 							else
 							{
-								if (((UnityEngine.Object) this).name == "fWindmill")
+								if (this.name == "fWindmill")
 								{
-									this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("WindmillSet").Find("Windmill").gameObject).GetComponent(typeof(MeshFilter))).mesh;
-									this.mesh2 = ((MeshFilter) ((GameObject) this.transform.Find("WindmillSet").Find("Windmill_Cube").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+									this.mesh = ((MeshFilter) this.transform.Find("WindmillSet").Find("Windmill").gameObject.GetComponent(typeof(MeshFilter))).mesh;
+									this.mesh2 = ((MeshFilter) this.transform.Find("WindmillSet").Find("Windmill_Cube").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 									this.uvs = this.mesh.uv;
 									i = 0;
 									for (; i < this.uvs.Length; i++)
@@ -324,11 +324,11 @@ public class ColorUVMap : MonoBehaviour
 								}
 								else
 								{
-									if (((UnityEngine.Object) this).name == "fWindow")
+									if (this.name == "fWindow")
 									{
-										this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("WindowSet").Find("Window_Center").gameObject).GetComponent(typeof(MeshFilter))).mesh;
-										this.mesh2 = ((MeshFilter) ((GameObject) this.transform.Find("WindowSet").Find("Window_Left").gameObject).GetComponent(typeof(MeshFilter))).mesh;
-										this.mesh3 = ((MeshFilter) ((GameObject) this.transform.Find("WindowSet").Find("Window_Right").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+										this.mesh = ((MeshFilter) this.transform.Find("WindowSet").Find("Window_Center").gameObject.GetComponent(typeof(MeshFilter))).mesh;
+										this.mesh2 = ((MeshFilter) this.transform.Find("WindowSet").Find("Window_Left").gameObject.GetComponent(typeof(MeshFilter))).mesh;
+										this.mesh3 = ((MeshFilter) this.transform.Find("WindowSet").Find("Window_Right").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 										this.uvs = this.mesh.uv;
 										i = 0;
 										for (; i < this.uvs.Length; i++)
@@ -356,10 +356,10 @@ public class ColorUVMap : MonoBehaviour
 									}
 									else
 									{
-										if (((UnityEngine.Object) this).name == "Door")
+										if (this.name == "Door")
 										{
-											this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("DoorSet").Find("Door").gameObject).GetComponent(typeof(MeshFilter))).mesh;
-											this.mesh2 = ((MeshFilter) ((GameObject) this.transform.Find("DoorSet").Find("Door_Body").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+											this.mesh = ((MeshFilter) this.transform.Find("DoorSet").Find("Door").gameObject.GetComponent(typeof(MeshFilter))).mesh;
+											this.mesh2 = ((MeshFilter) this.transform.Find("DoorSet").Find("Door_Body").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 											this.uvs = this.mesh.uv;
 											i = 0;
 											for (; i < this.uvs.Length; i++)
@@ -379,9 +379,9 @@ public class ColorUVMap : MonoBehaviour
 										}
 										else
 										{
-											if (((UnityEngine.Object) this).name == "fBecon")
+											if (this.name == "fBecon")
 											{
-												this.mesh = ((MeshFilter) ((GameObject) this.transform.Find("BeaconSet").Find("Beacon_Base").gameObject).GetComponent(typeof(MeshFilter))).mesh;
+												this.mesh = ((MeshFilter) this.transform.Find("BeaconSet").Find("Beacon_Base").gameObject.GetComponent(typeof(MeshFilter))).mesh;
 												this.uvs = this.mesh.uv;
 												i = 0;
 												for (; i < this.uvs.Length; i++)
@@ -929,7 +929,7 @@ public class ColorUVMap : MonoBehaviour
 				this.PlayDestroyEffect();
 				// Names starting with 'f' count toward fbxNo, and every other name counts toward
 				// cubeNo, including the animal names that start with 'a'.
-				if (((UnityEngine.Object) this).name.Substring(0, 1) != "f")
+				if (this.name.Substring(0, 1) != "f")
 				{
 					this.cubeInc.cubeNo = this.cubeInc.cubeNo - 1;
 				}
@@ -940,7 +940,7 @@ public class ColorUVMap : MonoBehaviour
 				// Each shape name decrements its own counter. Shapes that make a sound also
 				// decrement the SoundManager count, so a sound count cannot drop unless the
 				// shape's name is listed here.
-				string shapeName = ((UnityEngine.Object) this.gameObject).name;
+				string shapeName = this.gameObject.name;
 				if (shapeName == "Cube")
 				{
 					this.flurryObj.cubeNo = this.flurryObj.cubeNo - 1;
@@ -1158,14 +1158,14 @@ public class ColorUVMap : MonoBehaviour
 				{
 					// Animals are always removable, even when they would leave a single plain
 					// piece.
-					if (((UnityEngine.Object) this.gameObject).name == "aDog" || ((UnityEngine.Object) this.gameObject).name == "aHuman" || ((UnityEngine.Object) this.gameObject).name == "aTiger" || ((UnityEngine.Object) this.gameObject).name == "aBoat")
+					if (this.gameObject.name == "aDog" || this.gameObject.name == "aHuman" || this.gameObject.name == "aTiger" || this.gameObject.name == "aBoat")
 					{
 						this.SetDeletedColor();
 						yield return new WaitForSeconds(0.2f);
 						this.gameObject.tag = "Delete";
 						this.gameObject.layer = 2;
 						this.PlayDestroyEffect();
-						if (((UnityEngine.Object) this).name.Substring(0, 1) != "f")
+						if (this.name.Substring(0, 1) != "f")
 						{
 							this.cubeInc.cubeNo = this.cubeInc.cubeNo - 1;
 						}
@@ -1173,7 +1173,7 @@ public class ColorUVMap : MonoBehaviour
 						{
 							this.cubeInc.fbxNo = this.cubeInc.fbxNo - 1;
 						}
-						string shapeName = ((UnityEngine.Object) this.gameObject).name;
+						string shapeName = this.gameObject.name;
 						if (shapeName == "Cube")
 						{
 							this.flurryObj.cubeNo = this.flurryObj.cubeNo - 1;
@@ -1452,7 +1452,7 @@ public class ColorUVMap : MonoBehaviour
 			}
 			RemoveAllTouches();
 			GameObject add = null;
-			if (((UnityEngine.Object) this).name == "Plane" || ((UnityEngine.Object) this).name == "fGrass" || ((UnityEngine.Object) this).name == "Wedge" || ((UnityEngine.Object) this).name == "Quadspike" || ((UnityEngine.Object) this).name == "fWater" || ((UnityEngine.Object) this).name == "fWindow")
+			if (this.name == "Plane" || this.name == "fGrass" || this.name == "Wedge" || this.name == "Quadspike" || this.name == "fWater" || this.name == "fWindow")
 			{
 				// Glow sits 0.505 in front of the −z face, 0.005 clear of a unit face so it does
 				// not z-fight. Thin and flat shapes use addGlow1 instead of addGlow.
@@ -1460,13 +1460,13 @@ public class ColorUVMap : MonoBehaviour
 			}
 			else
 			{
-				if (((UnityEngine.Object) this).name == "fTree1" || ((UnityEngine.Object) this).name == "fTree2" || ((UnityEngine.Object) this).name == "fTree3")
+				if (this.name == "fTree1" || this.name == "fTree2" || this.name == "fTree3")
 				{
 					add = UnityEngine.Object.Instantiate(this.addGlow1, transform.TransformPoint(new Vector3(0.0f, 0.0f, (-0.5f - 0.005f))), transform.rotation) as GameObject;
 				}
 				else
 				{
-					if (((UnityEngine.Object) this).name == "fWindmill")
+					if (this.name == "fWindmill")
 					{
 						// These shapes have their side face lower or further out than a unit
 						// piece, so the glow is shifted to match their geometry.
@@ -1474,25 +1474,25 @@ public class ColorUVMap : MonoBehaviour
 					}
 					else
 					{
-						if (((UnityEngine.Object) this).name == "Door")
+						if (this.name == "Door")
 						{
 							add = UnityEngine.Object.Instantiate(this.addGlow1, transform.TransformPoint(new Vector3(0.0f, 0.0f, (-0.5f - 0.005f))), transform.rotation) as GameObject;
 						}
 						else
 						{
-							if (((UnityEngine.Object) this).name == "fGear")
+							if (this.name == "fGear")
 							{
 								add = UnityEngine.Object.Instantiate(this.addGlow1, transform.TransformPoint(new Vector3(0.0f, 0.0f, -1.255f)), transform.rotation) as GameObject;
 							}
 							else
 							{
-								if (((UnityEngine.Object) this).name == "Arch")
+								if (this.name == "Arch")
 								{
 									add = UnityEngine.Object.Instantiate(this.addGlow1, transform.TransformPoint(new Vector3(0.0f, 0.0f, (-0.5f - 0.005f))), transform.rotation) as GameObject;
 								}
 								else
 								{
-									if (((UnityEngine.Object) this).name == "fPropeller")
+									if (this.name == "fPropeller")
 									{
 										add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, -0.25f, (-0.5f - 0.005f))), transform.rotation) as GameObject;
 									}
@@ -1527,7 +1527,7 @@ public class ColorUVMap : MonoBehaviour
 				tempRotationy.y = tempy;
 				add.transform.localEulerAngles = tempRotationy;
 			}
-			((UnityEngine.Object) add).name = "Add_Glow";
+			add.name = "Add_Glow";
 			// Parenting makes the glow go when the piece is destroyed. The "Add_Glow" name is set
 			// above for whatever looks it up.
 			add.transform.parent = transform;
@@ -1558,43 +1558,43 @@ public class ColorUVMap : MonoBehaviour
 			}
 			RemoveAllTouches();
 			GameObject add = null;
-			if (((UnityEngine.Object) this).name == "Plane" || ((UnityEngine.Object) this).name == "fGrass" || ((UnityEngine.Object) this).name == "Wedge" || ((UnityEngine.Object) this).name == "Quadspike" || ((UnityEngine.Object) this).name == "fWater" || ((UnityEngine.Object) this).name == "fWindow")
+			if (this.name == "Plane" || this.name == "fGrass" || this.name == "Wedge" || this.name == "Quadspike" || this.name == "fWater" || this.name == "fWindow")
 			{
 				add = UnityEngine.Object.Instantiate(this.addGlow1, transform.TransformPoint(new Vector3(0.0f, 0.0f, (0.5f + 0.005f))), transform.rotation) as GameObject;
 			}
 			else
 			{
-				if (((UnityEngine.Object) this).name == "fTree1" || ((UnityEngine.Object) this).name == "fTree2" || ((UnityEngine.Object) this).name == "fTree3")
+				if (this.name == "fTree1" || this.name == "fTree2" || this.name == "fTree3")
 				{
 					add = UnityEngine.Object.Instantiate(this.addGlow1, transform.TransformPoint(new Vector3(0.0f, 0.0f, (0.5f + 0.005f))), transform.rotation) as GameObject;
 				}
 				else
 				{
-					if (((UnityEngine.Object) this).name == "fWindmill")
+					if (this.name == "fWindmill")
 					{
 						add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, -0.2f, (0.5f + 0.005f))), transform.rotation) as GameObject;
 					}
 					else
 					{
-						if (((UnityEngine.Object) this).name == "Door")
+						if (this.name == "Door")
 						{
 							add = UnityEngine.Object.Instantiate(this.addGlow1, transform.TransformPoint(new Vector3(0.0f, 0.0f, (0.5f + 0.005f))), transform.rotation) as GameObject;
 						}
 						else
 						{
-							if (((UnityEngine.Object) this).name == "fGear")
+							if (this.name == "fGear")
 							{
 								add = UnityEngine.Object.Instantiate(this.addGlow1, transform.TransformPoint(new Vector3(0.0f, 0.0f, 1.255f)), transform.rotation) as GameObject;
 							}
 							else
 							{
-								if (((UnityEngine.Object) this).name == "Arch")
+								if (this.name == "Arch")
 								{
 									add = UnityEngine.Object.Instantiate(this.addGlow1, transform.TransformPoint(new Vector3(0.0f, 0.0f, (0.5f + 0.005f))), transform.rotation) as GameObject;
 								}
 								else
 								{
-									if (((UnityEngine.Object) this).name == "fPropeller")
+									if (this.name == "fPropeller")
 									{
 										add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, -0.25f, (0.5f + 0.005f))), transform.rotation) as GameObject;
 									}
@@ -1626,7 +1626,7 @@ public class ColorUVMap : MonoBehaviour
 				tempRotationy.y = tempy;
 				add.transform.localEulerAngles = tempRotationy;
 			}
-			((UnityEngine.Object) add).name = "Add_Glow";
+			add.name = "Add_Glow";
 			add.transform.parent = transform;
 			this.sideTouched = true;
 			this.global.sideTouched = true;
@@ -1653,43 +1653,43 @@ public class ColorUVMap : MonoBehaviour
 			}
 			this.RemoveAllTouches();
 			GameObject add = null;
-			if (((UnityEngine.Object) this).name == "Plane" || ((UnityEngine.Object) this).name == "fGrass" || ((UnityEngine.Object) this).name == "Wedge" || ((UnityEngine.Object) this).name == "Quadspike" || ((UnityEngine.Object) this).name == "fWater" || ((UnityEngine.Object) this).name == "fWindow")
+			if (this.name == "Plane" || this.name == "fGrass" || this.name == "Wedge" || this.name == "Quadspike" || this.name == "fWater" || this.name == "fWindow")
 			{
 				add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3((-0.5f - 0.005f), 0.0f, 0.0f)), transform.rotation) as GameObject;
 			}
 			else
 			{
-				if (((UnityEngine.Object) this).name == "fTree1" || ((UnityEngine.Object) this).name == "fTree2" || ((UnityEngine.Object) this).name == "fTree3")
+				if (this.name == "fTree1" || this.name == "fTree2" || this.name == "fTree3")
 				{
 					add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3((-0.5f - 0.005f), 0.0f, 0.0f)), transform.rotation) as GameObject;
 				}
 				else
 				{
-					if (((UnityEngine.Object) this).name == "fWindmill")
+					if (this.name == "fWindmill")
 					{
 						add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3((-0.5f - 0.005f), -0.2f, 0.0f)), transform.rotation) as GameObject;
 					}
 					else
 					{
-						if (((UnityEngine.Object) this).name == "Door")
+						if (this.name == "Door")
 						{
 							add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3((-0.5f - 0.005f), 0.0f, 0.0f)), transform.rotation) as GameObject;
 						}
 						else
 						{
-							if (((UnityEngine.Object) this).name == "fGear")
+							if (this.name == "fGear")
 							{
 								add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3(-1.255f, 0.0f, 0.0f)), transform.rotation) as GameObject;
 							}
 							else
 							{
-								if (((UnityEngine.Object) this).name == "Arch")
+								if (this.name == "Arch")
 								{
 									add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3((-0.5f - 0.005f), 0.0f, 0.0f)), transform.rotation) as GameObject;
 								}
 								else
 								{
-									if (((UnityEngine.Object) this).name == "fPropeller")
+									if (this.name == "fPropeller")
 									{
 										add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3((-0.5f - 0.005f), -0.25f, 0.0f)), transform.rotation) as GameObject;
 									}
@@ -1721,7 +1721,7 @@ public class ColorUVMap : MonoBehaviour
 				tempRotationy.y = tempy;
 				add.transform.localEulerAngles = tempRotationy;
 			}
-			((UnityEngine.Object) add).name = "Add_Glow";
+			add.name = "Add_Glow";
 			add.transform.parent = transform;
 			this.sideTouched = true;
 			this.global.sideTouched = true;
@@ -1747,43 +1747,43 @@ public class ColorUVMap : MonoBehaviour
 			}
 			RemoveAllTouches();
 			GameObject add = null;
-			if (((UnityEngine.Object) this).name == "Plane" || ((UnityEngine.Object) this).name == "fGrass" || ((UnityEngine.Object) this).name == "Wedge" || ((UnityEngine.Object) this).name == "Quadspike" || ((UnityEngine.Object) this).name == "fWater" || ((UnityEngine.Object) this).name == "fWindow")
+			if (this.name == "Plane" || this.name == "fGrass" || this.name == "Wedge" || this.name == "Quadspike" || this.name == "fWater" || this.name == "fWindow")
 			{
 				add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3((0.5f + 0.005f), 0.0f, 0.0f)), transform.rotation) as GameObject;
 			}
 			else
 			{
-				if (((UnityEngine.Object) this).name == "fTree1" || ((UnityEngine.Object) this).name == "fTree2" || ((UnityEngine.Object) this).name == "fTree3")
+				if (this.name == "fTree1" || this.name == "fTree2" || this.name == "fTree3")
 				{
 					add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3((0.5f + 0.005f), 0.0f, 0.0f)), transform.rotation) as GameObject;
 				}
 				else
 				{
-					if (((UnityEngine.Object) this).name == "fWindmill")
+					if (this.name == "fWindmill")
 					{
 						add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3((0.5f + 0.005f), -0.2f, 0.0f)), transform.rotation) as GameObject;
 					}
 					else
 					{
-						if (((UnityEngine.Object) this).name == "Door")
+						if (this.name == "Door")
 						{
 							add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3((0.5f + 0.005f), 0.0f, 0.0f)), transform.rotation) as GameObject;
 						}
 						else
 						{
-							if (((UnityEngine.Object) this).name == "fGear")
+							if (this.name == "fGear")
 							{
 								add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3(1.255f, 0.0f, 0.0f)), transform.rotation) as GameObject;
 							}
 							else
 							{
-								if (((UnityEngine.Object) this).name == "Arch")
+								if (this.name == "Arch")
 								{
 									add = UnityEngine.Object.Instantiate(this.addGlow2, transform.TransformPoint(new Vector3((0.5f + 0.005f), 0.0f, 0.0f)), transform.rotation) as GameObject;
 								}
 								else
 								{
-									if (((UnityEngine.Object) this).name == "fPropeller")
+									if (this.name == "fPropeller")
 									{
 										add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3((0.5f + 0.005f), -0.25f, 0.0f)), transform.rotation) as GameObject;
 									}
@@ -1815,7 +1815,7 @@ public class ColorUVMap : MonoBehaviour
 				tempRotationy.y = tempy;
 				add.transform.localEulerAngles = tempRotationy;
 			}
-			((UnityEngine.Object) add).name = "Add_Glow";
+			add.name = "Add_Glow";
 			add.transform.parent = transform;
 			this.sideTouched = true;
 			this.global.sideTouched = true;
@@ -1850,37 +1850,37 @@ public class ColorUVMap : MonoBehaviour
 			// Glow heights follow each shape's top surface: 0.105 for flat pieces, 0.255 for
 			// half-height ones, and 0.505 for a unit piece. No rotation is applied, since the
 			// glow's default orientation already faces up.
-			if (((UnityEngine.Object) this).name == "Plane" || ((UnityEngine.Object) this).name == "fGrass" || ((UnityEngine.Object) this).name == "fWater")
+			if (this.name == "Plane" || this.name == "fGrass" || this.name == "fWater")
 			{
 				add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, 0.105f, 0.0f)), transform.rotation) as GameObject;
 			}
 			else
 			{
-				if (((UnityEngine.Object) this).name == "Wedge" || ((UnityEngine.Object) this).name == "Quadspike" || ((UnityEngine.Object) this).name == "fWindow")
+				if (this.name == "Wedge" || this.name == "Quadspike" || this.name == "fWindow")
 				{
 					add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, (0.25f + 0.005f), 0.0f)), transform.rotation) as GameObject;
 				}
 				else
 				{
-					if (((UnityEngine.Object) this).name == "Arch")
+					if (this.name == "Arch")
 					{
 						add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, 0.045f, 0.0f)), transform.rotation) as GameObject;
 					}
 					else
 					{
-						if (((UnityEngine.Object) this).name == "fWindmill")
+						if (this.name == "fWindmill")
 						{
 							add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, 0.7f, 0.0f)), transform.rotation) as GameObject;
 						}
 						else
 						{
-							if (((UnityEngine.Object) this).name == "fPropeller")
+							if (this.name == "fPropeller")
 							{
 								add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, 0.755f, 0.0f)), transform.rotation) as GameObject;
 							}
 							else
 							{
-								if (((UnityEngine.Object) this).name == "fTree1" || ((UnityEngine.Object) this).name == "fTree2" || ((UnityEngine.Object) this).name == "fTree3")
+								if (this.name == "fTree1" || this.name == "fTree2" || this.name == "fTree3")
 								{
 									add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, 0.5f, 0.0f)), transform.rotation) as GameObject;
 								}
@@ -1893,7 +1893,7 @@ public class ColorUVMap : MonoBehaviour
 					}
 				}
 			}
-			((UnityEngine.Object) add).name = "Add_Glow";
+			add.name = "Add_Glow";
 			add.transform.parent = transform;
 			this.sideTouched = true;
 			this.global.sideTouched = true;
@@ -1922,37 +1922,37 @@ public class ColorUVMap : MonoBehaviour
 			}
 			RemoveAllTouches();
 			GameObject add = null;
-			if (((UnityEngine.Object) this).name == "Plane" || ((UnityEngine.Object) this).name == "fGrass" || ((UnityEngine.Object) this).name == "fWater")
+			if (this.name == "Plane" || this.name == "fGrass" || this.name == "fWater")
 			{
 				add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, -0.105f, 0.0f)), transform.rotation) as GameObject;
 			}
 			else
 			{
-				if (((UnityEngine.Object) this).name == "Wedge" || ((UnityEngine.Object) this).name == "Quadspike" || ((UnityEngine.Object) this).name == "fWindow")
+				if (this.name == "Wedge" || this.name == "Quadspike" || this.name == "fWindow")
 				{
 					add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, (-0.25f - 0.005f), 0.0f)), transform.rotation) as GameObject;
 				}
 				else
 				{
-					if (((UnityEngine.Object) this).name == "Arch")
+					if (this.name == "Arch")
 					{
 						add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, -0.045f, 0.0f)), transform.rotation) as GameObject;
 					}
 					else
 					{
-						if (((UnityEngine.Object) this).name == "fWindmill")
+						if (this.name == "fWindmill")
 						{
 							add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, -0.7f, 0.0f)), transform.rotation) as GameObject;
 						}
 						else
 						{
-							if (((UnityEngine.Object) this).name == "fPropeller")
+							if (this.name == "fPropeller")
 							{
 								add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, -0.755f, 0.0f)), transform.rotation) as GameObject;
 							}
 							else
 							{
-								if (((UnityEngine.Object) this).name == "fTree1" || ((UnityEngine.Object) this).name == "fTree2" || ((UnityEngine.Object) this).name == "fTree3")
+								if (this.name == "fTree1" || this.name == "fTree2" || this.name == "fTree3")
 								{
 									add = UnityEngine.Object.Instantiate(this.addGlow, transform.TransformPoint(new Vector3(0.0f, -0.5f, 0.0f)), transform.rotation) as GameObject;
 								}
@@ -1965,7 +1965,7 @@ public class ColorUVMap : MonoBehaviour
 					}
 				}
 			}
-			((UnityEngine.Object) add).name = "Add_Glow";
+			add.name = "Add_Glow";
 			add.transform.parent = transform;
 			this.sideTouched = true;
 			this.global.sideTouched = true;
@@ -2054,7 +2054,7 @@ public class ColorUVMap : MonoBehaviour
 				}
 			}
 		}
-		((UnityEngine.Object) add).name = "Add_Glow";
+		add.name = "Add_Glow";
 		add.transform.parent = transform;
 		this.sideTouched = true;
 		this.global.sideTouched = true;
