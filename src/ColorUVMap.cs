@@ -775,11 +775,10 @@ public class ColorUVMap : MonoBehaviour
 	{
 		GameObject[] cubes;
 		cubes = GameObject.FindGameObjectsWithTag("Cube");
-		int uAA = 0;
-		GameObject[] cubeList = cubes;
-		for (int count = cubeList.Length; uAA < count; uAA++)
+		int i = 0;
+		for (int count = cubes.Length; i < count; i++)
 		{
-			cubes[uAA].transform.parent = null;
+			cubes[i].transform.parent = null;
 		}
 	}
 
@@ -791,11 +790,10 @@ public class ColorUVMap : MonoBehaviour
 	{
 		GameObject[] cubes;
 		cubes = GameObject.FindGameObjectsWithTag("Cube");
-		int uAA = 0;
-		GameObject[] cubeList = cubes;
-		for (int count = cubeList.Length; uAA < count; uAA++)
+		int i = 0;
+		for (int count = cubes.Length; i < count; i++)
 		{
-			cubes[uAA].GetComponent<ColorUVMap>().RemoveAllTouches();
+			cubes[i].GetComponent<ColorUVMap>().RemoveAllTouches();
 		}
 	}
 
@@ -821,8 +819,7 @@ public class ColorUVMap : MonoBehaviour
 				glowObjs = GameObject.FindGameObjectsWithTag("Glow");
 				yield return new WaitForSeconds(0.2f);
 				int i = 0;
-				GameObject[] glowList = glowObjs;
-				for (int count = glowList.Length; i < count; i++)
+				for (int count = glowObjs.Length; i < count; i++)
 				{
 					UnityEngine.Object.Destroy(glowObjs[i]);
 				}
@@ -1395,13 +1392,12 @@ public class ColorUVMap : MonoBehaviour
 	{
 		this.Stop();
 		this.DisconnectAllCubes();
-		GameObject[] cube1;
-		cube1 = GameObject.FindGameObjectsWithTag("Cube");
-		int uAA = 0;
-		GameObject[] cubeList = cube1;
-		for (int count = cubeList.Length; uAA < count; uAA++)
+		GameObject[] cubes;
+		cubes = GameObject.FindGameObjectsWithTag("Cube");
+		int i = 0;
+		for (int count = cubes.Length; i < count; i++)
 		{
-			cube1[uAA].transform.parent = this.build.transform;
+			cubes[i].transform.parent = this.build.transform;
 		}
 		this.global.isAnimatedObjMove = true;
 	}

@@ -29,8 +29,8 @@ public class MetroWindowSize : MonoBehaviour {
 		buttonList.Add(playButton);
 		buttonList.Add(screenshot);
 		buttonList.Add(loadButton);
-		foreach(GameObject uaa in colorButtonList) {
-			buttonList.Add(uaa);				
+		foreach(GameObject button in colorButtonList) {
+			buttonList.Add(button);				
 		}
 
 	}
@@ -41,12 +41,12 @@ public class MetroWindowSize : MonoBehaviour {
 		// The height scale is derived from the width scale so buttons keep a fixed shape. At
 		// 1920x1080, x=0.1 gives y≈0.178.
 		aspectRatio = Screen.width*1.0f/Screen.height;
-		foreach(GameObject uaa in buttonList) {
-			float x = uaa.transform.localScale.x;
+		foreach(GameObject button in buttonList) {
+			float x = button.transform.localScale.x;
 			float y = x*aspectRatio;
-			Vector3 scale = uaa.transform.localScale;
+			Vector3 scale = button.transform.localScale;
 			scale.y = y;
-			uaa.transform.localScale = scale;
+			button.transform.localScale = scale;
 			
 		}
 		
