@@ -43,7 +43,7 @@ public class PlaybackMode : MonoBehaviour
 		parentalControl = GameObject.Find("ParentalControlManager").GetComponent<ParentalControlManager>();	
 		
 		loadGUI = GetComponent<LoadGUITexture>();
-		if (typeof(NatcorderManager)!=null) NatCorder = GameObject.Find("NatCorderManager").GetComponent<NatcorderManager>();	    
+		NatCorder = GameObject.Find("NatCorderManager").GetComponent<NatcorderManager>();
 		
 		
 	}
