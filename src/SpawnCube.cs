@@ -98,19 +98,19 @@ public class SpawnCube : MonoBehaviour
     //zooms camera out if cubes are spawned outside of camera limits
     public virtual void MoveCamOut()
     {
-        // A is true if any single cube reports it is outside the camera. Every tagged object must
-        // carry CheckIfVisible, or the cast throws.
-        bool A = false;
+        // anyOutside is set if any single cube reports it is outside the camera. Every tagged
+        // object must carry CheckIfVisible, or the cast throws.
+        bool anyOutside = false;
         var cubes = GameObject.FindGameObjectsWithTag("Cube");
-        foreach (GameObject z in cubes)
+        foreach (GameObject piece in cubes)
         {
-            if (!((CheckIfVisible)z.GetComponent(typeof(CheckIfVisible))).isInsideCamera())//checkifvisible script attached to single cubes
+            if (!((CheckIfVisible)piece.GetComponent(typeof(CheckIfVisible))).isInsideCamera())//checkifvisible script attached to single cubes
             {
-                A = true;
+                anyOutside = true;
             }
         }
 
-        if (A)
+        if (anyOutside)
         {
             // The zoom starts from the current size rounded to one decimal. Example: 4.37 becomes
             // 4.4, with a target of 5.4.
@@ -566,7 +566,7 @@ public class SpawnCube : MonoBehaviour
                         // The new piece is created at this piece's position and rotation, then
                         // moves to w1 by way of MoveToPosition. A piece type without that
                         // component throws further down.
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.water, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.water, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fWater";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.waterMesh;
@@ -576,7 +576,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.grassNo = flurryObj.grassNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.grass, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.grass, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fGrass";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.grassMesh;
@@ -587,7 +587,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.planeNo = flurryObj.planeNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.plane, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.plane, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Plane";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.planeMesh;
@@ -597,7 +597,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.flagNo = flurryObj.flagNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.plane, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.plane, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Plane";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.planeMesh;
@@ -612,7 +612,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;//count cube up by one
                         flurryObj.cubeNo = flurryObj.cubeNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.cube, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.cube, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Cube";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.cubeMesh;
@@ -624,7 +624,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.cubeTransNo = flurryObj.cubeTransNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.cubeTrans, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.cubeTrans, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "CubeTransparent";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.cubeTransparentMesh;
@@ -636,7 +636,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.planeNo = flurryObj.planeNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.plane, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.plane, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Plane";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.planeMesh;
@@ -646,7 +646,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.pyramidNo = flurryObj.pyramidNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.pyramid, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.pyramid, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Pyramid";
                         ((MeshFilter)nM.transform.Find("PyramidSet").Find("Plane_Cube").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.pyramidMesh1;
@@ -658,7 +658,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.cylinderNo = flurryObj.cylinderNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.cylinder, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.cylinder, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Cylinder";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.cylinderMesh;
@@ -668,7 +668,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.chimneyNo = flurryObj.chimneyNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.chimney, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.chimney, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fChimney";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.cylinderMesh;
@@ -678,7 +678,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.minaretNo = flurryObj.minaretNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.minarat, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.minarat, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Minarat";
                         ((MeshFilter)nM.transform.Find("MinaretSet").Find("Minaret").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.minaratMesh;
@@ -690,7 +690,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.wedgeNo = flurryObj.wedgeNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.wedge, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.wedge, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Wedge";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.wedgeMesh;
@@ -702,7 +702,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.quadspikeNo = flurryObj.quadspikeNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.quadspike, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.quadspike, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Quadspike";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.quadspikeMesh;
@@ -712,7 +712,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.stairsNo = flurryObj.stairsNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.singlespike, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.singlespike, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Singlespike";
                         ((MeshFilter)nM.transform.Find("Stairs").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.singlespikeMesh;
@@ -722,7 +722,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.doorNo = flurryObj.doorNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.door, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.door, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Door";
                         ((MeshFilter)nM.transform.Find("DoorSet").Find("Door").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.doorMesh;
@@ -733,7 +733,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.archNo = flurryObj.archNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.arch, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.arch, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "Arch";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.archMesh;
@@ -743,7 +743,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.propNo = flurryObj.propNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.propeller, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.propeller, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fPropeller";
                         ((MeshFilter)nM.transform.Find("Propellor").Find("pCube4").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.propellerMesh;
@@ -755,7 +755,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.flagNo = flurryObj.flagNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.flag, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.flag, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fFlag";
                         ((MeshFilter)nM.transform.Find("FlagSet").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.flagMesh;
@@ -765,7 +765,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.windowNo = flurryObj.windowNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.window, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.window, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fWindow";
                         ((MeshFilter)nM.transform.Find("WindowSet").Find("Window_Center").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.windowMesh1;
@@ -777,7 +777,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.windmillNo = flurryObj.windmillNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.windmill, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.windmill, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fWindmill";
                         ((MeshFilter)nM.transform.Find("WindmillSet").Find("Windmill").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.windmillMesh1;
@@ -789,7 +789,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.gearNo = flurryObj.gearNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.gear, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.gear, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fGear";
                         ((MeshFilter)nM.transform.Find("Gear").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.gearMesh;
@@ -800,7 +800,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.wheelNo = flurryObj.wheelNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.wheel, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.wheel, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fWheel";
                         ((MeshFilter)nM.transform.Find("Wheel").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.wheelMesh;
@@ -810,7 +810,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.beaconNo = flurryObj.beaconNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.becon, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.becon, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fBecon";
                         ((MeshFilter)nM.transform.Find("BeaconSet").Find("Beacon").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.beconMesh;
@@ -821,7 +821,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.tree1No = flurryObj.tree1No + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.tree1, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.tree1, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fTree1";
                         ((MeshFilter)nM.transform.Find("TreeSet").Find("Tree_Trunk").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tree1Trunk;
@@ -835,7 +835,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.tree2No = flurryObj.tree2No + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.tree2, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.tree2, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fTree2";
                         ((MeshFilter)nM.transform.Find("TreeSet").Find("Tree_Trunk").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tree2Trunk;
@@ -862,7 +862,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.tree3No = flurryObj.tree3No + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.tree3, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.tree3, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fTree3";
                         ((MeshFilter)nM.transform.Find("TreeSet").Find("Tree_Trunk").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tree3Trunk;
@@ -928,7 +928,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.grassNo = flurryObj.grassNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.grass, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.grass, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fGrass";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.grassMesh;
@@ -939,7 +939,7 @@ public class SpawnCube : MonoBehaviour
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.waterNo = flurryObj.waterNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.water, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.water, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "fWater";
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.waterMesh;
@@ -948,7 +948,7 @@ public class SpawnCube : MonoBehaviour
                     else if (modelType == 17)
                     {
                         flurryObj.dogNo = flurryObj.dogNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.dog, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.dog, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "aDog";
                         ((MeshFilter)nM.transform.Find("SheepSet").Find("Sheep_Left_Back_Leg").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.dogBackLLegMesh;
@@ -962,7 +962,7 @@ public class SpawnCube : MonoBehaviour
                     else if (modelType == 20)
                     {
                         flurryObj.tigerNo = flurryObj.tigerNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.tiger, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.tiger, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "aTiger";
                         ((MeshFilter)nM.transform.Find("TigerSet").Find("Tiger_Left_Back_Leg1").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tigerBackLLegMesh;
@@ -976,7 +976,7 @@ public class SpawnCube : MonoBehaviour
                     else if (modelType == 18)
                     {
                         flurryObj.humanNo = flurryObj.humanNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.human, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.human, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "aHuman";
                         ((MeshFilter)nM.transform.Find("HumanSet").Find("Human_Body").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.humanBodyMesh;
@@ -989,7 +989,7 @@ public class SpawnCube : MonoBehaviour
                     else if (modelType == 19)
                     {
                         flurryObj.boatNo = flurryObj.boatNo + 1;
-                        nM = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(GameObject.Instantiate(blcks.boat, transform.position, transform.rotation), typeof(GameObject));
+                        nM = GameObject.Instantiate(blcks.boat, transform.position, transform.rotation);
                         nM.SetActive(true);
                         nM.name = "aBoat";
                         ((MeshFilter)nM.transform.Find("BoatSet").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.boatMesh;
