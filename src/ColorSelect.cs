@@ -8,8 +8,8 @@ public class ColorSelect : MonoBehaviour
 	private GameObject picker;
 	private Vector2[] colourLocations;
 	private flurryInt flurryObj;
-	private int multi;
-	private int rem;
+	private int swatchRow;
+	private int swatchColumn;
 	private bool isTouched;
 	private GlobalVariables @global;
 	private PlaybackMode playback;
@@ -59,13 +59,11 @@ public class ColorSelect : MonoBehaviour
 		float startX = blcks.pickerLoc.x;
 		Vector3 startPosX = picker.transform.position;
 		startPosX.x = startX;
-		Vector3 movedX = startPosX;
-		picker.transform.position = movedX;
+		picker.transform.position = startPosX;
 		float startY = blcks.pickerLoc.y;
 		Vector3 startPosY = picker.transform.position;
 		startPosY.y = startY;
-		Vector3 movedY = startPosY;
-		picker.transform.position = movedY;
+		picker.transform.position = startPosY;
 		playback = (PlaybackMode)GameObject.FindGameObjectWithTag("PlaybackMode").GetComponent(typeof(PlaybackMode));
 	}
 
@@ -107,8 +105,8 @@ public class ColorSelect : MonoBehaviour
 					closestDist = Vector2.Distance(Pos, colourLocations[i]);
 					closest = colourLocations[i];
 					// Swatch 13 gives row 1 and column 6, which is logged as 6b.
-					multi = i / 8;
-					rem = i % 8 + 1;
+					swatchRow = i / 8;
+					swatchColumn = i % 8 + 1;
 				}
 			}
 			col = T.GetPixel((int)(closest.x * T.width), (int)(closest.y * T.height));
@@ -120,40 +118,37 @@ public class ColorSelect : MonoBehaviour
 			float picXpos = (R.xMin + closest.x * R.width) / Screen.width;
 			Vector3 pickerPosX = picker.transform.position;
 			pickerPosX.x = picXpos;
-			Vector3 newPosX = pickerPosX;
-			picker.transform.position = newPosX;
+			picker.transform.position = pickerPosX;
 			float picYpos = (R.yMin + closest.y * R.height) / Screen.height;
 			Vector3 pickerPosY = picker.transform.position;
 			pickerPosY.y = picYpos;
-			Vector3 newPosY = pickerPosY;
-			picker.transform.position = newPosY;
+			picker.transform.position = pickerPosY;
 		}
 		// Logs only if the press began on this palette, tracked by isTouched.
 		if (Input.GetMouseButtonUp(0) && ((GUITexture)GetComponent(typeof(GUITexture))).HitTest(Input.mousePosition) && !global.tutorialOn && this.isTouched)
 		{
 			isTouched = false;
-			int row = multi;
-			switch (row)
+			switch (swatchRow)
 			{
 				case 0:
 					{
-						textureNumStr = Boo.Lang.Runtime.RuntimeServices.op_Addition(rem.ToString(), "a");
+						textureNumStr = swatchColumn.ToString() + "a";
 						flurryObj.incCol(textureNumStr);
 						break;
 					}
 				case 1:
 					{
-						textureNumStr = Boo.Lang.Runtime.RuntimeServices.op_Addition(rem.ToString(), "b");
+						textureNumStr = swatchColumn.ToString() + "b";
 						flurryObj.incCol(textureNumStr);
 						break;
 					}
 				case 2:
 					{
-						textureNumStr = Boo.Lang.Runtime.RuntimeServices.op_Addition(rem.ToString(), "c");
+						textureNumStr = swatchColumn.ToString() + "c";
 						flurryObj.incCol(textureNumStr);
 						break;
 					}
-				// multi only takes 0 to 2 with 24 swatches, so this branch is never reached.
+				// swatchRow only takes 0 to 2 with 24 swatches, so this branch is never reached.
 				default:
 					{
 						break;
