@@ -157,61 +157,61 @@ public class AssignBlock : MonoBehaviour {
 		((LoadGUITexture) GetComponent(typeof(LoadGUITexture))).SetTextureOn();
 		transform.Find("buttonbg").gameObject.SetActive(true);
 		
-		// Maps the icon tag to a mesh index in BlockType; the numbers do not follow the tag
-		// numbers, for example Model11 gives 26.
+		// Maps the icon tag to a block type; the types do not follow the tag numbers, for
+		// example Model11 gives WHEEL (26).
 		switch(bName){
 		
 			case "Model1":
-				blcks.blockModelType = 0;
+				blcks.blockModelType = (int)BLOCK_TYPE.CUBE;
 				break;
 			
 			case "Model2":
-				blcks.blockModelType = 1;
+				blcks.blockModelType = (int)BLOCK_TYPE.PLANE;
 				break;
 			
 			case "Model3":
-				blcks.blockModelType = 2;
+				blcks.blockModelType = (int)BLOCK_TYPE.CYLINDER;
 				break;
 			
 			case "Model4":
-				blcks.blockModelType = 3;
+				blcks.blockModelType = (int)BLOCK_TYPE.PYRAMID;
 				break;
 			
 			// Model5 is the minaret (MINARAFT).
 			case "Model5":
-				blcks.blockModelType = 4;
+				blcks.blockModelType = (int)BLOCK_TYPE.MINARAFT;
 				break;
 			
 			case "Model11":
-				blcks.blockModelType = 26;
+				blcks.blockModelType = (int)BLOCK_TYPE.WHEEL;
 				break;
 			
 			case "Model12":
-				blcks.blockModelType = 11;
+				blcks.blockModelType = (int)BLOCK_TYPE.WINDOW;
 				break;
 			
 			case "Model13":
-				blcks.blockModelType = 12;
+				blcks.blockModelType = (int)BLOCK_TYPE.GEAR;
 				break;
 			
 			case "Model14":
-				blcks.blockModelType = 13;
+				blcks.blockModelType = (int)BLOCK_TYPE.WINDMILL;
 				break;
 			
 			case "Model15":
-				blcks.blockModelType = 14;
+				blcks.blockModelType = (int)BLOCK_TYPE.PROPELLER;
 				break;
 			
 			case "Model19":
-				blcks.blockModelType = 16;
+				blcks.blockModelType = (int)BLOCK_TYPE.BECON;
 				break;
 				
 			case "Model27":
-				blcks.blockModelType = 25;
+				blcks.blockModelType = (int)BLOCK_TYPE.CHIMNEY;
 				break;
 				
 			case "Model28":
-				blcks.blockModelType = 27;
+				blcks.blockModelType = (int)BLOCK_TYPE.CUBETRASPARENT;
 				break;
 				
 		}

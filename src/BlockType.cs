@@ -3,7 +3,7 @@ using UnityEngine;
 public class BlockType : MonoBehaviour {
 	
 	/// <summary>
-	/// blockModelType is an index set from AssignBlock.chIcon; for example, 0 is the Model1 icon.
+	/// blockModelType is a BLOCK_TYPE set from AssignBlock.chIcon; for example, CUBE (0) is the Model1 icon.
 	/// </summary>
 	public int blockModelType;
 	
@@ -184,7 +184,7 @@ public class BlockType : MonoBehaviour {
 		int qual = 60;
 		// Caps the frame rate at 60 when this component wakes.
 		Application.targetFrameRate = qual;
-		blockModelType = 0;
+		blockModelType = (int)BLOCK_TYPE.CUBE;
 		// The starting colour is opaque red-ish (0.929, 0.118, 0.141) with its picker UV at
 		// (0.0848, 0.718).
 		Color blockcolor = new Color();{

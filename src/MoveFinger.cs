@@ -162,7 +162,7 @@ public class MoveFinger : MonoBehaviour {
 			
 		}
 
-		blcks.blockModelType = 0;
+		blcks.blockModelType = (int)BLOCK_TYPE.CUBE;
 		blcks.setColor (new Color(0.929f,0.118f,0.141f,1.0f));
 		blcks.setColor(new Vector2(0.1f,0.8f));
 		//change colour picker to red
@@ -265,7 +265,7 @@ public class MoveFinger : MonoBehaviour {
 				}
 
 			}
-			blcks.blockModelType = 1;//plane
+			blcks.blockModelType = (int)BLOCK_TYPE.PLANE;
 			
 		}
 		
@@ -350,7 +350,7 @@ public class MoveFinger : MonoBehaviour {
 					switchGlow.glowState(true);
 				}
 			}
-			blcks.blockModelType = 0;
+			blcks.blockModelType = (int)BLOCK_TYPE.CUBE;
 		}//move to cube
 
 		else if (index == 20) {
@@ -390,7 +390,7 @@ public class MoveFinger : MonoBehaviour {
 				}
 				
 			}
-			blcks.blockModelType = 12; //switch to gear
+			blcks.blockModelType = (int)BLOCK_TYPE.GEAR; //switch to gear
 		}
 		
 		else if (index == 26) {
@@ -437,7 +437,7 @@ public class MoveFinger : MonoBehaviour {
 				}
 				
 			}
-			blcks.blockModelType = 0;
+			blcks.blockModelType = (int)BLOCK_TYPE.CUBE;
 			blcks.setColor (new Color(0.929f,0.118f,0.141f,1.0f));
 			blcks.setColor(new Vector2(0.1f,0.8f));
 			//change colour picker to red

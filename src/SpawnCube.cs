@@ -221,7 +221,7 @@ public class SpawnCube : MonoBehaviour
             float eps = 0;
             float eps2 = 0;
             float eps3 = 0;
-            int modelType;
+            BLOCK_TYPE modelType;
 
             // isAbsent gates whether anything is spawned. It starts true on every call, and only
             // the animal and boat model types (17–20) below can clear it.
@@ -288,48 +288,48 @@ public class SpawnCube : MonoBehaviour
                 // name, and the new piece's, picked by blockModelType. That sum is the
                 // centre-to-centre distance. Example: a cube spawned on a cube gives 0.5 + 0.5 =
                 // 1.
-                modelType = this.blcks.blockModelType;
+                modelType = (BLOCK_TYPE)this.blcks.blockModelType;
                 //correction value seems to be half of the current scale value 
                 //cube scale: 1    =    0.5   x,y and z positive
-                if (modelType == 0)
+                if (modelType == BLOCK_TYPE.CUBE)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 27)
+                else if (modelType == BLOCK_TYPE.CUBETRASPARENT)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 2)
+                else if (modelType == BLOCK_TYPE.CYLINDER)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 25)
+                else if (modelType == BLOCK_TYPE.CHIMNEY)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 3)
+                else if (modelType == BLOCK_TYPE.PYRAMID)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 14)
+                else if (modelType == BLOCK_TYPE.PROPELLER)
                     e2 += new Vector3(0.75f, 0.75f, 0.75f);
-                else if (modelType == 13)
+                else if (modelType == BLOCK_TYPE.WINDMILL)
                     e2 += new Vector3(0.667f, 0.667f, 0.667f);
-                else if (modelType == 12)
+                else if (modelType == BLOCK_TYPE.GEAR)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 26)
+                else if (modelType == BLOCK_TYPE.WHEEL)
                     e2 += new Vector3(0.25f, 0.25f, 0.25f);
-                else if (modelType == 16)
+                else if (modelType == BLOCK_TYPE.BECON)
                     e2 += new Vector3(0.375f, 0.375f, 0.375f);
-                else if (modelType == 4)
+                else if (modelType == BLOCK_TYPE.MINARAFT)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 10)
+                else if (modelType == BLOCK_TYPE.FLAG)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 17)
+                else if (modelType == BLOCK_TYPE.DOG)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 18)
+                else if (modelType == BLOCK_TYPE.HUMAN)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 20)
+                else if (modelType == BLOCK_TYPE.TIGER)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 19)
+                else if (modelType == BLOCK_TYPE.BOAT)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 21)
+                else if (modelType == BLOCK_TYPE.TREE1)
                     e2 += new Vector3(1.26f, 1.26f, 1.26f);
-                else if (modelType == 22)
+                else if (modelType == BLOCK_TYPE.TREE2)
                     e2 += new Vector3(1.26f, 1.26f, 1.26f);
-                else if (modelType == 23)
+                else if (modelType == BLOCK_TYPE.TREE3)
                     e2 += new Vector3(1.26f, 1.26f, 1.26f);
-                else if (modelType == 24)
+                else if (modelType == BLOCK_TYPE.GRASS)
                 {
                     // Flat and low pieces tapped here contribute a full 0.5 sideways and only
                     // their thin height. Other pieces add the new piece's half-extent uniformly on
@@ -339,42 +339,42 @@ public class SpawnCube : MonoBehaviour
                     else
                         e2 += new Vector3(0.1f, 0.1f, 0.1f);
                 }
-                else if (modelType == 5)
+                else if (modelType == BLOCK_TYPE.WEDGE)
                 {
                     if (name == "Plane" || name == "fWater" || name == "Wedge" || name == "Quadspike" || name == "Door" || name == "Arch" || name == "fWindow" || name == "fGrass")
                         e2 += new Vector3(0.5f, 0.25f, 0.5f);
                     else
                         e2 += new Vector3(0.25f, 0.25f, 0.25f);
                 }
-                else if (modelType == 6)
+                else if (modelType == BLOCK_TYPE.QUADSPIKE)
                 {
                     if (name == "Plane" || name == "fWater" || name == "Wedge" || name == "Quadspike" || name == "Door" || name == "Arch" || name == "fWindow" || name == "fGrass")
                         e2 += new Vector3(0.5f, 0.25f, 0.5f);
                     else
                         e2 += new Vector3(0.25f, 0.25f, 0.25f);
                 }
-                else if (modelType == 7)
+                else if (modelType == BLOCK_TYPE.SINGLESPIKE)
                     e2 += new Vector3(0.5f, 0.5f, 0.5f);
-                else if (modelType == 8)
+                else if (modelType == BLOCK_TYPE.DOOR)
                 {
                     if (name == "Plane" || name == "fWater" || name == "Wedge" || name == "Quadspike" || name == "Door" || name == "Arch" || name == "fWindow" || name == "fGrass")
                         e2 += new Vector3(0.5f, 0.1125f, 0.5f);
                     else
                         e2 += new Vector3(0.1125f, 0.1125f, 0.1125f);
                 }
-                else if (modelType == 9)
+                else if (modelType == BLOCK_TYPE.ARCH)
                 {
                     if (name == "Plane" || name == "fWater" || name == "Wedge" || name == "Quadspike" || name == "Door" || name == "Arch" || name == "fWindow" || name == "fGrass")
                         e2 += new Vector3(0.5f, 0.04f, 0.5f);
                     else
                         e2 += new Vector3(0.04f, 0.04f, 0.04f);
                 }
-                else if (modelType == 11 || modelType == 15)
+                else if (modelType == BLOCK_TYPE.WINDOW || modelType == BLOCK_TYPE.WATER)
                 {
                     // A window (type 11) gets an extra 0.11 added on top of the 0.1 shared with
                     // water (type 15). On a flat tapped piece that makes the y offset 0.1 + 0.11 +
                     // 0.1.
-                    if (modelType == 11)
+                    if (modelType == BLOCK_TYPE.WINDOW)
                     {
                         if (name == "Plane" || name == "fWater" || name == "Wedge" || name == "Quadspike" || name == "Door" || name == "Arch" || name == "fWindow" || name == "fGrass")
                             e2 += new Vector3(0.0f, 0.11f, 0.0f);
@@ -386,7 +386,7 @@ public class SpawnCube : MonoBehaviour
                     else
                         e2 += new Vector3(0.1f, 0.1f, 0.1f);
                 }
-                else if (modelType == 1)
+                else if (modelType == BLOCK_TYPE.PLANE)
                 {
                     if (name == "Plane" || name == "fWater" || name == "Wedge" || name == "Quadspike" || name == "Door" || name == "Arch" || name == "fWindow" || name == "fGrass")
                         e2 += new Vector3(0.5f, 0.1f, 0.5f);
@@ -413,7 +413,7 @@ public class SpawnCube : MonoBehaviour
             {
                 // A flag (type 10) placed on a Quadspike top is lowered 0.25 from the usual top
                 // offset.
-                if (name == "Quadspike" && blcks.blockModelType == 10)
+                if (name == "Quadspike" && blcks.blockModelType == (int)BLOCK_TYPE.FLAG)
                     w1 = transform.TransformPoint(new Vector3(0f, e2.y - 0.25f, 0f));
                 else if (name == "fBecon" || name == "fTree1" || name == "fTree2" || name == "fTree3" || name == "Door")
                     w1 = transform.TransformPoint(new Vector3(0f / transform.localScale.x, e2.y / transform.localScale.y, 0f / transform.localScale.z));
@@ -478,7 +478,7 @@ public class SpawnCube : MonoBehaviour
             // w2 is the spawn point in the build pivot's local space. The jetty test further down
             // compares its y against 0, which is the pivot's own height, not the world's.
             w2 = build.transform.InverseTransformPoint(w1);
-            if (blcks.blockModelType == 17 || blcks.blockModelType == 18 || blcks.blockModelType == 20)
+            if (blcks.blockModelType == (int)BLOCK_TYPE.DOG || blcks.blockModelType == (int)BLOCK_TYPE.HUMAN || blcks.blockModelType == (int)BLOCK_TYPE.TIGER)
             {
                 // vertPos must hold at least three Vector3 entries for these model types. A
                 // shorter array, or one holding other types, throws at the index or the cast.
@@ -520,7 +520,7 @@ public class SpawnCube : MonoBehaviour
                     }
                 }
             }
-            if (blcks.blockModelType == 19)
+            if (blcks.blockModelType == (int)BLOCK_TYPE.BOAT)
             {
                 w3 = (Vector3)vertPos[0];
                 e1 = (Vector3)vertPos[2];
@@ -556,7 +556,7 @@ public class SpawnCube : MonoBehaviour
                     // Only water (15), grass (24) and plane (1) have their own jetty piece. Any
                     // other selected type falls to the last branch, which still spawns a Plane but
                     // counts it as a flag.
-                    if (blcks.blockModelType == 15)
+                    if (blcks.blockModelType == (int)BLOCK_TYPE.WATER)
                     {
                         // Two separate counters are kept: fbxNo is for the modelled pieces and
                         // cubeNo is for the basic shapes. The animals and the boat (17–20)
@@ -572,7 +572,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.waterMesh;
                         this.soundMan.waterNo = this.soundMan.waterNo + 1;
                     }
-                    else if (blcks.blockModelType == 24)
+                    else if (blcks.blockModelType == (int)BLOCK_TYPE.GRASS)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.grassNo = flurryObj.grassNo + 1;
@@ -583,7 +583,7 @@ public class SpawnCube : MonoBehaviour
                         nM.GetComponent<SwitchPatterns>().randInd();
                         nM.GetComponent<SwitchPatterns>().switchTex();
                     }
-                    else if (blcks.blockModelType == 1)
+                    else if (blcks.blockModelType == (int)BLOCK_TYPE.PLANE)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.planeNo = flurryObj.planeNo + 1;
@@ -606,9 +606,9 @@ public class SpawnCube : MonoBehaviour
                 }
                 else
                 {
-                    modelType = blcks.blockModelType;
+                    modelType = (BLOCK_TYPE)blcks.blockModelType;
                     //Instantiate all different model types
-                    if (modelType == 0)
+                    if (modelType == BLOCK_TYPE.CUBE)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;//count cube up by one
                         flurryObj.cubeNo = flurryObj.cubeNo + 1;
@@ -620,7 +620,7 @@ public class SpawnCube : MonoBehaviour
                         nM.GetComponent<SwitchPatterns>().randInd();
                         nM.GetComponent<SwitchPatterns>().switchTex();
                     }
-                    else if (modelType == 27)
+                    else if (modelType == BLOCK_TYPE.CUBETRASPARENT)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.cubeTransNo = flurryObj.cubeTransNo + 1;
@@ -632,7 +632,7 @@ public class SpawnCube : MonoBehaviour
                         nM.GetComponent<SwitchPatterns>().randInd();
                         nM.GetComponent<SwitchPatterns>().switchTex();
                     }
-                    else if (modelType == 1)
+                    else if (modelType == BLOCK_TYPE.PLANE)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.planeNo = flurryObj.planeNo + 1;
@@ -642,7 +642,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.planeMesh;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 3)
+                    else if (modelType == BLOCK_TYPE.PYRAMID)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.pyramidNo = flurryObj.pyramidNo + 1;
@@ -654,7 +654,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("PyramidSet").Find("Pyramid_New_Sphere").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.pyramidMesh2;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 2)
+                    else if (modelType == BLOCK_TYPE.CYLINDER)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.cylinderNo = flurryObj.cylinderNo + 1;
@@ -664,7 +664,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.cylinderMesh;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 25)
+                    else if (modelType == BLOCK_TYPE.CHIMNEY)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.chimneyNo = flurryObj.chimneyNo + 1;
@@ -674,7 +674,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.cylinderMesh;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 4)
+                    else if (modelType == BLOCK_TYPE.MINARAFT)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.minaretNo = flurryObj.minaretNo + 1;
@@ -686,7 +686,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("MinaretSet").Find("Minaret_Sphere_Tip").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.minaratMesh2;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 5)
+                    else if (modelType == BLOCK_TYPE.WEDGE)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.wedgeNo = flurryObj.wedgeNo + 1;
@@ -698,7 +698,7 @@ public class SpawnCube : MonoBehaviour
                         nM.GetComponent<SwitchPatterns>().randInd();
                         nM.GetComponent<SwitchPatterns>().switchTex();
                     }
-                    else if (modelType == 6)
+                    else if (modelType == BLOCK_TYPE.QUADSPIKE)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.quadspikeNo = flurryObj.quadspikeNo + 1;
@@ -708,7 +708,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.quadspikeMesh;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 7)
+                    else if (modelType == BLOCK_TYPE.SINGLESPIKE)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.stairsNo = flurryObj.stairsNo + 1;
@@ -718,7 +718,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("Stairs").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.singlespikeMesh;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 8)
+                    else if (modelType == BLOCK_TYPE.DOOR)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.doorNo = flurryObj.doorNo + 1;
@@ -729,7 +729,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("DoorSet").Find("Door_Body").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.doorMesh2;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 9)
+                    else if (modelType == BLOCK_TYPE.ARCH)
                     {
                         cubeInc.cubeNo = cubeInc.cubeNo + 1;
                         flurryObj.archNo = flurryObj.archNo + 1;
@@ -739,7 +739,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.archMesh;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 14)
+                    else if (modelType == BLOCK_TYPE.PROPELLER)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.propNo = flurryObj.propNo + 1;
@@ -751,7 +751,7 @@ public class SpawnCube : MonoBehaviour
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                         this.soundMan.propNo = this.soundMan.propNo + 1;
                     }
-                    else if (modelType == 10)
+                    else if (modelType == BLOCK_TYPE.FLAG)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.flagNo = flurryObj.flagNo + 1;
@@ -761,7 +761,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("FlagSet").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.flagMesh;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 11)
+                    else if (modelType == BLOCK_TYPE.WINDOW)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.windowNo = flurryObj.windowNo + 1;
@@ -773,7 +773,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("WindowSet").Find("Window_Right").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.windowMesh3;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 13)
+                    else if (modelType == BLOCK_TYPE.WINDMILL)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.windmillNo = flurryObj.windmillNo + 1;
@@ -785,7 +785,7 @@ public class SpawnCube : MonoBehaviour
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                         this.soundMan.windmillNo = this.soundMan.windmillNo + 1;
                     }
-                    else if (modelType == 12)
+                    else if (modelType == BLOCK_TYPE.GEAR)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.gearNo = flurryObj.gearNo + 1;
@@ -796,7 +796,7 @@ public class SpawnCube : MonoBehaviour
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                         this.soundMan.gearNo = this.soundMan.gearNo + 1;
                     }
-                    else if (modelType == 26)
+                    else if (modelType == BLOCK_TYPE.WHEEL)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.wheelNo = flurryObj.wheelNo + 1;
@@ -806,7 +806,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("Wheel").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.wheelMesh;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 16)
+                    else if (modelType == BLOCK_TYPE.BECON)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.beaconNo = flurryObj.beaconNo + 1;
@@ -817,7 +817,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("BeaconSet").Find("Beacon_Base").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.beconMesh2;
                         ((ColorUVMap)nM.GetComponent(typeof(ColorUVMap))).SetColor(blcks.getColorUV());
                     }
-                    else if (modelType == 21)
+                    else if (modelType == BLOCK_TYPE.TREE1)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.tree1No = flurryObj.tree1No + 1;
@@ -831,7 +831,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("TreeSet").Find("Tree_Branch_3").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tree1Branch3;
                         ((MeshFilter)nM.transform.Find("TreeSet").Find("Tree_Branch_4").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tree1Branch4;
                     }
-                    else if (modelType == 22)
+                    else if (modelType == BLOCK_TYPE.TREE2)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.tree2No = flurryObj.tree2No + 1;
@@ -858,7 +858,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("TreeSet").Find("Tree_Branch_1").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tree2Branch1;
                         ((MeshFilter)nM.transform.Find("TreeSet").Find("Tree_Branch_2").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tree2Branch2;
                     }
-                    else if (modelType == 23)
+                    else if (modelType == BLOCK_TYPE.TREE3)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.tree3No = flurryObj.tree3No + 1;
@@ -924,7 +924,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("TreeSet").Find("Tree_Branch_58").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tree3Branch58;
                         ((MeshFilter)nM.transform.Find("TreeSet").Find("Tree_Branch_59").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tree3Branch59;
                     }
-                    else if (modelType == 24)
+                    else if (modelType == BLOCK_TYPE.GRASS)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.grassNo = flurryObj.grassNo + 1;
@@ -935,7 +935,7 @@ public class SpawnCube : MonoBehaviour
                         nM.GetComponent<SwitchPatterns>().randInd();
                         nM.GetComponent<SwitchPatterns>().switchTex();
                     }
-                    else if (modelType == 15)
+                    else if (modelType == BLOCK_TYPE.WATER)
                     {
                         cubeInc.fbxNo = cubeInc.fbxNo + 1;
                         flurryObj.waterNo = flurryObj.waterNo + 1;
@@ -945,7 +945,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.GetComponent(typeof(MeshFilter))).mesh = blcks.waterMesh;
                         this.soundMan.waterNo = this.soundMan.waterNo + 1;
                     }
-                    else if (modelType == 17)
+                    else if (modelType == BLOCK_TYPE.DOG)
                     {
                         flurryObj.dogNo = flurryObj.dogNo + 1;
                         nM = GameObject.Instantiate(blcks.dog, transform.position, transform.rotation);
@@ -959,7 +959,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("SheepSet").Find("Sheep_Head").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.dogHeadMesh;
                         ((MeshFilter)nM.transform.Find("SheepSet").Find("Sheep_Head").Find("Sheep_Nose").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.dogNoseMesh;
                     }
-                    else if (modelType == 20)
+                    else if (modelType == BLOCK_TYPE.TIGER)
                     {
                         flurryObj.tigerNo = flurryObj.tigerNo + 1;
                         nM = GameObject.Instantiate(blcks.tiger, transform.position, transform.rotation);
@@ -973,7 +973,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("TigerSet").Find("Tiger_Head").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.tigerHeadMesh;
                         this.soundMan.tigerNo = this.soundMan.tigerNo + 1;
                     }
-                    else if (modelType == 18)
+                    else if (modelType == BLOCK_TYPE.HUMAN)
                     {
                         flurryObj.humanNo = flurryObj.humanNo + 1;
                         nM = GameObject.Instantiate(blcks.human, transform.position, transform.rotation);
@@ -986,7 +986,7 @@ public class SpawnCube : MonoBehaviour
                         ((MeshFilter)nM.transform.Find("HumanSet").Find("Human_Left_Leg").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.humanLLegMesh;
                         ((MeshFilter)nM.transform.Find("HumanSet").Find("Human_Right_Leg").gameObject.GetComponent(typeof(MeshFilter))).mesh = blcks.humanRLegMesh;
                     }
-                    else if (modelType == 19)
+                    else if (modelType == BLOCK_TYPE.BOAT)
                     {
                         flurryObj.boatNo = flurryObj.boatNo + 1;
                         nM = GameObject.Instantiate(blcks.boat, transform.position, transform.rotation);
@@ -996,7 +996,7 @@ public class SpawnCube : MonoBehaviour
                     }
                     //apply special rotation to jetty mode objects
                     if ((name == "Plane" || name == "fWater" || name == "Wedge" || name == "Quadspike" || name == "Door" || name == "Arch" || name == "fWindow" || name == "fGrass")
-                        && (blcks.blockModelType == 1 || blcks.blockModelType == 15 || blcks.blockModelType == 5 || blcks.blockModelType == 6 || blcks.blockModelType == 8 || blcks.blockModelType == 9 || blcks.blockModelType == 11 || blcks.blockModelType == 24))
+                        && (blcks.blockModelType == (int)BLOCK_TYPE.PLANE || blcks.blockModelType == (int)BLOCK_TYPE.WATER || blcks.blockModelType == (int)BLOCK_TYPE.WEDGE || blcks.blockModelType == (int)BLOCK_TYPE.QUADSPIKE || blcks.blockModelType == (int)BLOCK_TYPE.DOOR || blcks.blockModelType == (int)BLOCK_TYPE.ARCH || blcks.blockModelType == (int)BLOCK_TYPE.WINDOW || blcks.blockModelType == (int)BLOCK_TYPE.GRASS))
                     {
                         Debug.Log("do nothing");
                     }
@@ -1010,7 +1010,7 @@ public class SpawnCube : MonoBehaviour
                     //apply side rotations to front, back, left/right sides
                     if (side != "Bottom"
                         && (name == "Plane" || name == "fWater" || name == "Wedge" || name == "Quadspike" || name == "Door" || name == "Arch" || name == "fWindow" || name == "fGrass")
-                        && (blcks.blockModelType == 1 || blcks.blockModelType == 15 || blcks.blockModelType == 5 || blcks.blockModelType == 6 || blcks.blockModelType == 8 || blcks.blockModelType == 9 || blcks.blockModelType == 11 || blcks.blockModelType == 24))
+                        && (blcks.blockModelType == (int)BLOCK_TYPE.PLANE || blcks.blockModelType == (int)BLOCK_TYPE.WATER || blcks.blockModelType == (int)BLOCK_TYPE.WEDGE || blcks.blockModelType == (int)BLOCK_TYPE.QUADSPIKE || blcks.blockModelType == (int)BLOCK_TYPE.DOOR || blcks.blockModelType == (int)BLOCK_TYPE.ARCH || blcks.blockModelType == (int)BLOCK_TYPE.WINDOW || blcks.blockModelType == (int)BLOCK_TYPE.GRASS))
                     {
                         //good meshes
                         Debug.Log("Do Nothing");
