@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class MoveFinger : MonoBehaviour {
 	
-	List<Vector3> yPos = new List<Vector3>();
+	List<Vector3> waypoints = new List<Vector3>();
 	int index;
 	
 	float moveSpeed = 3.5f;
@@ -42,22 +42,22 @@ public class MoveFinger : MonoBehaviour {
 		// cube, gear icon, a cube, plus a final hold point, 31 entries in all (indices 0 to 30).
 		Rect r = colourBox.GetComponent<GUITexture>().GetScreenRect(handCam);
 		float xPos = r.x + (r.width * 0.6f);
-		float yPos_ = r.y + (r.height * 0.20f);
+		float yPos = r.y + (r.height * 0.20f);
 		// Each icon gets three points: 7.5% of screen height above the target, on it, then back
 		// above, which reads as a tap. At 1080 px tall the lift is 81 px.
-		yPos_ = yPos_ + 0.075f * (Screen.height);
+		yPos = yPos + 0.075f * (Screen.height);
 		// Depth 10 puts the hand 10 units in front of the hand camera.
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_,10)));
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_ - (0.075f * Screen.height),10)));
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_,10)));
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos,10)));
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos - (0.075f * Screen.height),10)));
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos,10)));
 
 		r = plane.GetComponent<GUITexture>().GetScreenRect(handCam);
 		xPos = r.x + (r.width * 0.5f);
-		yPos_ = r.y + (r.height * 0.5f);
-		yPos_ = yPos_ + 0.075f * (Screen.height);
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_,10)));
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_   - (0.075f * Screen.height),10)));
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_,10)));
+		yPos = r.y + (r.height * 0.5f);
+		yPos = yPos + 0.075f * (Screen.height);
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos,10)));
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos   - (0.075f * Screen.height),10)));
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos,10)));
 
 		// This local array shadows the field; at least three tagged cubes must exist when Awake
 		// runs or indexing throws.
@@ -68,70 +68,70 @@ public class MoveFinger : MonoBehaviour {
 		pos.y = pos.y + 3.0f;
 		// Cube taps move down 3 units and back up; x and z offsets add up from here, so editing
 		// one shifts every later cube point.
-		yPos.Add(pos); //up and rotate
+		waypoints.Add(pos); //up and rotate
 		pos.y = pos.y-3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 		pos.y = pos.y+3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 
 		pos.x=pos.x-1;
-		yPos.Add(pos);//left
+		waypoints.Add(pos);//left
 		pos.y = pos.y-3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 		pos.y = pos.y+3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 
 		pos.x = pos.x + 2.5f;
 		pos.z = pos.z-1.5f;
-		yPos.Add(pos); //right
+		waypoints.Add(pos); //right
 		pos.y = pos.y-3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 		pos.y = pos.y+3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 
 		pos.x=pos.x-1;
 		pos.z = pos.z+1;
-		yPos.Add(pos);//move back
+		waypoints.Add(pos);//move back
 		pos.y = pos.y-3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 		pos.y = pos.y+3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 
 		r = cube.GetComponent<GUITexture>().GetScreenRect(handCam);
 		xPos = r.x + (r.width * 0.5f);
-		yPos_ = r.y + (r.height * 0.5f);
-		yPos_ = yPos_ + 0.075f * (Screen.height);
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_,10)));
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_   - (0.075f * Screen.height),10)));
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_,10)));
+		yPos = r.y + (r.height * 0.5f);
+		yPos = yPos + 0.075f * (Screen.height);
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos,10)));
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos   - (0.075f * Screen.height),10)));
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos,10)));
 
 		pos.x=pos.x-2;
 		pos.z = pos.z+0.5f;
-		yPos.Add(pos);//leftside
+		waypoints.Add(pos);//leftside
 		pos.y = pos.y-3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 		pos.y = pos.y+3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 
 		r = gear.GetComponent<GUITexture>().GetScreenRect(handCam);
 		xPos = r.x + (r.width * 0.5f);
-		yPos_ = r.y + (r.height * 0.5f);
-		yPos_ = yPos_ + 0.075f * (Screen.height);
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_,10)));
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_   - (0.075f * Screen.height),10)));
-		yPos.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos_,10)));
+		yPos = r.y + (r.height * 0.5f);
+		yPos = yPos + 0.075f * (Screen.height);
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos,10)));
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos   - (0.075f * Screen.height),10)));
+		waypoints.Add(handCam.ScreenToWorldPoint(new Vector3(xPos,yPos,10)));
 
 		pos.x = pos.x+3.0f;
 		pos.z = pos.z-2;
-		yPos.Add(pos);//rightside
+		waypoints.Add(pos);//rightside
 		pos.y = pos.y-3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 		pos.y = pos.y+3.0f;
-		yPos.Add(pos);
+		waypoints.Add(pos);
 
 		// Duplicate of the last point, so index 30 exists and the hand rests in place before the
 		// tutorial ends.
-		yPos.Add(pos);		
+		waypoints.Add(pos);		
 	}
 
 	/// <summary>
@@ -194,15 +194,14 @@ public class MoveFinger : MonoBehaviour {
 			c.GetComponent<FaceTouch>().enabled = false;
 		}	
 		
-		StartCoroutine(MoveTo(yPos[index]));
+		StartCoroutine(MoveTo(waypoints[index]));
 	}
 	
 	/// <summary>
 	/// Lerp by a fraction each frame eases toward the target and never lands exactly, so it stops
 	/// within 0.2 units and snaps.
 	/// </summary>
-	public virtual IEnumerator MoveTo(Vector3 yPos){
-		Vector3 targetPos = yPos;
+	public virtual IEnumerator MoveTo(Vector3 targetPos){
 		while (Vector3.Distance (transform.position, targetPos) > 0.2f) {
 			
 			transform.position = Vector3.Lerp(transform.position, targetPos, moveSpeed * Time.deltaTime);
@@ -414,7 +413,7 @@ public class MoveFinger : MonoBehaviour {
 		index++;
 		// Index 30 is the last waypoint visited; reaching 31 ends the sequence.
 		if (index < 31) {
-			StartCoroutine(MoveTo(yPos[index]));}
+			StartCoroutine(MoveTo(waypoints[index]));}
 		
 		//if last surface done
 		else {
@@ -463,7 +462,7 @@ public class MoveFinger : MonoBehaviour {
 		switchGlow.glowState (false);
 
 		// No bounds check here, so a wait index must never be the last waypoint.
-		StartCoroutine(MoveTo(yPos[index]));
+		StartCoroutine(MoveTo(waypoints[index]));
 	}
 	
 }
