@@ -5,7 +5,7 @@ using UnityEngine;
 public class CancelDestroy : MonoBehaviour
 {
 	private GameObject confirm;
-	private GlobalVariables @global;
+	private GlobalVariables global;
 	private GameObject rb;
 
 	public void Start()

@@ -6,7 +6,7 @@ public class CenterCamera : MonoBehaviour
 {
 	private Camera cam;
 	private Vector3 resetPosition;
-	private GlobalVariables @global;
+	private GlobalVariables global;
 
 	public void Start()
 	{

@@ -9,7 +9,7 @@ public class ChangeColor : MonoBehaviour
 	public Texture textureOn;
 	private Vector3 normalScale;
 	private Vector3 selectScale;
-	private GlobalVariables @global;
+	private GlobalVariables global;
 
 	public void Start()
 	{

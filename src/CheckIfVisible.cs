@@ -7,7 +7,7 @@ public class CheckIfVisible : MonoBehaviour
 	private Camera cam;
 	private Vector3[] boundPoints = new Vector3[8];
 	private Vector3[] viewPos = new Vector3[8];
-	private GlobalVariables @global;
+	private GlobalVariables global;
 
 	public void Start()
 	{

@@ -11,7 +11,7 @@ public class ColorSelect : MonoBehaviour
 	private int swatchRow;
 	private int swatchColumn;
 	private bool isTouched;
-	private GlobalVariables @global;
+	private GlobalVariables global;
 	private PlaybackMode playback;
 	/// <summary>
 	/// Start overwrites this initial value before it is ever used.

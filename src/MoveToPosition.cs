@@ -15,14 +15,14 @@ public class MoveToPosition : MonoBehaviour
 
 	private float speed;
 
-	private GlobalVariables @global;
+	private GlobalVariables global;
 
 	private Transform shadow;
 
 	public virtual void Awake()
 	{
 		shadow = this.transform.Find("Shadow");
-		@global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
+		global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
 	}
 
 	public virtual void SetTargetPosition(Vector3 pos)

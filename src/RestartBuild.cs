@@ -137,7 +137,7 @@ public class RestartBuild : MonoBehaviour {
 		else if(i==2)
 		{
 			//Just set max cam size.
-			@global.maxCamSize = float.Parse(splitArr[2].Substring(5), CultureInfo.InvariantCulture);
+			global.maxCamSize = float.Parse(splitArr[2].Substring(5), CultureInfo.InvariantCulture);
 			global.SetMaxCamSize();
 		}
 		else if(i==3)
