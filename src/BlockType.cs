@@ -181,9 +181,8 @@ public class BlockType : MonoBehaviour {
 	}
 	
 	public virtual void Awake(){
-		int qual = 60;
 		// Caps the frame rate at 60 when this component wakes.
-		Application.targetFrameRate = qual;
+		Application.targetFrameRate = 60;
 		blockModelType = (int)BLOCK_TYPE.CUBE;
 		// The starting colour is opaque red-ish (0.929, 0.118, 0.141) with its picker UV at
 		// (0.0848, 0.718).
@@ -192,9 +191,9 @@ public class BlockType : MonoBehaviour {
 		Vector2 vUV = new Vector2(0.0848f,0.718f);
 		
 		blockcolor.a = 1;
-		blockcolor.r = (float)(0.929f);
-		blockcolor.g = (float)(0.118f);
-		blockcolor.b = (float)(0.141f);
+		blockcolor.r = 0.929f;
+		blockcolor.g = 0.118f;
+		blockcolor.b = 0.141f;
 			
 		pickerLoc.x = 0.7393f;
 		pickerLoc.y = 0.1228f;

@@ -28,9 +28,6 @@ public class MoveToPosition : MonoBehaviour
 	public virtual void SetTargetPosition(Vector3 pos)
 	{
 		targetPos = pos;
-		if (!(targetPos.y <= this.transform.position.y))
-		{
-		}
 		StartCoroutine(Move());
 	}
 
