@@ -6,7 +6,7 @@ public class RotateBuild : MonoBehaviour
 {
 	private Camera cam;
 	private Transform target;
-	private Transform target1;
+	private Transform bird;
 	private float distance = 5.0f;
 
 	private float xSpeed = 2.0f;
@@ -27,7 +27,7 @@ public class RotateBuild : MonoBehaviour
 	void Start () {
 		cam = (Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera));
 		target = GameObject.FindGameObjectWithTag("Build").transform;
-		target1 = GameObject.FindGameObjectWithTag("Bird").transform;
+		bird = GameObject.FindGameObjectWithTag("Bird").transform;
 		global = (GlobalVariables)GameObject.Find ("GlobalVariables").GetComponent (typeof(GlobalVariables));
 		ground = GameObject.FindGameObjectWithTag ("ground");
 		
@@ -100,7 +100,7 @@ public class RotateBuild : MonoBehaviour
 				if(!Physics.Raycast(newRay, out hit, 1000)) {
 				yRotation += -1 * Input.GetAxis ("Mouse X") * xSpeed * distance * 0.02f;
 				target.Rotate(0, ang, 0);
-				target1.Rotate(0, ang, 0);
+				bird.Rotate(0, ang, 0);
 				}
 				else
 					trackMouse = false;
