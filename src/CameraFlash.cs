@@ -7,44 +7,41 @@ using System.Collections;
 public class CameraFlash : MonoBehaviour
 {
 	public GameObject flashTex;
-	private GUITexture trollImage;
+	private GUITexture flashImage;
 	private float startAlpha;
 
 	public void Start()
 	{
 		// The copy is what gets faded and hidden, so the prefab asset in flashTex is never
 		// changed.
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(flashTex, flashTex.transform.position, Quaternion.identity);
-		gameObject.name = "FlashTex";
-		trollImage = (GUITexture)gameObject.GetComponent(typeof(GUITexture));
-		trollImage.enabled = false;
+		GameObject flashCopy = (GameObject)UnityEngine.Object.Instantiate(flashTex, flashTex.transform.position, Quaternion.identity);
+		flashCopy.name = "FlashTex";
+		flashImage = (GUITexture)flashCopy.GetComponent(typeof(GUITexture));
+		flashImage.enabled = false;
 		// Captured once so every flash starts from the same opacity and not from the faded value.
-		this.startAlpha = this.trollImage.color.a;
+		this.startAlpha = this.flashImage.color.a;
 	}
 
 	public IEnumerator Flash()
 	{
-		trollImage.enabled = true;
+		flashImage.enabled = true;
 
 		// Fades one alpha unit per second, so a flash starting at 0.5 lasts about half a second.
-		while (trollImage.color.a > 0)
+		while (flashImage.color.a > 0)
 		{
-			float fadedAlpha = trollImage.color.a - 1 * Time.deltaTime;
-			var fadingColor = trollImage.color;
+			float fadedAlpha = flashImage.color.a - 1 * Time.deltaTime;
+			var fadingColor = flashImage.color;
 			fadingColor.a = fadedAlpha;
-			Color fadedColor = fadingColor;
-			trollImage.color = fadedColor;
+			flashImage.color = fadingColor;
 
 			yield return null;
 		}
 
 		// Restores the starting alpha before hiding so the next Flash call is visible again.
-		float resetAlpha = startAlpha;
-		var resetColor = trollImage.color;
-		resetColor.a = resetAlpha;
-		Color restoredColor = resetColor;
-		trollImage.color = restoredColor;
+		var resetColor = flashImage.color;
+		resetColor.a = startAlpha;
+		flashImage.color = resetColor;
 
-		trollImage.enabled = false;
+		flashImage.enabled = false;
 	}
 }

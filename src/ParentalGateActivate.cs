@@ -28,7 +28,7 @@ public class ParentalGateActivate : MonoBehaviour
 
 	private SendToContact con;
 
-	private GameObject gat;
+	private GameObject gates;
 
 	public virtual void Start()
 	{
@@ -36,7 +36,7 @@ public class ParentalGateActivate : MonoBehaviour
 		con = (SendToContact)GameObject.FindGameObjectWithTag("contact").GetComponent(typeof(SendToContact));
 		help = (helpcard)GameObject.FindGameObjectWithTag("menuHelp").GetComponent(typeof(helpcard));
 		rev = (SendToReview)GameObject.FindGameObjectWithTag("review").GetComponent(typeof(SendToReview));
-		gat = GameObject.FindGameObjectWithTag("gates");
+		gates = GameObject.FindGameObjectWithTag("gates");
 		rscale();
 	}
 
@@ -46,15 +46,15 @@ public class ParentalGateActivate : MonoBehaviour
 	/// </summary>
 	public virtual void rscale()
 	{
-		Vector3 newScale = Vector3.@one;
+		Vector3 newScale = Vector3.one;
 		Vector3 wp = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, Screen.height, 0));
 		int i = 0;
-		while (i < gat.transform.childCount)
+		while (i < gates.transform.childCount)
 		{
 			// Example: wp.x = 5 with a sprite 4 units wide gives a scale of 1.2 * 5 / 4 = 1.5.
-			newScale.x = 1.2f * wp.x / ((SpriteRenderer)gat.transform.GetChild(i).GetComponent(typeof(SpriteRenderer))).GetComponent<Renderer>().bounds.size.x;
+			newScale.x = 1.2f * wp.x / ((SpriteRenderer)gates.transform.GetChild(i).GetComponent(typeof(SpriteRenderer))).GetComponent<Renderer>().bounds.size.x;
 			newScale.y = newScale.x;
-			gat.transform.GetChild(i).transform.localScale = newScale;
+			gates.transform.GetChild(i).transform.localScale = newScale;
 			i++;
 		}
 	}
@@ -67,20 +67,16 @@ public class ParentalGateActivate : MonoBehaviour
 			// the touch location.
 			if (Input.touchCount == 2)
 			{
-				int i_prefab = 0;
-				Touch[] it = Input.touches;
-				Touch i = default(Touch);
-				for (int i_0 = ((Array)it).Length; i_prefab < i_0; ++i_prefab)
+				foreach (Touch touch in Input.touches)
 				{
-					i = it[i_prefab];
-					if (i.phase != TouchPhase.Ended && i.phase != TouchPhase.Canceled)
+					if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled)
 					{
-						if (i.phase == TouchPhase.Began)
+						if (touch.phase == TouchPhase.Began)
 						{
 							startPosition = Input.mousePosition;
 						}
 					}
-					else if (i.phase == TouchPhase.Ended)
+					else if (touch.phase == TouchPhase.Ended)
 					{
 						finishPosition = Input.mousePosition;
 						isFinished = true;
@@ -98,52 +94,52 @@ public class ParentalGateActivate : MonoBehaviour
 	}
 
 	/// <summary>
-	/// True when a two-finger swipe from startPosition to finishPosition passes the gate named dr.
+	/// True when a two-finger swipe from startPosition to finishPosition passes the named gate.
 	/// The build scene's ParentalControlManager judges its swipes here too.
 	/// </summary>
-	public static bool SwipePasses(string dr, Vector3 startPosition, Vector3 finishPosition)
+	public static bool SwipePasses(string gate, Vector3 startPosition, Vector3 finishPosition)
 	{
-		bool wrongFinish = false;
+		bool passed = false;
 		// Each gate name needs a swipe in its own direction of more than 40% of the screen height
 		// or width; for example, on a 1000 px tall screen "0g" needs a downward swipe of over 400
 		// px.
-		if ("0g" == dr)
+		if ("0g" == gate)
 		{
 			if (!(finishPosition.y >= startPosition.y) && !(Mathf.Abs(startPosition.y - finishPosition.y) <= 0.4f * Screen.height))
 			{
-				wrongFinish = true;
+				passed = true;
 			}
 		}
-		else if ("1g" == dr)
+		else if ("1g" == gate)
 		{
 			if (!(finishPosition.x >= startPosition.x) && !(Mathf.Abs(startPosition.x - finishPosition.x) <= 0.4f * Screen.width))
 			{
-				wrongFinish = true;
+				passed = true;
 			}
 		}
-		else if ("2g" == dr)
+		else if ("2g" == gate)
 		{
 			if (!(finishPosition.x <= startPosition.x) && !(Mathf.Abs(startPosition.x - finishPosition.x) <= 0.4f * Screen.width))
 			{
-				wrongFinish = true;
+				passed = true;
 			}
 		}
-		else if ("3g" == dr)
+		else if ("3g" == gate)
 		{
 			if (!(finishPosition.y <= startPosition.y) && !(Mathf.Abs(startPosition.y - finishPosition.y) <= 0.4f * Screen.height))
 			{
-				wrongFinish = true;
+				passed = true;
 			}
 		}
-		return wrongFinish;
+		return passed;
 	}
 
 	public virtual void reDir()
 	{
-		bool wrongFinish = SwipePasses(gateName, startPosition, finishPosition);
+		bool passed = SwipePasses(gateName, startPosition, finishPosition);
 		// When the swipe passes, the gate, its close collider and the armor collider are turned
 		// off, and the help, review and contact flags are set before leaving the app.
-		if (wrongFinish)
+		if (passed)
 		{
 			GameObject myGate = GameObject.Find(gateName);
 			((SpriteRenderer)myGate.GetComponent(typeof(SpriteRenderer))).GetComponent<Renderer>().enabled = false;
@@ -169,12 +165,11 @@ public class ParentalGateActivate : MonoBehaviour
 		}
 	}
 
-	public virtual void activateGate(int i)
+	public virtual void activateGate(int page)
 	{
 		// Range(0, 4) with int arguments excludes 4, so one of the four gates is always named.
-		int r = UnityEngine.Random.Range(0, 4);
-		redirector = i;
-		int gateIndex = r;
+		int gateIndex = UnityEngine.Random.Range(0, 4);
+		redirector = page;
 		if (gateIndex == 0)
 		{
 			gateName = "0g";

@@ -7,7 +7,7 @@ using UnityEngine;
 [Serializable]
 public class SetBg : MonoBehaviour
 {
-    private int k;
+    private int bgIndex;
     private flurryInt flurryObj;
     private GlobalVariables global;
 
@@ -15,12 +15,10 @@ public class SetBg : MonoBehaviour
     {
         this.flurryObj = (flurryInt)GameObject.FindGameObjectWithTag("flurry").GetComponent(typeof(flurryInt));
         this.global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
-        //Assign it to int k
-
         string str = this.name.Substring(2);
         // Everything after the first two characters of the name must parse as an integer, so a
-        // name like "bg3" gives k = 3; int.Parse throws otherwise.
-        k = int.Parse(str);
+        // name like "bg3" gives bgIndex = 3; int.Parse throws otherwise.
+        bgIndex = int.Parse(str);
     }
 
     public virtual void Update()
@@ -33,7 +31,7 @@ public class SetBg : MonoBehaviour
                 if (!this.global.noSaveWindow)
                 {
                     sendMessage();
-                    ((changeBg)this.transform.parent.GetComponent(typeof(changeBg))).setBg(this.k);
+                    ((changeBg)this.transform.parent.GetComponent(typeof(changeBg))).setBg(this.bgIndex);
                 }
             }
         }
@@ -41,20 +39,19 @@ public class SetBg : MonoBehaviour
 
     public virtual void sendMessage()
     {
-        int tempo = this.k;
         // Indices 0 to 5 each have a tap counter; any other index changes the background but is
         // not counted.
-        if (tempo == 0) // Compare the elements of states.
+        if (bgIndex == 0)
             this.flurryObj.dayButtonNo = this.flurryObj.dayButtonNo + 1;
-        else if (tempo == 1)
+        else if (bgIndex == 1)
             this.flurryObj.eveningButtonNo = this.flurryObj.eveningButtonNo + 1;
-        else if (tempo == 2)
+        else if (bgIndex == 2)
             this.flurryObj.nightButtonNo = this.flurryObj.nightButtonNo + 1;
-        else if (tempo == 3)
+        else if (bgIndex == 3)
             this.flurryObj.bwButtonNo = this.flurryObj.bwButtonNo + 1;
-        else if (tempo == 4)
+        else if (bgIndex == 4)
             this.flurryObj.fogButtonNo = this.flurryObj.fogButtonNo + 1;
-        else if (tempo == 5)
+        else if (bgIndex == 5)
             this.flurryObj.rainButtonNo = this.flurryObj.rainButtonNo + 1;
     }
 }

@@ -32,10 +32,9 @@ public class closeGate : MonoBehaviour
 	/// </summary>
 	public void OnMouseUp()
 	{
-		ParentalGateActivate local = pGate;
-		local.isTouchy = false;
-		BoxCollider red = (BoxCollider)GetComponent(typeof(BoxCollider));
-		red.enabled = false;
+		pGate.isTouchy = false;
+		BoxCollider closeCollider = (BoxCollider)GetComponent(typeof(BoxCollider));
+		closeCollider.enabled = false;
 		SpriteRenderer spr = (SpriteRenderer)transform.parent.gameObject.GetComponent(typeof(SpriteRenderer));
 		spr.enabled = false;
 		BoxCollider bcol = (BoxCollider)arm.GetComponent(typeof(BoxCollider));
