@@ -24,22 +24,19 @@ public class NatCoderShareButton : MonoBehaviour
 		parentalControl = (ParentalControlManager)GameObject.Find("ParentalControlManager").GetComponent(typeof(ParentalControlManager));
 		playBackMode = (PlaybackMode)GameObject.Find("Playback Mode").GetComponent(typeof(PlaybackMode));
 		global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
-		if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(typeof(NatcorderManager), null))
-		{
-			NatCorder = (NatcorderManager)GameObject.Find("NatCorderManager").GetComponent(typeof(NatcorderManager));
-		}
-		// The parental gate calls back into EnterNatCorderSharekMode through this delegate, which
+		NatCorder = (NatcorderManager)GameObject.Find("NatCorderManager").GetComponent(typeof(NatcorderManager));
+		// The parental gate calls back into EnterNatCorderShareMode through this delegate, which
 		// starts recording and a share playback.
-		parentalControl.sendToInterrupt = new ParentalControlManager.interruptDelegate(this.EnterNatCorderSharekMode);
+		parentalControl.sendToInterrupt = new ParentalControlManager.interruptDelegate(this.EnterNatCorderShareMode);
 	}
 
-	public virtual void EnterNatCorderSharekMode()
+	public virtual void EnterNatCorderShareMode()
 	{
 		NatCorder.StartRecording();
 		playBackMode.SharePlay();
 	}
 
-	public virtual void ClickedNarCorderShareButton()
+	public virtual void ClickedNatCorderShareButton()
 	{
 		NatCorder.OnShareButtonPressed();
 	}
@@ -57,7 +54,7 @@ public class NatCoderShareButton : MonoBehaviour
 			if (GetComponent<GUITexture>().HitTest(Input.mousePosition) && Input.touchCount < 2 && !global.sideTouched && !global.tutorialOn && !global.noPlay && global.isSceneLoaded && !parentalControl.OpenedParentalControl && !NatCorderShareOn)
 			{
 				NatCorderShareOn = true;
-				ClickedNarCorderShareButton();
+				ClickedNatCorderShareButton();
 			}
 		}
 	}
