@@ -1326,7 +1326,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 	public virtual void OnApplicationPause(bool pauseStatus){
 		bool isWindow = true;
 		if(pauseStatus == isWindow) {
-			snap.sanpTo ();
+			snap.snapTo ();
 		}
 	}
 }

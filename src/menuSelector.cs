@@ -10,8 +10,8 @@ public class menuSelector : MonoBehaviour {
 	GameObject picker;
 	// Use this for initialization
 	public virtual void Start (){
-		saveTo = (SaveAndLoadBuild)((GameObject)GameObject.Find("GlobalVariables")).GetComponent(typeof(SaveAndLoadBuild));
-		global = (GlobalVariables)((GameObject)GameObject.Find("GlobalVariables")).GetComponent(typeof(GlobalVariables));
+		saveTo = (SaveAndLoadBuild)GameObject.Find("GlobalVariables").GetComponent(typeof(SaveAndLoadBuild));
+		global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
 		playback = ((PlaybackMode) GameObject.FindGameObjectWithTag("PlaybackMode").GetComponent(typeof(PlaybackMode)));
 		blcks= ((BlockType)GameObject.Find("Blks").GetComponent(typeof(BlockType)));
 		picker=GameObject.FindGameObjectWithTag("picker");
@@ -39,7 +39,7 @@ public class menuSelector : MonoBehaviour {
 			//Make an initial save to get the right page snaps on the menu scene
 			saveTo.saveToAutoSave();
 			//Snap to correct save slot page on the save/load scene based on saved file amount
-			sanpTo();
+			snapTo();
 			// The autosave and the page snap must both finish before this call, because the menu
 			// scene reads them on load.
 			Application.LoadLevel("menu");
@@ -50,7 +50,7 @@ public class menuSelector : MonoBehaviour {
 	/// Page numbers are 1-based with six slots per page: a count of 12 gives page 2, 13 gives page
 	/// 3. With no saves, the current slot picks the page instead, and slot -1 falls back to page 1.
 	/// </summary>
-	public virtual void sanpTo(){
+	public virtual void snapTo(){
 		if (saveTo.saveCounter == 0) {
 			if (PlayerPrefs.GetInt ("Current Slot") == -1) {
 				PlayerPrefs.SetInt ("SnapPageNum", 1);

@@ -28,7 +28,7 @@ public class pagenav : MonoBehaviour
 		((BoxCollider)arm.GetComponent(typeof(BoxCollider))).enabled = true;
 		// The transform's name is passed as the page key, so renaming the object changes which
 		// page opens.
-		StartCoroutine(navToPage.snapTo(((UnityEngine.Object)this.transform).name));
+		StartCoroutine(navToPage.snapTo(this.transform.name));
 	}
 
 	public virtual void Main()
