@@ -23,7 +23,7 @@ public class MenuSlotUnitCube : MonoBehaviour {
 		startTime = Time.time;
 		isStart=true;
 		pos = transform.position.x;
-		ob.setupToMove1();
+		ob.recordDragStart();
 	}
 	
 	public virtual void OnMouseDrag (){

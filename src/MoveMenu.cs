@@ -11,8 +11,8 @@ public class MoveMenu : MonoBehaviour
     public float snapInc;
     public bool isMoveMode = true;
     private int numPage;
-    private Vector3 ex;
-    private Vector3 dex;
+    private Vector3 lastMouse;
+    private Vector3 pressMouse;
     private float oldOff;
     private int snapPage;
     private float startTime;
@@ -158,15 +158,15 @@ public class MoveMenu : MonoBehaviour
         for (int a = 0; a < helpCard.getArrowsCount(); a++){
             helpCard.getArrowMenuMover(a).GetComponent<BoxCollider>().enabled = false;
         }
-        setupToMove1();
+        recordDragStart();
     }
-    public void setupToMove1(){    // Records the position of the mouse and of the menu.
+    public void recordDragStart(){    // Records the position of the mouse and of the menu.
         startPos = sl.transform.position.x;
-        ex = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        ex.z = 0;
-        // ex is moved every drag frame, while dex stays at the press point so diff measures the
-        // whole drag.
-        dex = ex;
+        lastMouse = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        lastMouse.z = 0;
+        // lastMouse is moved every drag frame, while pressMouse stays at the press point so diff
+        // measures the whole drag.
+        pressMouse = lastMouse;
         posToSnap();
     }
     public void moveTarget(){    // Moves the menu based on the position of the mouse.
@@ -178,8 +178,8 @@ public class MoveMenu : MonoBehaviour
         }
         if (temp.x > topRight.x){
             temp.x = topRight.x;
-        }float off = temp.x - ex.x;
-        float diff = temp.x - dex.x;
+        }float off = temp.x - lastMouse.x;
+        float diff = temp.x - pressMouse.x;
         // Moves only when the drag changed and the whole drag stays within 0.5 beyond the first and
         // last snap points, and stops beyond them; snapList must not be empty.
         bool inside = startPos + diff < snapList[0] + 0.5f && startPos + diff > snapList[snapList.Count -1] - 0.5f;
@@ -198,7 +198,7 @@ public class MoveMenu : MonoBehaviour
             isMover = false;
         }
         oldOff = off;
-        ex.x = temp.x;
+        lastMouse.x = temp.x;
     }
     public void posToSnap(){    // Establishes the closest snap point to the menu's position.
         // 10000 acts as a bound larger than any expected distance; on an empty list snapPage keeps
