@@ -21,15 +21,11 @@ public class OpenLoadMenu : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		grid = default(GameObject);
 		grid = GameObject.FindGameObjectWithTag("Grid");
-		loadGUI = default(LoadGUITexture);
 		loadGUI = (LoadGUITexture)this.GetComponent(typeof(LoadGUITexture));
-		pm = default(PlaybackMode);
 		// Awake throws if no object carries the "PlaybackMode" or "GlobalVariables" names, so both
 		// must exist in the scene before this component wakes.
 		pm = (PlaybackMode)GameObject.FindGameObjectWithTag("PlaybackMode").GetComponent(typeof(PlaybackMode));
-		@global = default(GlobalVariables);
 		@global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
 	}
 
@@ -59,20 +55,20 @@ public class OpenLoadMenu : MonoBehaviour
 	/// </summary>
 	public virtual void EnableAllGridButtons()
 	{
-		Transform i_prefab = default(Transform);
+		Transform child = default(Transform);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(grid.transform);
 		while (enumerator.MoveNext())
 		{
-			object i = enumerator.Current;
-			if (!(i is Transform))
+			object item = enumerator.Current;
+			if (!(item is Transform))
 			{
 				// Boo enumeration may hand back non-Transform items; they are coerced before the
 				// cast.
-				i = Boo.Lang.Runtime.RuntimeServices.Coerce(i, typeof(Transform));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
 			}
-			i_prefab = (Transform)i;
-			((GridBuildSelect)i_prefab.gameObject.GetComponent(typeof(GridBuildSelect))).enabled = true;
-			UnityRuntimeServices.Update(enumerator, i_prefab);
+			child = (Transform)item;
+			((GridBuildSelect)child.gameObject.GetComponent(typeof(GridBuildSelect))).enabled = true;
+			UnityRuntimeServices.Update(enumerator, child);
 		}
 	}
 
@@ -88,18 +84,18 @@ public class OpenLoadMenu : MonoBehaviour
 	public virtual void HideButton()
 	{
 		((GUITexture)this.GetComponent(typeof(GUITexture))).enabled = false;
-		Transform i_prefab = default(Transform);
+		Transform child = default(Transform);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
 		while (enumerator.MoveNext())
 		{
-			object i = enumerator.Current;
-			if (!(i is Transform))
+			object item = enumerator.Current;
+			if (!(item is Transform))
 			{
-				i = Boo.Lang.Runtime.RuntimeServices.Coerce(i, typeof(Transform));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
 			}
-			i_prefab = (Transform)i;
-			((GUITexture)i_prefab.gameObject.GetComponent(typeof(GUITexture))).enabled = false;
-			UnityRuntimeServices.Update(enumerator, i_prefab);
+			child = (Transform)item;
+			((GUITexture)child.gameObject.GetComponent(typeof(GUITexture))).enabled = false;
+			UnityRuntimeServices.Update(enumerator, child);
 		}
 	}
 
@@ -109,18 +105,18 @@ public class OpenLoadMenu : MonoBehaviour
 	public virtual void ShowButton()
 	{
 		((GUITexture)this.GetComponent(typeof(GUITexture))).enabled = true;
-		Transform i_prefab = default(Transform);
+		Transform child = default(Transform);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
 		while (enumerator.MoveNext())
 		{
-			object i = enumerator.Current;
-			if (!(i is Transform))
+			object item = enumerator.Current;
+			if (!(item is Transform))
 			{
-				i = Boo.Lang.Runtime.RuntimeServices.Coerce(i, typeof(Transform));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(Transform));
 			}
-			i_prefab = (Transform)i;
-			((GUITexture)i_prefab.gameObject.GetComponent(typeof(GUITexture))).enabled = true;
-			UnityRuntimeServices.Update(enumerator, i_prefab);
+			child = (Transform)item;
+			((GUITexture)child.gameObject.GetComponent(typeof(GUITexture))).enabled = true;
+			UnityRuntimeServices.Update(enumerator, child);
 		}
 	}
 
