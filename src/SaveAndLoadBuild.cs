@@ -37,7 +37,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 
 	private BlockType blcks;
 	private AnimObjType anobjs;
-	int emSl =0;
+	int emptySlot =0;
 	public bool isSaving = false;
 	public int saveCounter=0;
 	public menuSelector snap;
@@ -121,8 +121,8 @@ public class SaveAndLoadBuild : MonoBehaviour
 			yield return null;
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
 		if(cubes!=null){
-			foreach(GameObject uaa in cubes)
-				Destroy(uaa);
+			foreach(GameObject block in cubes)
+				Destroy(block);
 		}
 		StartCoroutine(LoadGame(0));
 	}
@@ -140,12 +140,12 @@ public class SaveAndLoadBuild : MonoBehaviour
 		currentSlot = pSlot;
 		PlayerPrefs.SetInt ("Current Slot", currentSlot);
 		GameObject[] cubes = GameObject.FindGameObjectsWithTag("Cube");
-		foreach(GameObject uaa in cubes)
-			Destroy(uaa);
+		foreach(GameObject block in cubes)
+			Destroy(block);
 		// Birds are removed too; LoadCubePositions makes the slot's own.
 		GameObject[] birds = GameObject.FindGameObjectsWithTag("animObj");
-		foreach(GameObject uaa in birds)
-			Destroy(uaa);
+		foreach(GameObject animObj in birds)
+			Destroy(animObj);
 		StartCoroutine(LoadGame(0));
 	}
 
@@ -436,7 +436,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 		string rotationString = currentSlot + " Rotations";
 		string colorString = currentSlot + " Colors";
 		string posString = currentSlot + " Positions";
-		string iValueString = currentSlot + " Cube Count";
+		string cubeCountString = currentSlot + " Cube Count";
 		string typeString = currentSlot + " Type";
 		string patternString = currentSlot + " Pattern";
 		string highString = currentSlot + " High Point";
@@ -469,7 +469,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 			PlayerPrefsX.SetIntArray (patternString, patternArray);
 		}//cube count more zero
 
-		PlayerPrefs.SetInt (iValueString, cubeCount);
+		PlayerPrefs.SetInt (cubeCountString, cubeCount);
 		PlayerPrefsX.SetBool (legacy, false);
 
 	}
@@ -496,35 +496,24 @@ public class SaveAndLoadBuild : MonoBehaviour
 		string colorString = currentSlot + " Colors";
 		string posString = currentSlot + " Positions";
 		string rotString = currentSlot + " Rotations";
-		string iValueString = currentSlot + " Cube Count";
+		string cubeCountString = currentSlot + " Cube Count";
 		string typeString = currentSlot + " Type";
 		string highString = currentSlot + " High Point";
 		string lowString = currentSlot + " Low Point";
 		string stairString = currentSlot + " On Stairs";
 		string patternString = currentSlot + " Pattern";
 
-		// Each ToArray result here is replaced at once by the stored array. Only the PlayerPrefs
-		// values are used.
-		int[] patternArray = patternIndexList.ToArray ();
-		patternArray = PlayerPrefsX.GetIntArray (patternString);
-		Vector3[] highArray = highList.ToArray ();
-		Vector3[] lowArray = lowList.ToArray ();
-		int[] stairArray = onStairsList.ToArray ();
-		highArray = PlayerPrefsX.GetVector3Array (highString);
-		lowArray = PlayerPrefsX.GetVector3Array (lowString);
-		stairArray = PlayerPrefsX.GetIntArray (stairString);
-		Vector3[] posArray = posList.ToArray ();
-		posArray = PlayerPrefsX.GetVector3Array(posString);
-		Vector3[] rotArray = rotList.ToArray ();
-		rotArray = PlayerPrefsX.GetVector3Array(rotString);
-		Vector2[] colorArray = colorList.ToArray ();
-
-		colorArray = PlayerPrefsX.GetVector2Array(colorString);
-		int[] typeArray = typeList.ToArray () ;
-		typeArray = PlayerPrefsX.GetIntArray(typeString);
+		int[] patternArray = PlayerPrefsX.GetIntArray (patternString);
+		Vector3[] highArray = PlayerPrefsX.GetVector3Array (highString);
+		Vector3[] lowArray = PlayerPrefsX.GetVector3Array (lowString);
+		int[] stairArray = PlayerPrefsX.GetIntArray (stairString);
+		Vector3[] posArray = PlayerPrefsX.GetVector3Array(posString);
+		Vector3[] rotArray = PlayerPrefsX.GetVector3Array(rotString);
+		Vector2[] colorArray = PlayerPrefsX.GetVector2Array(colorString);
+		int[] typeArray = PlayerPrefsX.GetIntArray(typeString);
 		// A missing key gives 0, which sends a slot that was never saved into the default-cube
 		// branch below.
-		cubeCount = PlayerPrefs.GetInt(iValueString);
+		cubeCount = PlayerPrefs.GetInt(cubeCountString);
 	
 		global.GetComponent <RotateBuild> ().SetYRotation (0);
 
@@ -1021,8 +1010,8 @@ public class SaveAndLoadBuild : MonoBehaviour
 	////////////////////
 
 	public virtual void SaveCameraZoom(){
-		string camString = currentSlot + " Bg";
-		PlayerPrefs.SetInt(camString, bgChanger.GetComponent<changeBg>().getBg());
+		string bgString = currentSlot + " Bg";
+		PlayerPrefs.SetInt(bgString, bgChanger.GetComponent<changeBg>().getBg());
 		string camSize = currentSlot + " Camera Size";
 		var savesize =((Camera)GameObject.FindGameObjectWithTag ("MainCamera").GetComponent (typeof(Camera))).orthographicSize;
 		PlayerPrefs.SetFloat(camSize, savesize);
@@ -1033,9 +1022,9 @@ public class SaveAndLoadBuild : MonoBehaviour
 
 	}
 	public virtual void SaveLightHeight(){
-		var lightCam = GameObject.FindGameObjectWithTag ("Light").transform.position.y;
-		var temp = currentSlot + " Light Height";
-		PlayerPrefs.SetFloat(temp, lightCam);
+		var lightHeight = GameObject.FindGameObjectWithTag ("Light").transform.position.y;
+		var lightString = currentSlot + " Light Height";
+		PlayerPrefs.SetFloat(lightString, lightHeight);
 	}
 	public virtual void LoadLightHeight(){
 		var lightCam =  GameObject.FindGameObjectWithTag("Light");
@@ -1049,8 +1038,8 @@ public class SaveAndLoadBuild : MonoBehaviour
 
 	public virtual void LoadCameraZoom(){
 
-		string camString = currentSlot + " Bg";
-		bgChanger.GetComponent <changeBg> ().setBg( PlayerPrefs.GetInt(camString));
+		string bgString = currentSlot + " Bg";
+		bgChanger.GetComponent <changeBg> ().setBg( PlayerPrefs.GetInt(bgString));
 
 
 		string camSize = currentSlot + " Camera Size";
@@ -1102,7 +1091,6 @@ public class SaveAndLoadBuild : MonoBehaviour
 				StartCoroutine (LoadGame (1));
 				PlayerPrefsX.SetBool ("IAPCheck", false);
 				GetComponent<Tutorial> ().StartTutorial ();
-				GameObject[] cubes = GameObject.FindGameObjectsWithTag ("Cube");
 			}
 			// Reaching 3 pushes the counter straight to 4, so the next run marks the tutorial
 			// done.
@@ -1185,8 +1173,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 		
 	}
 	public virtual void autosaveToSlotCurrent(){
-		var tempcurrentSlot = 0;
-		tempcurrentSlot = PlayerPrefs.GetInt ("Current Slot");
+		var tempcurrentSlot = PlayerPrefs.GetInt ("Current Slot");
 		// This save goes to whatever "Autosave Slot" holds. A missing key reads as 0, so the keys
 		// would then be built as "0 ...".
 		currentSlot = PlayerPrefs.GetInt ("Autosave Slot");
@@ -1212,8 +1199,8 @@ public class SaveAndLoadBuild : MonoBehaviour
 
 	public virtual void saveToSlotOverwrite(){
 		int tempCurrentSlot = currentSlot;
-		if (emSl != 0)
-			currentSlot = emSl;
+		if (emptySlot != 0)
+			currentSlot = emptySlot;
 		else {
 			// This picks the overwrite slot by rotating through MaxSlots. With MaxSlots 20 and
 			// OverShoot 3, (20+3)%20 gives slot 3. A result of 0 means slot MaxSlots itself.
@@ -1238,9 +1225,9 @@ public class SaveAndLoadBuild : MonoBehaviour
 		currentSlot = tempCurrentSlot;
 		print ("Current Slot at saveToSlotOverwrite is " + currentSlot);
 		PlayerPrefs.SetInt ("Current Slot", tempCurrentSlot);
-		// emSl is cleared so the next overwrite falls back to the rotating slot unless saveToSlot
-		// finds another gap.
-		emSl = 0;
+		// emptySlot is cleared so the next overwrite falls back to the rotating slot unless
+		// saveToSlot finds another gap.
+		emptySlot = 0;
 	}
 
 	public virtual void saveToAutoSave(){
@@ -1287,18 +1274,18 @@ public class SaveAndLoadBuild : MonoBehaviour
 	public virtual void saveToSlot(){
 
 		bool checkFlag = true;
-		string tempTutorialDone;
+		string slotSavedString;
 		// A current slot of 8 or below is never overwritten in place. The build goes to a gap, a
 		// new slot or an overwritten slot, and only slots above 8 are saved over directly.
 		if (currentSlot <= 8) {
 			// Only slots from 9 upward are searched for a gap; slots 1 to 8 are never picked here.
-			// The first index without a "SlotSaved" flag goes into emSl, and saveToSlotOverwrite
+			// The first index without a "SlotSaved" flag goes into emptySlot, and saveToSlotOverwrite
 			// then writes there instead of using the rotating OverShoot slot.
 			for (int i = 9; i <= PlayerPrefs.GetInt ("UsedSlots"); i++) {
-				tempTutorialDone = i + "SlotSaved";
-				if (!PlayerPrefsX.GetBool (tempTutorialDone)) {
+				slotSavedString = i + "SlotSaved";
+				if (!PlayerPrefsX.GetBool (slotSavedString)) {
 					checkFlag = false;
-					emSl = i;
+					emptySlot = i;
 					break;
 				}
 			}
@@ -1324,8 +1311,7 @@ public class SaveAndLoadBuild : MonoBehaviour
 	}
 
 	public virtual void OnApplicationPause(bool pauseStatus){
-		bool isWindow = true;
-		if(pauseStatus == isWindow) {
+		if(pauseStatus) {
 			snap.snapTo ();
 		}
 	}
