@@ -8,7 +8,7 @@ using System.Collections.Generic;
 public class SaveGameToSlot : MonoBehaviour {
 	 bool grabber;
 	 bool rotator;
-	 GameObject gy;
+	 GameObject thumbnail;
 	 GameObject blockParent;
 	 Vector3 tarPos;
 	  float speed = 2.0f;
@@ -34,7 +34,7 @@ public class SaveGameToSlot : MonoBehaviour {
 	
 	public virtual void Start () {
 		blockParent = GameObject.FindGameObjectWithTag("Build");
-		gy = GameObject.FindGameObjectWithTag("test");
+		thumbnail = GameObject.FindGameObjectWithTag("test");
 		saveTo = (SaveAndLoadBuild)GameObject.Find("GlobalVariables").GetComponent(typeof(SaveAndLoadBuild));
 		texs = (TextureDB)GameObject.FindGameObjectWithTag("allTextures").GetComponent("TextureDB");
 		global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
@@ -196,17 +196,15 @@ public class SaveGameToSlot : MonoBehaviour {
 		GameObject[] cubes;
 		int num;
 		int num2;
-		 bool xu;
-		xu = true;
 		
 		yield return new WaitForEndOfFrame();
 		
 		rotator = true;
 		 bool moveback;
 		moveback = true;
-		 float temp;
+		 float startZoom;
 		// The original zoom is kept so the camera can be put back after the capture.
-		temp = ((Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera))).orthographicSize;
+		startZoom = ((Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera))).orthographicSize;
 		
 		 float storeRotation;
 		storeRotation = blockParent.transform.rotation.y;
@@ -275,7 +273,7 @@ public class SaveGameToSlot : MonoBehaviour {
 		}
 		//start capture
 
-		if (xu == autoSaving)
+		if (autoSaving)
 			autosaveText.SetActive(false);
 
 		// ReadPixels must run after rendering has finished for the frame, or it reads an
@@ -287,14 +285,14 @@ public class SaveGameToSlot : MonoBehaviour {
 		tex.ReadPixels(new Rect(Screen.width / 3, Screen.height / 3, Screen.width / 3, Screen.height / 3), 0, 0);
 		tex.Apply();
 
-		if (xu == autoSaving)
+		if (autoSaving)
 			autosaveText.SetActive(true);
 		
-		((Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera))).orthographicSize = temp;
+		((Camera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(Camera))).orthographicSize = startZoom;
 
 		rotator = false;
-		// gy shows the new thumbnail, which moveSnap then animates.
-		gy.GetComponent("GUITexture").GetComponent<GUITexture>().texture = tex;
+		// The thumbnail object shows the new capture, which moveSnap then animates.
+		thumbnail.GetComponent("GUITexture").GetComponent<GUITexture>().texture = tex;
 		GameObject sButton;
 		sButton = GameObject.FindGameObjectWithTag("SaveButton");
 		sButton.GetComponent("GUITexture").GetComponent<GUITexture>().enabled = true;
@@ -324,7 +322,7 @@ public class SaveGameToSlot : MonoBehaviour {
 		}
 		// The thumbnail is encoded as a JPG at quality 100, and these bytes are written to the
 		// slot file and handed to TextureDB.
-		var lol = tex.EncodeToJPG(100);
+		var jpgBytes = tex.EncodeToJPG(100);
 		
 		//for manual saving
 		if (!autoSaving){
@@ -337,8 +335,8 @@ public class SaveGameToSlot : MonoBehaviour {
 				string slotSaved;
 				
 				
-				int numb;
-				numb = 0;
+				int freeSlot;
+				freeSlot = 0;
 				
 				int remainder;
 				
@@ -349,7 +347,7 @@ public class SaveGameToSlot : MonoBehaviour {
 					if (!PlayerPrefsX.GetBool(slotSaved)){
 						
 						isFilled = false;
-						numb = i;					
+						freeSlot = i;					
 						break;
 					}
 				}
@@ -357,8 +355,8 @@ public class SaveGameToSlot : MonoBehaviour {
 				if (isFilled){	
 					if (PlayerPrefs.GetInt("UsedSlots") != PlayerPrefs.GetInt("MaxSlots")){
 						
-						File.WriteAllBytes(Application.persistentDataPath + "/saveSlot" + (PlayerPrefs.GetInt("UsedSlots") + 1) + ".jpg", lol);
-						texs.SetNewElement(lol);
+						File.WriteAllBytes(Application.persistentDataPath + "/saveSlot" + (PlayerPrefs.GetInt("UsedSlots") + 1) + ".jpg", jpgBytes);
+						texs.SetNewElement(jpgBytes);
 					}
 					else{
 						// When all slots are used, the target slot wraps by OverShoot. Example:
@@ -368,30 +366,30 @@ public class SaveGameToSlot : MonoBehaviour {
 						if (remainder == 0){
 							remainder = PlayerPrefs.GetInt("MaxSlots");
 						}
-						File.WriteAllBytes(Application.persistentDataPath + "/saveSlot" + remainder + ".jpg", lol);
+						File.WriteAllBytes(Application.persistentDataPath + "/saveSlot" + remainder + ".jpg", jpgBytes);
 						Debug.Log(remainder-8);
 						
-						texs.OverwriteElement(lol, remainder-8);
+						texs.OverwriteElement(jpgBytes, remainder-8);
 					}
 				}else{
 					
-					File.WriteAllBytes(Application.persistentDataPath + "/saveSlot" + numb + ".jpg", lol);
+					File.WriteAllBytes(Application.persistentDataPath + "/saveSlot" + freeSlot + ".jpg", jpgBytes);
 				
-					texs.OverwriteElement(lol, numb-8);
+					texs.OverwriteElement(jpgBytes, freeSlot-8);
 				
 				}
 			}
 			else{
-				File.WriteAllBytes(Application.persistentDataPath + "/saveSlot" + PlayerPrefs.GetInt("Current Slot") + ".jpg", lol);
-				texs.OverwriteElement(lol, PlayerPrefs.GetInt("Current Slot")-8);
+				File.WriteAllBytes(Application.persistentDataPath + "/saveSlot" + PlayerPrefs.GetInt("Current Slot") + ".jpg", jpgBytes);
+				texs.OverwriteElement(jpgBytes, PlayerPrefs.GetInt("Current Slot")-8);
 			}
 
 	}
 		
 		
 		// Autosaves always write to a single shared file and never use the numbered slots.
-		if (xu == autoSaving){
-			File.WriteAllBytes(Application.persistentDataPath + "/autosaveSlot.jpg", lol);
+		if (autoSaving){
+			File.WriteAllBytes(Application.persistentDataPath + "/autosaveSlot.jpg", jpgBytes);
 		}
 		
 		
@@ -438,11 +436,11 @@ public class SaveGameToSlot : MonoBehaviour {
 	}
 	
 	public virtual IEnumerator moveSnap (){
-		gy.GetComponent("GUITexture").GetComponent<GUITexture>().enabled = true;
+		thumbnail.GetComponent("GUITexture").GetComponent<GUITexture>().enabled = true;
 		 float off;
 		off = 1.0f;
 		 float totDist;
-		totDist = Vector3.Distance(tarPos, gy.transform.position);
+		totDist = Vector3.Distance(tarPos, thumbnail.transform.position);
 		
 		 Vector3 resc;
 		resc = new Vector3(1,1,1);
@@ -450,46 +448,46 @@ public class SaveGameToSlot : MonoBehaviour {
 		// Lerp by a fraction of the remaining distance each frame, so the thumbnail slows as it
 		// nears the button. Its x and y scale shrink in proportion to the distance left, from 1
 		// toward 0.
-		while (Vector3.Distance(tarPos, gy.transform.position) > 0.05){
-			gy.transform.position = Vector3.Lerp(gy.transform.position, tarPos, speed * Time.deltaTime);
+		while (Vector3.Distance(tarPos, thumbnail.transform.position) > 0.05){
+			thumbnail.transform.position = Vector3.Lerp(thumbnail.transform.position, tarPos, speed * Time.deltaTime);
 			
-			gy.transform.localScale = resc;
+			thumbnail.transform.localScale = resc;
 			
-			off = Vector3.Distance(tarPos, gy.transform.position) / totDist;
+			off = Vector3.Distance(tarPos, thumbnail.transform.position) / totDist;
 			resc.x = off;
 			resc.y = off;
 			
 			yield return null;
 		}
 		// Puts the thumbnail back at the viewport center at full size, ready for the next save.
-		gy.transform.position = new Vector3(0.5f,0.5f,0);
-		gy.transform.localScale = new Vector3(1,1,1);
+		thumbnail.transform.position = new Vector3(0.5f,0.5f,0);
+		thumbnail.transform.localScale = new Vector3(1,1,1);
 		
-		gy.GetComponent("GUITexture").GetComponent<GUITexture>().enabled = false;
+		thumbnail.GetComponent("GUITexture").GetComponent<GUITexture>().enabled = false;
 		
 		 GameObject mButton;
 		mButton = GameObject.FindGameObjectWithTag("MenuButton");
 		
-		 Vector3 st;
-		st = mButton.transform.localScale;
-		 Vector3 ft;
-		ft = mButton.transform.localScale;
+		 Vector3 restScale;
+		restScale = mButton.transform.localScale;
+		 Vector3 pulseScale;
+		pulseScale = mButton.transform.localScale;
 		// The menu button grows by 0.05 and then shrinks back to its stored scale as a short
 		// pulse.
-		ft.x += 0.05f;
-		ft.y += 0.05f;
+		pulseScale.x += 0.05f;
+		pulseScale.y += 0.05f;
 		
-		while (ft.x - mButton.transform.localScale.x > 0.01){
-			mButton.transform.localScale = Vector3.Lerp (mButton.transform.localScale, ft, 5.0f * Time.deltaTime);
+		while (pulseScale.x - mButton.transform.localScale.x > 0.01){
+			mButton.transform.localScale = Vector3.Lerp (mButton.transform.localScale, pulseScale, 5.0f * Time.deltaTime);
 			
 			yield return null;
 		}
 		
-		while (mButton.transform.localScale.x - st.x > 0.01){
-			mButton.transform.localScale = Vector3.Lerp (mButton.transform.localScale, st, 5.0f * Time.deltaTime);
+		while (mButton.transform.localScale.x - restScale.x > 0.01){
+			mButton.transform.localScale = Vector3.Lerp (mButton.transform.localScale, restScale, 5.0f * Time.deltaTime);
 			yield return null;
 		}
-		mButton.transform.localScale = st;
+		mButton.transform.localScale = restScale;
 		// Releases waitSnap.
 		grabber = false;
 
