@@ -439,7 +439,7 @@ public class ManageUiMenu : MonoBehaviour {
 				// Maps the interpolated scale back to an offset between the matching reference
 				// positions, so position and size change together. This divides by a scale
 				// difference, so two equal reference scales would divide by zero.
-				var newPosdwadwa = slotPosList[(int) tempInd] + 
+				var slotOffset = slotPosList[(int) tempInd] + 
 				( slotPosList[(int) otherInd] - slotPosList[(int) tempInd]) * 
 				(tempScale - scaleList[(int) tempInd]) / 
 				(scaleList[(int) otherInd] - scaleList[(int) tempInd]); 
@@ -448,7 +448,7 @@ public class ManageUiMenu : MonoBehaviour {
 				// slot, and lower ones go to the left.
 				if(float.Parse(sl.transform.GetChild(i).name) > index)
 				{
-					var newPos = Mathf.Abs(sl.transform.position.x) - (index-1) * slotPosList[1] +  newPosdwadwa;
+					var newPos = Mathf.Abs(sl.transform.position.x) - (index-1) * slotPosList[1] +  slotOffset;
 					
 					var slotPos = sl.transform.GetChild(i).transform.position;
 					slotPos.x = newPos;
@@ -456,7 +456,7 @@ public class ManageUiMenu : MonoBehaviour {
 				}
 				else
 				{
-					var newPos = Mathf.Abs(sl.transform.position.x) - (index-1) * slotPosList[1] -  newPosdwadwa;
+					var newPos = Mathf.Abs(sl.transform.position.x) - (index-1) * slotPosList[1] -  slotOffset;
 					
 					var slotPos = sl.transform.GetChild(i).transform.position;
 					slotPos.x = newPos;
