@@ -57,9 +57,9 @@ public class GenerateModelSet : MonoBehaviour
 		
 		int i = 0;
 		var maxAmountOfSaveSlots = 6;
-		float c;
-		float m;
-		float lh;
+		float camsize;
+		float maxcamsize;
+		float lightheight;
 		string texJson = null;
 		
 		// Starts at 8 and is raised before each write, so the first imported build lands in slot 9,
@@ -104,9 +104,9 @@ public class GenerateModelSet : MonoBehaviour
 				cubePositions = PlayerPrefsX.GetVector3Array(keyForPositions);
 				colorNames = PlayerPrefsX.GetStringArray(keyForColors);
 				
-				c = PlayerPrefs.GetFloat(keyForCamSize);
-				m = PlayerPrefs.GetFloat(keyForMaxCamSize);
-				lh = PlayerPrefs.GetFloat(keyForLightHeight);
+				camsize = PlayerPrefs.GetFloat(keyForCamSize);
+				maxcamsize = PlayerPrefs.GetFloat(keyForMaxCamSize);
+				lightheight = PlayerPrefs.GetFloat(keyForLightHeight);
 				texJson = PlayerPrefs.GetString(keyForGridImage);
 	
 				// Old saves held only positions and colour names, so every block gets type 0,
@@ -122,8 +122,7 @@ public class GenerateModelSet : MonoBehaviour
 					// Converts a colour name into the palette coordinate the newer format stores.
 					// A missing or unknown name gets red, as an empty slot starts with, so colorList
 					// stays as long as the position array.
-					var match1_switchStatement = j < colorNames.Length ? colorNames[j] : null;
-					switch (match1_switchStatement) {
+					switch (j < colorNames.Length ? colorNames[j] : null) {
 						case "Orange":
 						colorList.Add(new Vector2(0.207f, 0.77f));
 						break;
@@ -179,7 +178,7 @@ public class GenerateModelSet : MonoBehaviour
 				
 				Vector3[] high = highList.ToArray();
 				Vector3[] low = lowList.ToArray();
-				int[] tigerSetup = onStairsList.ToArray();
+				int[] onStairs = onStairsList.ToArray();
 				UnityEngine.Vector2[] co = colorList.ToArray();
 				UnityEngine.Vector3[] ro = rotList.ToArray();
 				
@@ -188,7 +187,7 @@ public class GenerateModelSet : MonoBehaviour
 				
 				PlayerPrefsX.SetVector3Array(keyForHighPoints, high);
 				PlayerPrefsX.SetVector3Array(keyForLowPoints, low);
-				PlayerPrefsX.SetIntArray(keyForOnStairs, tigerSetup);
+				PlayerPrefsX.SetIntArray(keyForOnStairs, onStairs);
 				PlayerPrefsX.SetVector3Array(keyForPositionsSlotsStart, cubePositions);
 				PlayerPrefsX.SetVector3Array(keyForRotations, ro);
 				PlayerPrefsX.SetVector2Array(keyForColorsSlotsStart, co);
@@ -200,9 +199,9 @@ public class GenerateModelSet : MonoBehaviour
 				// Imported builds always get background 0, because the old format stored no
 				// background.
 				PlayerPrefs.SetInt(keyForBgNumber, 0);
-				PlayerPrefs.SetFloat(keyForCamSizeSlotsStart, c);
-				PlayerPrefs.SetFloat(keyForMaxCamSizeSlotsStart, m);
-				PlayerPrefs.SetFloat(keyForLightHeightSlotsStart, lh);
+				PlayerPrefs.SetFloat(keyForCamSizeSlotsStart, camsize);
+				PlayerPrefs.SetFloat(keyForMaxCamSizeSlotsStart, maxcamsize);
+				PlayerPrefs.SetFloat(keyForLightHeightSlotsStart, lightheight);
 				
 				PlayerPrefsX.SetBool(keyForLegacy, true);
 				
@@ -229,7 +228,7 @@ public class GenerateModelSet : MonoBehaviour
 		StringReader reader = null;
 		string line = null;
 		int skipcount = 0;
-		int skipcount2 = 0;
+		int bgNumber = 0;
 		
 		
 		
@@ -250,8 +249,7 @@ public class GenerateModelSet : MonoBehaviour
 			// background number are not. A model file with fewer than four lines therefore
 			// inherits the previous model's values.
 			skipcount = 0;
-			var match2_switchStatement = i;
-			switch (match2_switchStatement) {
+			switch (i) {
 				case 1:
 				reader = new StringReader(model1.text);
 				line = reader.ReadLine();
@@ -277,7 +275,7 @@ public class GenerateModelSet : MonoBehaviour
 						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
-						skipcount2 = (int.Parse(strArray[1].Substring(7)));
+						bgNumber = (int.Parse(strArray[1].Substring(7)));
 					}else{
 						// Each block line has at least 18 space-separated fields. Field 0 is
 						// ignored; fields 1 to 17 give position, colour, type, pattern, rotation,
@@ -320,7 +318,7 @@ public class GenerateModelSet : MonoBehaviour
 						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
-						skipcount2 = (int.Parse(strArray[1].Substring(7)));
+						bgNumber = (int.Parse(strArray[1].Substring(7)));
 					}else{
 						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
 						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
@@ -360,7 +358,7 @@ public class GenerateModelSet : MonoBehaviour
 						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
-						skipcount2 = (int.Parse(strArray[1].Substring(7)));
+						bgNumber = (int.Parse(strArray[1].Substring(7)));
 					}else{
 						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
 						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
@@ -400,7 +398,7 @@ public class GenerateModelSet : MonoBehaviour
 						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
-						skipcount2 = (int.Parse(strArray[1].Substring(7)));
+						bgNumber = (int.Parse(strArray[1].Substring(7)));
 					}else{
 						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
 						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
@@ -440,7 +438,7 @@ public class GenerateModelSet : MonoBehaviour
 						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
-						skipcount2 = (int.Parse(strArray[1].Substring(7)));
+						bgNumber = (int.Parse(strArray[1].Substring(7)));
 					}else{
 						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
 						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
@@ -480,7 +478,7 @@ public class GenerateModelSet : MonoBehaviour
 						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
-						skipcount2 = (int.Parse(strArray[1].Substring(7)));
+						bgNumber = (int.Parse(strArray[1].Substring(7)));
 					}else{
 						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
 						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
@@ -520,7 +518,7 @@ public class GenerateModelSet : MonoBehaviour
 						camsize = (float.Parse(strArray[1].Substring(5), CultureInfo.InvariantCulture));
 						
 					}else if (skipcount == 4){
-						skipcount2 = (int.Parse(strArray[1].Substring(7)));
+						bgNumber = (int.Parse(strArray[1].Substring(7)));
 					}else{
 						posList.Add(new Vector3(float.Parse(strArray[1], CultureInfo.InvariantCulture), float.Parse(strArray[2], CultureInfo.InvariantCulture), float.Parse(strArray[3], CultureInfo.InvariantCulture)));
 						colorList.Add(new Vector2(float.Parse(strArray[4], CultureInfo.InvariantCulture), float.Parse(strArray[5], CultureInfo.InvariantCulture)));
@@ -560,7 +558,7 @@ public class GenerateModelSet : MonoBehaviour
 			
 			Vector3[] high = highList.ToArray();
 			Vector3[] low = lowList.ToArray();
-			int[] tigerSetup = onStairsList.ToArray();
+			int[] onStairs = onStairsList.ToArray();
 			UnityEngine.Vector2[] co = colorList.ToArray();
 			UnityEngine.Vector3[] po = posList.ToArray();
 			UnityEngine.Vector3[] ro = rotList.ToArray();
@@ -573,7 +571,7 @@ public class GenerateModelSet : MonoBehaviour
 			if (cubeCount > 0){
 				PlayerPrefsX.SetVector3Array(keyForHighPoints, high);
 				PlayerPrefsX.SetVector3Array(keyForLowPoints, low);
-				PlayerPrefsX.SetIntArray(keyForOnStairs, tigerSetup);
+				PlayerPrefsX.SetIntArray(keyForOnStairs, onStairs);
 				PlayerPrefsX.SetVector3Array(keyForPositionsSlotsStart, po);
 				PlayerPrefsX.SetVector3Array(keyForRotations, ro);
 				PlayerPrefsX.SetVector2Array(keyForColorsSlotsStart, co);
@@ -583,8 +581,8 @@ public class GenerateModelSet : MonoBehaviour
 			
 			PlayerPrefs.SetInt(keyForCubeCountSlotsStart, cubeCount);
 			var keyForBgNumber = System.Convert.ToString(currentSlot) + "" + " Bg";
-			// skipcount2 holds the background number read from the fourth header line.
-			PlayerPrefs.SetInt(keyForBgNumber, skipcount2);
+			// bgNumber is read from the fourth header line.
+			PlayerPrefs.SetInt(keyForBgNumber, bgNumber);
 			
 			var keyForCamSize = System.Convert.ToString(currentSlot) + "" + " Camera Size";
 			PlayerPrefs.SetFloat(keyForCamSize, camsize);
