@@ -48,7 +48,7 @@ public class DotManager : MonoBehaviour {
 			transform.GetChild(i).transform.localScale = new Vector3(0.12f * res.x, 0.12f * res.x, 0);
 			var temp = -(0.92f * res.y);
 			var temp_pos = transform.GetChild(i).transform.position;
-			temp_pos.y = temp_pos.y = temp;
+			temp_pos.y = temp;
 			transform.GetChild(i).transform.position = temp_pos;
 		}
 		
@@ -64,7 +64,7 @@ public class DotManager : MonoBehaviour {
 				var temp = space + (int.Parse(transform.GetChild(i).name)-1) * (0.12f * res.x + 
 				                                                                transform.GetChild(0).GetComponent<Renderer>().bounds.size.x);
 				var temp_pos = transform.GetChild(i).transform.position;
-				temp_pos.x = temp_pos.x = temp;
+				temp_pos.x = temp;
 				transform.GetChild(i).transform.position = temp_pos;
 				
 				// spos and fpos hold the x of the first and last dots and are the clamp limits
@@ -88,7 +88,7 @@ public class DotManager : MonoBehaviour {
 			if(transform.GetChild(i).name == "w") {
 				var temp = spos;
 				var temp_pos = transform.GetChild(i).transform.position;
-				temp_pos.x = temp_pos.x = temp;
+				temp_pos.x = temp;
 				transform.GetChild(i).transform.position = temp_pos;
 			}
 		}
@@ -97,24 +97,24 @@ public class DotManager : MonoBehaviour {
 		// width and 1.2 times a dot's height, so it covers the whole row.
 		var temp_col = transform.GetChild(0).transform.position.y;
 		var temp_pos_col = GameObject.FindGameObjectWithTag("smallarmor").transform.position;
-		temp_pos_col.y = temp_pos_col.y = temp_col;
+		temp_pos_col.y = temp_col;
 		GameObject.FindGameObjectWithTag("smallarmor").transform.position = temp_pos_col;
 		
 		var temp_size = 0.2f;
 		var temp_col_size = (GameObject.FindGameObjectWithTag("smallarmor").GetComponent(typeof(BoxCollider)) as BoxCollider).size;
-		temp_col_size.z = temp_col_size.z = temp_size;
+		temp_col_size.z = temp_size;
 		(GameObject.FindGameObjectWithTag("smallarmor").GetComponent(typeof(BoxCollider)) as BoxCollider).size = temp_col_size;
 
 		var temp_col_size_com = 1.2f * (((transform.GetChild(0).GetComponent(typeof(SpriteRenderer)) as SpriteRenderer).
 		                                 GetComponent<Renderer>().bounds.size.
 		                                 y));
 		var temp_col_com = (GameObject.FindGameObjectWithTag("smallarmor").GetComponent(typeof(BoxCollider)) as BoxCollider).size;
-		temp_col_com.y = temp_col_com.y = temp_col_size_com;
+		temp_col_com.y = temp_col_size_com;
 		(GameObject.FindGameObjectWithTag("smallarmor").GetComponent(typeof(BoxCollider)) as BoxCollider).size = temp_col_com;
 
 		var temp_col_size_x = 2 * res.x;
 		var temp_col_x = (GameObject.FindGameObjectWithTag("smallarmor").GetComponent(typeof(BoxCollider)) as BoxCollider).size;
-		temp_col_x.x = temp_col_x.x = temp_col_size_x;
+		temp_col_x.x = temp_col_size_x;
 		(GameObject.FindGameObjectWithTag("smallarmor").GetComponent(typeof(BoxCollider)) as BoxCollider).size = temp_col_x;
 	}
 
@@ -152,20 +152,20 @@ public class DotManager : MonoBehaviour {
 		// moves right.
 		var target_x = spos - incrementor * pages.transform.position.x;
 		var whiteDot_pos = whiteDot.transform.position;
-		whiteDot_pos.x = whiteDot_pos.x = target_x;
+		whiteDot_pos.x = target_x;
 		whiteDot.transform.position = whiteDot_pos;
 
 		// The marker is clamped between the first and last dot so it never leaves the row.
 		if(whiteDot.transform.position.x < spos){
 			var temp = spos;
 			var whiteDot_pos2 = whiteDot.transform.position;
-			whiteDot_pos2.x = whiteDot_pos2.x = temp;
+			whiteDot_pos2.x = temp;
 			whiteDot.transform.position = whiteDot_pos2;
 		}
 		if(whiteDot.transform.position.x > fpos){
 			var temp = fpos;
 			var whiteDot_pos2 = whiteDot.transform.position;
-			whiteDot_pos2.x = whiteDot_pos2.x = temp;
+			whiteDot_pos2.x = temp;
 			whiteDot.transform.position = whiteDot_pos2;
 		}
 
