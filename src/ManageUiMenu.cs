@@ -41,9 +41,9 @@ public class ManageUiMenu : MonoBehaviour {
 	public Sprite ASspr;
 
 	
-	private GameObject cr;
-	private GameObject cr1;
-	private GameObject cr2;
+	private GameObject reviewButton;
+	private GameObject contactButton;
+	private GameObject helpButton;
 	
 	private GameObject cov;
 
@@ -70,9 +70,9 @@ public class ManageUiMenu : MonoBehaviour {
 		
 		texs.isNoExit = false;
 		
-		cr = GameObject.FindGameObjectWithTag("review");
-		cr1 = GameObject.FindGameObjectWithTag("contact");
-		cr2 = GameObject.FindGameObjectWithTag("menuHelp");
+		reviewButton = GameObject.FindGameObjectWithTag("review");
+		contactButton = GameObject.FindGameObjectWithTag("contact");
+		helpButton = GameObject.FindGameObjectWithTag("menuHelp");
 		
 		cov = GameObject.FindGameObjectWithTag("coverup");
 		
@@ -176,9 +176,9 @@ public class ManageUiMenu : MonoBehaviour {
 		
 		// The y scale is multiplied by width/height so these buttons keep their proportions across
 		// aspect ratios.
-		cr.transform.localScale = new Vector3(0.1f,0.1f*aspectRatio,1);
-		cr1.transform.localScale = new Vector3(0.08f,0.08f*aspectRatio,1);
-		cr2.transform.localScale = new Vector3(0.08f,0.08f*aspectRatio,1);
+		reviewButton.transform.localScale = new Vector3(0.1f,0.1f*aspectRatio,1);
+		contactButton.transform.localScale = new Vector3(0.08f,0.08f*aspectRatio,1);
+		helpButton.transform.localScale = new Vector3(0.08f,0.08f*aspectRatio,1);
 		
 		
 		
@@ -753,9 +753,9 @@ public class ManageUiMenu : MonoBehaviour {
 		// Re-enables the cover and the review, contact and help buttons that GenImg disabled while
 		// images were loading.
 		cov.GetComponent<BoxCollider>().enabled = false;
-		((SendToReview)cr.GetComponent(typeof(SendToReview))).isReview=true;
-		((SendToContact)cr1.GetComponent(typeof(SendToContact))).isContact=true;
-		((helpcard)cr2.GetComponent(typeof(helpcard))).isHelp=true;
+		((SendToReview)reviewButton.GetComponent(typeof(SendToReview))).isReview=true;
+		((SendToContact)contactButton.GetComponent(typeof(SendToContact))).isContact=true;
+		((helpcard)helpButton.GetComponent(typeof(helpcard))).isHelp=true;
 	}
 	
 	/// <summary>
@@ -773,9 +773,9 @@ public class ManageUiMenu : MonoBehaviour {
 			// The cover collider and the disabled buttons block input until loading ends in
 			// activateSlot.
 			cov.GetComponent<BoxCollider>().enabled = true;
-			((SendToReview)cr.GetComponent(typeof(SendToReview))).isReview=false;
-			((SendToContact)cr1.GetComponent(typeof(SendToContact))).isContact=false;
-			((helpcard)cr2.GetComponent(typeof(helpcard))).isHelp=false;
+			((SendToReview)reviewButton.GetComponent(typeof(SendToReview))).isReview=false;
+			((SendToContact)contactButton.GetComponent(typeof(SendToContact))).isContact=false;
+			((helpcard)helpButton.GetComponent(typeof(helpcard))).isHelp=false;
 			
 			for(var i = 0;i<sl.transform.childCount;i++)
 			{

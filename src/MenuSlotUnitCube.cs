@@ -6,12 +6,12 @@ public class MenuSlotUnitCube : MonoBehaviour {
 	private float startTime;
 	private bool isStart;
 	private float pos;
-	private MoveMenu ob;
+	private MoveMenu menu;
 	public bool isSel;
 	private TextureDB texs;
 	// Use this for initialization
 	public virtual void Start (){
-		ob = (MoveMenu)GameObject.FindGameObjectWithTag("MenuBg").GetComponent(typeof(MoveMenu));
+		menu = (MoveMenu)GameObject.FindGameObjectWithTag("MenuBg").GetComponent(typeof(MoveMenu));
 		texs = (TextureDB)GameObject.FindGameObjectWithTag("allTextures").GetComponent("TextureDB");
 	}
 
@@ -23,11 +23,11 @@ public class MenuSlotUnitCube : MonoBehaviour {
 		startTime = Time.time;
 		isStart=true;
 		pos = transform.position.x;
-		ob.recordDragStart();
+		menu.recordDragStart();
 	}
 	
 	public virtual void OnMouseDrag (){
-		ob.moveTarget();
+		menu.moveTarget();
 	}
 	
 	/// <summary>
@@ -52,7 +52,7 @@ public class MenuSlotUnitCube : MonoBehaviour {
 			texs.isNoExit = true;
 			Application.LoadLevel("test");
 		}else
-			StartCoroutine(ob.snapper());
+			StartCoroutine(menu.snapper());
 	}
 	
 }
