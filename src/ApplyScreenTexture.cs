@@ -56,10 +56,9 @@ public class ApplyScreenTexture : MonoBehaviour {
 	/// its thumbnail.
 	/// </summary>
 	public virtual void SaveTextureToString (Texture2D texture) {
-		byte[] bytes = null ;
-		bytes = texture.EncodeToPNG();
-		string savePath = System.Convert.ToBase64String(bytes);
-		PlayerPrefs.SetString(currentSlot+" Grid Image", savePath);
+		byte[] bytes = texture.EncodeToPNG();
+		string imageString = System.Convert.ToBase64String(bytes);
+		PlayerPrefs.SetString(currentSlot+" Grid Image", imageString);
 		((GridBuildSelect) button.GetComponent(typeof(GridBuildSelect))).LoadTexture();
 		
 	}

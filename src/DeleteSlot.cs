@@ -102,20 +102,20 @@ public class DeleteSlot : MonoBehaviour
 	{
 		wiggler=false;
 		menuGen.isScaling=false;
-		string game;
+		string slotSavedKey;
 		transform.parent.transform.rotation=storeRotation;
 		if(isOk)
 		{
-			game=transform.parent.name+"SlotSaved";
+			slotSavedKey=transform.parent.name+"SlotSaved";
 			// Clearing the saved flag first means the loop below re-enables colliders only on
 			// slots that still hold a build.
-			PlayerPrefsX.SetBool(game,false);
+			PlayerPrefsX.SetBool(slotSavedKey,false);
 		}
 		((BoxCollider)autoSave.GetComponent(typeof(BoxCollider))).enabled=true;
 		for(int index=0;index<sl.transform.childCount;index++)
 		{
-			game=sl.transform.GetChild(index).name+"SlotSaved";
-			if(PlayerPrefsX.GetBool(game))
+			slotSavedKey=sl.transform.GetChild(index).name+"SlotSaved";
+			if(PlayerPrefsX.GetBool(slotSavedKey))
 			{
 				((BoxCollider)sl.transform.GetChild(index).GetComponent(typeof(BoxCollider))).enabled=true;
 				if(int.Parse(sl.transform.GetChild(index).name)>4)
@@ -139,7 +139,7 @@ public class DeleteSlot : MonoBehaviour
 		}
 
 		((BoxCollider)bg.GetComponent(typeof(BoxCollider))).enabled=true;
-		Vector3 tempt=new Vector3(1,1,1);
+		Vector3 slot1Scale=new Vector3(1,1,1);
 		if(isOk)
 		{
 			// When all slots were in use, every slot not scaled like slot 1 shrinks by 0.1 on x
@@ -148,17 +148,17 @@ public class DeleteSlot : MonoBehaviour
 			{
 				for(int index=0;index<sl.transform.childCount;index++)
 				{
-					// tempt stays (1,1,1) if no slot is named "1".
+					// slot1Scale stays (1,1,1) if no slot is named "1".
 					if(int.Parse(sl.transform.GetChild(index).name)==1)
 					{
-						tempt =sl.transform.GetChild(index).transform.localScale; 
+						slot1Scale =sl.transform.GetChild(index).transform.localScale; 
 						break;
 					}
 				}
 				for(int index=0;index<sl.transform.childCount;index++)
 				{
 
-					if(Mathf.Abs(sl.transform.GetChild(index).transform.localScale.x - tempt.x)>0.01f)
+					if(Mathf.Abs(sl.transform.GetChild(index).transform.localScale.x - slot1Scale.x)>0.01f)
 					{
 						Vector3 scale=sl.transform.GetChild(index).transform.localScale;
 						scale.x-=0.1f;

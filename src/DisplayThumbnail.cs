@@ -22,10 +22,10 @@ public class DisplayThumbnail : MonoBehaviour
 		slot = saveLoad.GetCurrentSlot();
 		// The key is the slot number plus " Grid Image", e.g. "3 Grid Image"; it holds a base64
 		// image.
-		string tempo = PlayerPrefs.GetString(slot+" Grid Image");
+		string imageString = PlayerPrefs.GetString(slot+" Grid Image");
 		// An empty string means nothing is saved there, so a default thumbnail is loaded from
 		// Resources.
-		if(tempo == string.Empty)
+		if(imageString == string.Empty)
 		{
 			print("Loading from Resources " + slot);
 			tex.texture =  (Texture2D) Resources.Load("New_Build",typeof(Texture2D));
@@ -34,7 +34,7 @@ public class DisplayThumbnail : MonoBehaviour
 		}
 		else
 		{
-			byte[] b64_bytes = Convert.FromBase64String(tempo);
+			byte[] b64_bytes = Convert.FromBase64String(imageString);
 			// The starting size is replaced by the size of the decoded image.
 			newTexture= new Texture2D(Screen.width/2,Screen.height/2);
 			newTexture.LoadImage(b64_bytes);

@@ -123,7 +123,7 @@ public class ManageUiMenu : MonoBehaviour {
 	/// sized and placed too.
 	/// </summary>
 	void ScaleUI() {
-		float aspectRatio = (float.Parse(Screen.width.ToString())/Screen.height);
+		float aspectRatio = ((float)Screen.width/Screen.height);
 		
 		menubg.GetComponent<SpriteRenderer>().GetComponent<Renderer>().sortingLayerName = "bg";
 	

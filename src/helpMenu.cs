@@ -33,7 +33,7 @@ public class helpcard : MonoBehaviour {
 			isHelp = false;
 			rev.isReview = false;
 			con.isContact = false;
-			((GUITexture)GetComponent (typeof(GUITexture))).GetComponent<GUITexture> ().enabled = false;
+			GetComponent<GUITexture> ().enabled = false;
 			deHider ();
 		}
 	}
@@ -164,7 +164,7 @@ public class helpMenuManager : MonoBehaviour {
 		}
 		((BoxCollider)arm.GetComponent (typeof(BoxCollider))).enabled = false;
 		transform.position = startPos;
-		((GUITexture)helpCard.GetComponent (typeof(GUITexture))).GetComponent<GUITexture> ().enabled = true;
+		helpCard.GetComponent<GUITexture> ().enabled = true;
 		((helpcard)helpCard.GetComponent (typeof(helpcard))).isHelp = true;
 		rev.isReview = true;
 		con.isContact = true;
