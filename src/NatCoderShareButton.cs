@@ -45,9 +45,6 @@ public class NatCoderShareButton : MonoBehaviour
 	{
 		if (Input.GetMouseButtonDown(0))
 		{
-			// This value is overwritten on the next line, so only NatCorder.recording reaches the
-			// check below.
-			NatCorderShareOn = parentalControl.shareClicked;
 			NatCorderShareOn = NatCorder.recording;
 			// Input.touchCount < 2 keeps the two-finger gate swipe from counting as a button
 			// press.
