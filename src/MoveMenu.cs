@@ -61,7 +61,6 @@ public class MoveMenu : MonoBehaviour
     }
 
     public void calculatePageSnaps(){    // Calculates the x Coordinates of each page snap.
-        Vector3 topRight = Camera.main.ScreenToWorldPoint(new Vector3 (Screen.width, Screen.height,0));
         // Six slots per page: 0 to 5 used slots give one page, 6 to 11 give two, then capped at
         // MaxPageNum.
         numPage = PlayerPrefs.GetInt("UsedSlots") / 6 + 1;
