@@ -74,7 +74,7 @@ public class MoveBoat : MonoBehaviour {
 		}
 		if(!isCalculating){
 			isCalculating = true;
-			moveDog();
+			planStep();
 		}
 		if(isAliveCheck){
 			isAliveCheck = false;
@@ -141,7 +141,7 @@ public class MoveBoat : MonoBehaviour {
 		isAliveCheck = true;
 	}
 
-	public virtual void moveDog (){		
+	public virtual void planStep (){		
 		Debug.Log("Starting to move");
 		RaycastHit hit = new RaycastHit();
 		int num = 0;

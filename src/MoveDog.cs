@@ -91,7 +91,7 @@ public class MoveDog : MonoBehaviour
             if (!isCalculating)
             {
                 isCalculating = true;
-                moveDog();
+                planStep();
             }
 
             if (isAliveCheck)
@@ -173,7 +173,7 @@ public class MoveDog : MonoBehaviour
         isAliveCheck = true;
     }
 
-    public void moveDog()
+    public void planStep()
     {
         updateNo++;
         oldPosition = gameObject.transform.parent.transform.localPosition;

@@ -5,7 +5,7 @@ using System.Collections;
 public partial class MoveHuman {
 
 	/// <summary>
-	/// Walks the figure's parent in Build space to the point moveDog chose, then hands control back.
+	/// Walks the figure's parent in Build space to the point planStep chose, then hands control back.
 	/// climb 1 is a stair: first to pos, then on to posOpt, both tread heights, at double pace.
 	/// climb 0 is one flat step to a tile top. climb -1 walks into a door or arch from flat ground
 	/// and -2 from stairs. There pos is the door's own centre, already at body height, and posOpt
@@ -52,7 +52,7 @@ public partial class MoveHuman {
 		}
 		
 		if (climb > 0){
-			// Second leg, along the stair to its far end. The heading is kept level so moveDog's
+			// Second leg, along the stair to its far end. The heading is kept level so planStep's
 			// probes from the stair are cast horizontally.
 			endPos = posOpt;
 			endPos.y += 0.5f;
@@ -65,10 +65,10 @@ public partial class MoveHuman {
 			}
 			
 			// pos is where this pass got on the stair; a door reached from the far end is entered
-			// keeping this heading (moveDog passes it back as posOpt with climb -2).
+			// keeping this heading (planStep passes it back as posOpt with climb -2).
 			storeStairLastPlace = pos;
 			setStairPoints(pos, posOpt);
-			// A stair restored by setData is walked once; after that moveDog plans as usual.
+			// A stair restored by setData is walked once; after that planStep plans as usual.
 			isSavedOnStairs = false;
 		}
 		

@@ -91,7 +91,7 @@ public partial class MoveHuman : MonoBehaviour {
 		if (global.isAnimatedObjMove){ 
 			if (!isCalculating){	
 				isCalculating = true;
-				StartCoroutine(moveDog ());
+				StartCoroutine(planStep ());
 			}
 			if (isAliveCheck){
 				isAliveCheck = false;
@@ -217,7 +217,7 @@ public partial class MoveHuman : MonoBehaviour {
 	/// sets isCalculating false so Update schedules another attempt. wayPointCalc runs 0 (probe), 1
 	/// (validate hit), 2 (compute landing point), 3 (clearance check and move).
 	/// </summary>
-	public virtual IEnumerator moveDog () {
+	public virtual IEnumerator planStep () {
 		Vector3 center = new Vector3();
 		Vector3 center1 = new Vector3();
 		Vector3 center2 = new Vector3();
@@ -655,7 +655,7 @@ public partial class MoveHuman : MonoBehaviour {
 					if (targetTile.name == "Door"){
 						targetTile.transform.Find("DoorSet").gameObject.GetComponent<DoorControl>().openDoor();
 						// Waits one frame at a time until the door reports that the figure may
-						// enter. This is why moveDog is a coroutine.
+						// enter. This is why planStep is a coroutine.
 						while (!targetTile.transform.Find("DoorSet").gameObject.GetComponent<DoorControl>().isEnter)
 							yield return null;
 					}

@@ -116,7 +116,7 @@ public class MoveTiger : MonoBehaviour
             if (!isCalculating)
             {
                 isCalculating = true;
-                moveDog();
+                planStep();
             }
 
             if (isAliveCheck)
@@ -401,7 +401,7 @@ public class MoveTiger : MonoBehaviour
     /// headroom and height and starts moveTo. Every failure either retreats along the current stair
     /// or clears isCalculating to retry next frame.
     /// </summary>
-    public void moveDog()
+    public void planStep()
     {
         updateNo++;
         oldPosition = transform.parent.transform.localPosition;
@@ -1418,7 +1418,7 @@ public class MoveTiger : MonoBehaviour
     /// Moves the parent along a straight line in build-local space, advancing param by a fixed
     /// amount per frame. climb &gt; 0 walks to pos and then on to posOpt as a two-leg stair
     /// traversal and records both ends as the stair's low and high points; climb 0 walks a single
-    /// leg at half the speed. Every path ends by clearing isCalculating, so moveDog runs again on
+    /// leg at half the speed. Every path ends by clearing isCalculating, so planStep runs again on
     /// the next frame that movement is enabled.
     /// </summary>
     public IEnumerator moveTo(Vector3 pos, Vector3 posOpt, int climb)
@@ -1623,7 +1623,7 @@ public class MoveTiger : MonoBehaviour
        
 
         // Second stair leg: from pos to posOpt. The stored direction is flattened onto the target
-        // height so later stair planning in moveDog casts horizontally.
+        // height so later stair planning in planStep casts horizontally.
         if (climb > 0)
         {
             dogTargetPos = posOpt;
@@ -1760,7 +1760,7 @@ public class MoveTiger : MonoBehaviour
             }
 
             // The stair ends are sorted by height so stairLowPoint.y is always at most
-            // stairHighPoint.y, which moveDog relies on to choose which end to retreat to.
+            // stairHighPoint.y, which planStep relies on to choose which end to retreat to.
             storeStairLastPlace = pos;
 
             if (pos.y > posOpt.y)
