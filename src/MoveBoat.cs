@@ -248,19 +248,19 @@ public class MoveBoat : MonoBehaviour {
 	/// the tile is destroyed mid-way, the boat explodes.
 	/// </summary>
 	public virtual IEnumerator moveTo (Vector3 pos){
-		Vector3 dogTargetPos = this.build.transform.InverseTransformPoint(pos);
-		dogTargetPos.y += 0.5f;
+		Vector3 endPos = this.build.transform.InverseTransformPoint(pos);
+		endPos.y += 0.5f;
 		float param = 0;
 		Vector3 startPos = this.build.transform.InverseTransformPoint(transform.parent.transform.position);
 		Vector3 tempPos = new Vector3();
-		while(param < Vector3.Magnitude(startPos-dogTargetPos) && targetTile != null){
+		while(param < Vector3.Magnitude(startPos-endPos) && targetTile != null){
 
 			param +=0.02f;
-			transform.parent.transform.position = this.build.transform.TransformPoint(startPos +param*(dogTargetPos-startPos).normalized);
-			tempPos = this.build.transform.TransformPoint(dogTargetPos);
+			transform.parent.transform.position = this.build.transform.TransformPoint(startPos +param*(endPos-startPos).normalized);
+			tempPos = this.build.transform.TransformPoint(endPos);
 			// The boat's right axis faces away from the travel direction, to suit the model's
 			// orientation.
-			transform.parent.transform.right = this.build.transform.TransformDirection(-(dogTargetPos-startPos).normalized);
+			transform.parent.transform.right = this.build.transform.TransformDirection(-(endPos-startPos).normalized);
 			yield return null;
 		}
 		if(targetTile == null){

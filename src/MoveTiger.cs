@@ -1449,17 +1449,17 @@ public class MoveTiger : MonoBehaviour
             ((Animator)transform.GetComponent(typeof(Animator))).speed = 1.0f;
         }
 
-        Vector3 dogTargetPos = new Vector3();
+        Vector3 endPos = new Vector3();
         float param = 0;
         Vector3 startPos = new Vector3();
         Vector3 tempPos = new Vector3();
 
-        dogTargetPos = pos;
+        endPos = pos;
 
         // Targets are floor or tread heights, so the parent is lifted half a unit to stand on
         // them. Both callers pass climb 0 or 1, so this always applies.
         if(climb >= 0)
-            dogTargetPos.y += 0.5f;
+            endPos.y += 0.5f;
 
         param = 0;
 
@@ -1470,7 +1470,7 @@ public class MoveTiger : MonoBehaviour
         // Loop ends when the distance covered reaches the straight-line length. With speed 0.02
         // and a one-unit step that is 50 frames; the last step can overshoot by up to one
         // increment, since param is not clamped.
-        while (param < Vector3.Magnitude(startPos - dogTargetPos))
+        while (param < Vector3.Magnitude(startPos - endPos))
         {
             // While animated objects are paused the coroutine only yields, so param is frozen and
             // the walk resumes where it stopped.
@@ -1492,11 +1492,11 @@ public class MoveTiger : MonoBehaviour
                     startPos = build.transform.InverseTransformPoint(startPos);
 
 
-                    dogTargetPos = build.transform.TransformPoint(dogTargetPos);
-                    dogTargetPos -= global.animObjOffset;
-                    dogTargetPos = build.transform.InverseTransformPoint(dogTargetPos);
+                    endPos = build.transform.TransformPoint(endPos);
+                    endPos -= global.animObjOffset;
+                    endPos = build.transform.InverseTransformPoint(endPos);
 
-                    transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
+                    transform.parent.transform.localPosition = startPos + param * (endPos - startPos).normalized;
 
                     global.animObjOffset = Vector3.zero;
                 }
@@ -1513,7 +1513,7 @@ public class MoveTiger : MonoBehaviour
                 else
                     param += speed + 0.04f;
 
-                transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
+                transform.parent.transform.localPosition = startPos + param * (endPos - startPos).normalized;
 
                 // After a climb leg, on stairs it keeps facing the far end of the stair rather
                 // than the current leg target, so it does not turn sideways on the tread.
@@ -1523,7 +1523,7 @@ public class MoveTiger : MonoBehaviour
                     tempPos.y += 0.5f;
                 }
                 else
-                    tempPos = dogTargetPos;
+                    tempPos = endPos;
 
                 transform.forward = build.transform.TransformDirection((tempPos - startPos).normalized);
                 // Any target within one unit of the creature is destroyed during the walk, not
@@ -1626,14 +1626,14 @@ public class MoveTiger : MonoBehaviour
         // height so later stair planning in planStep casts horizontally.
         if (climb > 0)
         {
-            dogTargetPos = posOpt;
-            dogTargetPos.y += 0.5f;
+            endPos = posOpt;
+            endPos.y += 0.5f;
 
             param = 0;
 
             startPos = build.transform.InverseTransformPoint(transform.parent.transform.position);
-            storeHumanDirection = (dogTargetPos - new Vector3(startPos.x, dogTargetPos.y, startPos.z)).normalized;
-            while (param < Vector3.Magnitude(startPos - dogTargetPos))
+            storeHumanDirection = (endPos - new Vector3(startPos.x, endPos.y, startPos.z)).normalized;
+            while (param < Vector3.Magnitude(startPos - endPos))
             {
                 if (!global.isAnimatedObjMove)
                 {
@@ -1649,11 +1649,11 @@ public class MoveTiger : MonoBehaviour
                         startPos = build.transform.InverseTransformPoint(startPos);
 
 
-                        dogTargetPos = build.transform.TransformPoint(dogTargetPos);
-                        dogTargetPos -= global.animObjOffset;
-                        dogTargetPos = build.transform.InverseTransformPoint(dogTargetPos);
+                        endPos = build.transform.TransformPoint(endPos);
+                        endPos -= global.animObjOffset;
+                        endPos = build.transform.InverseTransformPoint(endPos);
 
-                        transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
+                        transform.parent.transform.localPosition = startPos + param * (endPos - startPos).normalized;
 
                         global.animObjOffset = Vector3.zero;
                     }
@@ -1668,13 +1668,13 @@ public class MoveTiger : MonoBehaviour
                     else
                         param += speed + 0.04f;
 
-                    transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
+                    transform.parent.transform.localPosition = startPos + param * (endPos - startPos).normalized;
 
                 if (isOnStairsNonDoor && isOnStairs) {
                     tempPos = posOpt;
                     tempPos.y = tempPos.y + 0.5f;
                 } else {
-                    tempPos = dogTargetPos;
+                    tempPos = endPos;
                 }
 
               transform.forward = build.transform.TransformDirection((tempPos - startPos).normalized);
@@ -1795,7 +1795,7 @@ public class MoveTiger : MonoBehaviour
         }
         // The end point becomes the new reset position, so resetPos returns the creature to its
         // last completed step.
-        storeStartPos = dogTargetPos;
+        storeStartPos = endPos;
         // Clearing wayPointCalc and isCalculating hands control back to Update so the next step is
         // planned.
         wayPointCalc = 0;
