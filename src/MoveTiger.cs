@@ -221,7 +221,7 @@ public class MoveTiger : MonoBehaviour
             myPos.y -= 0.28f;
             Vector3 potentialTargetPos = new Vector3();
 
-            bool isBL = false;
+            bool isBlackListed = false;
             myPos = transform.position;
             myPos.y -= 0.28f;
             float min = 1000000;
@@ -239,14 +239,14 @@ public class MoveTiger : MonoBehaviour
                 {
                     if (hits[j].collider.name == "aDog" || hits[j].collider.name == "aHuman")
                     {
-                        isBL = false;
+                        isBlackListed = false;
                         if (blackList.Count > 0)
                         {
                             for (int k = 0; k < blackList.Count; k++)
                             {
                                 if (hits[j].collider.gameObject.GetInstanceID() == blackList[k])
                                 {
-                                    isBL = true;
+                                    isBlackListed = true;
                                     break;
                                 }
                             }
@@ -254,7 +254,7 @@ public class MoveTiger : MonoBehaviour
 
 
 
-                        if (!isBL)
+                        if (!isBlackListed)
                         {
                             potentialTargetPos = hits[j].collider.gameObject.transform.position;
                             potentialTargetPos.y -= 0.5f;
@@ -360,11 +360,11 @@ public class MoveTiger : MonoBehaviour
             }
         }
 
-        Vector3 tVect;
+        Vector3 viewPoint;
         if (h[0] == null || h[1] == null)
         {
-            tVect = Camera.main.WorldToViewportPoint(transform.position);
-            if (!(tVect.x < 0 || tVect.x > 1 || tVect.y < 0 || tVect.y > 1))
+            viewPoint = Camera.main.WorldToViewportPoint(transform.position);
+            if (!(viewPoint.x < 0 || viewPoint.x > 1 || viewPoint.y < 0 || viewPoint.y > 1))
             {
 
                 explosion.transform.position = transform.position;
@@ -408,7 +408,7 @@ public class MoveTiger : MonoBehaviour
 
 
         RaycastHit hit = new RaycastHit();
-        int n = 0;
+        int dirIndex = 0;
         Vector3 direction = Vector3.zero;
         float min = 100000;
 
@@ -417,7 +417,7 @@ public class MoveTiger : MonoBehaviour
         int itr = 0;
         Vector3 position = Vector3.zero;
         float moveDistFor;
-        Vector3 fakeT;
+        Vector3 entryPoint;
         Vector3 targetOffset = Vector3.zero, direct = Vector3.zero, posEnd = Vector3.zero;
         // The target is refreshed first so this step can steer toward it.
         targetLock();
@@ -481,16 +481,16 @@ public class MoveTiger : MonoBehaviour
                     else
                     {
                         float distance = 1000000;
-                        Vector3 fakePos = transform.position;
-                        fakePos.y -= 0.28f;
+                        Vector3 footPos = transform.position;
+                        footPos.y -= 0.28f;
                         GameObject[] blockArr;
                         blockArr = GameObject.FindGameObjectsWithTag("Cube");
                         for (int i = 0; i < blockArr.Length; i++)
                         {
-                            if (blockArr[i].GetComponent<MeshCollider>().bounds.Contains(fakePos) && blockArr[i].name == "Singlespike" && Vector3.Distance(blockArr[i].transform.position, fakePos) < distance)
+                            if (blockArr[i].GetComponent<MeshCollider>().bounds.Contains(footPos) && blockArr[i].name == "Singlespike" && Vector3.Distance(blockArr[i].transform.position, footPos) < distance)
                             {
                                 h[0] = blockArr[i];
-                                distance = Vector3.Distance(blockArr[i].transform.position, fakePos);
+                                distance = Vector3.Distance(blockArr[i].transform.position, footPos);
                             }
                         }
                     }
@@ -520,11 +520,11 @@ public class MoveTiger : MonoBehaviour
                     }
                     else
                     {
-                        // Random.Range with int arguments excludes the upper bound, so n is 0 to 7
-                        // and always indexes the tables.
-                        n = (int)Mathf.Floor(UnityEngine.Random.Range(0, 8));
-                        direction = rayTable[n];
-                        moveDistFor = rayDist[n];
+                        // Random.Range with int arguments excludes the upper bound, so dirIndex is
+                        // 0 to 7 and always indexes the tables.
+                        dirIndex = (int)Mathf.Floor(UnityEngine.Random.Range(0, 8));
+                        direction = rayTable[dirIndex];
+                        moveDistFor = rayDist[dirIndex];
                     }
 
                     position = transform.position;
@@ -701,7 +701,7 @@ public class MoveTiger : MonoBehaviour
                                     {
                                         if (hit.collider.name == "Singlespike")
                                         {
-                                            n = i;
+                                            dirIndex = i;
                                             min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
                                             targetTile = hit.collider.gameObject;
                                             h[1] = targetTile;
@@ -717,7 +717,7 @@ public class MoveTiger : MonoBehaviour
                                                     if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                                                     {
                                                         {
-                                                            n = i;
+                                                            dirIndex = i;
                                                             min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
                                                             targetTile = hit.collider.gameObject;
                                                             h[1] = targetTile;
@@ -741,7 +741,7 @@ public class MoveTiger : MonoBehaviour
                                             if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                                             {
                                                 {
-                                                    n = i;
+                                                    dirIndex = i;
                                                     min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
                                                     targetTile = hit.collider.gameObject;
                                                     h[1] = targetTile;
@@ -845,9 +845,9 @@ public class MoveTiger : MonoBehaviour
                 bool isBlockade = false;
 
                 ArrayList al = new ArrayList();
-                float val1;
-                float val2;
-                float val3;
+                float dist1;
+                float dist2;
+                float dist3;
                 if (targetTile.name == "Singlespike")
                 {
                     // Facing the tile gives the approach direction, which must match the stair's
@@ -1179,21 +1179,21 @@ public class MoveTiger : MonoBehaviour
                     }
 
 
-                    val1 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[1]);
-                    if (Mathf.Abs(val1 - 1.414f) < 0.01f)
+                    dist1 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[1]);
+                    if (Mathf.Abs(dist1 - 1.414f) < 0.01f)
                         targetOffset = ((Vector3)al[0] + (Vector3)al[1]) * 0.5f;
 
-                    val2 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[2]);
-                    if (Mathf.Abs(val2 - 1.414f) < 0.01f)
+                    dist2 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[2]);
+                    if (Mathf.Abs(dist2 - 1.414f) < 0.01f)
                         targetOffset = ((Vector3)al[0] + (Vector3)al[2]) * 0.5f;
 
-                    val3 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[3]);
-                    if (Mathf.Abs(val3 - 1.414f) < 0.01f)
+                    dist3 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[3]);
+                    if (Mathf.Abs(dist3 - 1.414f) < 0.01f)
                         targetOffset = ((Vector3)al[0] + (Vector3)al[3]) * 0.5f;
 
                     // Any pair closer than 0.3 indicates duplicate or degenerate top vertices, so
                     // the tile is rejected.
-                    if (val1 < 0.3f || val2 < 0.3f || val3 < 0.3f)
+                    if (dist1 < 0.3f || dist2 < 0.3f || dist3 < 0.3f)
                     {
                         if(isOnStairs)
                         {
@@ -1250,18 +1250,18 @@ public class MoveTiger : MonoBehaviour
             // feet height before starting the move.
             if (wayPointCalc == 3)
             {
-                Vector3 newTargPos;
-                float zOffset = 0.4f;
+                Vector3 rayCastPoint;
+                float castDist = 0.4f;
 
                 if (targetTile.name == "Singlespike")
                 {
                     // For stairs the probe point is the midpoint of foot and top, and 0.6 of
                     // clearance is required above it.
-                    newTargPos = build.transform.TransformPoint((posEnd + direct) * 0.5f);
-                    zOffset = 0.6f;
+                    rayCastPoint = build.transform.TransformPoint((posEnd + direct) * 0.5f);
+                    castDist = 0.6f;
 
 
-                    if(Physics.Raycast(newTargPos, new Vector3(0,1,0),out hit, zOffset * 1f))
+                    if(Physics.Raycast(rayCastPoint, new Vector3(0,1,0),out hit, castDist))
                     {
                         if (isOnStairs)
                         {
@@ -1281,14 +1281,14 @@ public class MoveTiger : MonoBehaviour
                     }
                     else
                     {
-                        fakeT = build.transform.TransformPoint(posEnd);
+                        entryPoint = build.transform.TransformPoint(posEnd);
 
                         position = transform.position;
                         position.y -= 0.28f;
 
                         // Feet must match the entry height within 0.01 on flat ground, or within
                         // 0.08 while already on stairs where positions drift along the slope.
-                        if ((Mathf.Abs(position.y - fakeT.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - fakeT.y) < 0.08f && isOnStairs))
+                        if ((Mathf.Abs(position.y - entryPoint.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - entryPoint.y) < 0.08f && isOnStairs))
                         {
                             isOnStairs = true;
                             oldIndex = -1;
@@ -1317,14 +1317,14 @@ public class MoveTiger : MonoBehaviour
                 }
                 else
                 {
-                    newTargPos = targetTile.transform.TransformPoint(targetOffset);
-                    newTargPos.y -= 0.05f;
-                    zOffset = 0.4f;
+                    rayCastPoint = targetTile.transform.TransformPoint(targetOffset);
+                    rayCastPoint.y -= 0.05f;
+                    castDist = 0.4f;
 
                     RaycastHit blockHit = new RaycastHit();
                     // A floor tile needs 0.4 of clearance, measured from 0.05 below its top; a dog
                     // or human in that space does not block it, since walking into it destroys it.
-                    if (Physics.Raycast(newTargPos, new Vector3(0, 1, 0), out blockHit, zOffset * 1f))
+                    if (Physics.Raycast(rayCastPoint, new Vector3(0, 1, 0), out blockHit, castDist))
                     {
                         if (blockHit.collider.name != "aHuman" && blockHit.collider.name != "aDog")
                         {
@@ -1342,16 +1342,16 @@ public class MoveTiger : MonoBehaviour
                                 wayPointCalc = 0;
                                 // On flat ground the failed direction index is remembered so the
                                 // next targeted search skips it.
-                                oldIndex = n;
+                                oldIndex = dirIndex;
                                 isCalculating = false;
                             }
                         }
                         else
                         {
-                            fakeT = targetTile.transform.TransformPoint(targetOffset);
+                            entryPoint = targetTile.transform.TransformPoint(targetOffset);
                             position = transform.position;
                             position.y -= 0.28f;
-                            if ((Mathf.Abs(position.y - fakeT.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - fakeT.y) < 0.08f && isOnStairs))
+                            if ((Mathf.Abs(position.y - entryPoint.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - entryPoint.y) < 0.08f && isOnStairs))
                             {
                                 oldIndex = -1;
                                 isOnStairs = false;
@@ -1368,20 +1368,20 @@ public class MoveTiger : MonoBehaviour
                             {
                                 h[1] = h[0];
                                 wayPointCalc = 0;
-                                oldIndex = n;
+                                oldIndex = dirIndex;
                                 isCalculating = false;
                             }
                         }
                     }
                     else
                     {
-                        fakeT = targetTile.transform.TransformPoint(targetOffset);
+                        entryPoint = targetTile.transform.TransformPoint(targetOffset);
 
 
                         position = transform.position;
                         position.y -= 0.28f;
 
-                        if ((Mathf.Abs(position.y - fakeT.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - fakeT.y) < 0.08f && isOnStairs))
+                        if ((Mathf.Abs(position.y - entryPoint.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - entryPoint.y) < 0.08f && isOnStairs))
                         {
                             oldIndex = -1;
                             isOnStairs = false;
@@ -1399,7 +1399,7 @@ public class MoveTiger : MonoBehaviour
                         {
                             h[1] = h[0];
                             wayPointCalc = 0;
-                            oldIndex = n;
+                            oldIndex = dirIndex;
                             isCalculating = false;
 
                         }
