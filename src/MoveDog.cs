@@ -179,9 +179,9 @@ public class MoveDog : MonoBehaviour
         oldPosition = gameObject.transform.parent.transform.localPosition;
         RaycastHit hit = new RaycastHit();
         int randomNum = 0;
-        Vector3 fromSCenter = Vector3.zero;
-        Vector3 fromSBothInit = new Vector3();
-        Vector3 fromSBothTarget = new Vector3();
+        Vector3 rayStart = Vector3.zero;
+        Vector3 footPos = new Vector3();
+        Vector3 targetTop = new Vector3();
 
         // wayPointCalc steps through the move: 0 picks a random neighbour, 1 checks the tile type,
         // 2 finds the top-face centre, and 3 checks that the tile is clear and at the same height,
@@ -193,13 +193,13 @@ public class MoveDog : MonoBehaviour
 
             // Range(int, int) excludes the upper value, so this gives 0 to 7.
             randomNum = (int)Mathf.Floor(UnityEngine.Random.Range(0, 8));
-            fromSCenter = transform.position;
-            fromSCenter.y -= 0.265f;
-            fromSBothInit = transform.position;
-            fromSBothInit.y -= 0.165f;
+            rayStart = transform.position;
+            rayStart.y -= 0.265f;
+            footPos = transform.position;
+            footPos.y -= 0.165f;
 
 
-            if (Physics.Raycast(fromSCenter, rayTable[randomNum], out hit, rayDist[randomNum]))
+            if (Physics.Raycast(rayStart, rayTable[randomNum], out hit, rayDist[randomNum]))
             {
                 // Another character in that direction blocks the move.
                 if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
@@ -257,13 +257,13 @@ public class MoveDog : MonoBehaviour
             float lengthAC = Vector3.Magnitude(a - c);
             if (Mathf.Abs(lengthAC - 1.414f) < 0.01f)
                 centre = (a + c) / 2;
-            float lengthBC = Vector3.Magnitude(a - d);
-            if (Mathf.Abs(lengthBC - 1.414f) < 0.01f)
+            float lengthAD = Vector3.Magnitude(a - d);
+            if (Mathf.Abs(lengthAD - 1.414f) < 0.01f)
                 centre = (a + d) / 2;
 
             // A distance under 0.3 means two of the corners coincide, so no usable centre is
             // found.
-            if (lengthAB < 0.3f || lengthAC < 0.3f || lengthBC < 0.3f)
+            if (lengthAB < 0.3f || lengthAC < 0.3f || lengthAD < 0.3f)
             {
                 h[1] = h[0];
                 wayPointCalc = 0;
@@ -289,11 +289,11 @@ public class MoveDog : MonoBehaviour
             else
             {
 
-                fromSBothTarget = targetTile.transform.TransformPoint(centre);
+                targetTop = targetTile.transform.TransformPoint(centre);
 
                 // The dog moves only onto a tile whose top is level with its own footing, which is
                 // 0.165 below the dog.
-                if (Mathf.Abs(fromSBothInit.y - fromSBothTarget.y) < 0.001f)
+                if (Mathf.Abs(footPos.y - targetTop.y) < 0.001f)
                     StartCoroutine(moveTo(targetTile.transform.TransformPoint(centre)));
                 else
                 {
@@ -312,7 +312,6 @@ public class MoveDog : MonoBehaviour
         dogTargetPos.y = dogTargetPos.y + 0.5f;
         float param = 0;
         Vector3 startPos = build.transform.InverseTransformPoint(this.transform.parent.transform.position);
-        Vector3 tempPos = new Vector3();
 
         // param is the distance covered in build space. The loop ends on arrival or when the
         // target tile is destroyed.
@@ -346,7 +345,6 @@ public class MoveDog : MonoBehaviour
                 else
                     param = param + 0.04f;
                 this.transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
-                tempPos = build.transform.TransformPoint(dogTargetPos);
                 this.transform.forward = build.transform.TransformDirection((dogTargetPos - startPos).normalized);
                 yield return null;
             }
