@@ -185,7 +185,7 @@ public class MoveBoat : MonoBehaviour {
 
 		if(this.wayPointCalc == 2){
 			Debug.Log("Checking if the orientation is right if it is a plane");
-			Mesh mesh = (Mesh)((MeshFilter)targetTile.GetComponent("MeshFilter")).mesh;
+			Mesh mesh = ((MeshFilter)targetTile.GetComponent("MeshFilter")).mesh;
 			UnityScript.Lang.Array vertArray = new UnityScript.Lang.Array();
 			
 			// Keeps only the vertices whose normal points straight up in Build space. This needs
@@ -252,12 +252,10 @@ public class MoveBoat : MonoBehaviour {
 		endPos.y += 0.5f;
 		float param = 0;
 		Vector3 startPos = this.build.transform.InverseTransformPoint(transform.parent.transform.position);
-		Vector3 tempPos = new Vector3();
 		while(param < Vector3.Magnitude(startPos-endPos) && targetTile != null){
 
 			param +=0.02f;
 			transform.parent.transform.position = this.build.transform.TransformPoint(startPos +param*(endPos-startPos).normalized);
-			tempPos = this.build.transform.TransformPoint(endPos);
 			// The boat's right axis faces away from the travel direction, to suit the model's
 			// orientation.
 			transform.parent.transform.right = this.build.transform.TransformDirection(-(endPos-startPos).normalized);
