@@ -25,7 +25,7 @@ public class MoveBoat : MonoBehaviour {
 
 	private GameObject currentBlock;
 	private GameObject nextBlock;
-	private GameObject[] h;
+	private GameObject[] tiles;
 
 	private flurryInt flurryObj;
 	private bool isDeleting;
@@ -33,7 +33,7 @@ public class MoveBoat : MonoBehaviour {
 	// Use this for initialization
 	public virtual void Start (){
 		flurryObj = (flurryInt) GameObject.FindGameObjectWithTag("flurry").GetComponent("flurryInt");
-		h = new GameObject[2];
+		tiles = new GameObject[2];
 		explosion = GameObject.FindGameObjectWithTag("Explosion");
 		build = GameObject.FindGameObjectWithTag("Build");
 		wayPointCalc = 0;
@@ -103,20 +103,20 @@ public class MoveBoat : MonoBehaviour {
 	public virtual void checkIfAlive (){
 
 		RaycastHit hit = new RaycastHit();
-		// The first downward hit fills both h slots, so the boat counts as alive until a move is
-		// planned.
+		// The first downward hit fills both slots of tiles, so the boat counts as alive until a move
+		// is planned.
 		if(isFirstCheck){
 			isFirstCheck = false;
 			if(Physics.Raycast(this.transform.position,new Vector3(0,-1,0),out hit,0.13f)){
-				h[0] = hit.collider.gameObject;
-				h[1] = hit.collider.gameObject;
+				tiles[0] = hit.collider.gameObject;
+				tiles[1] = hit.collider.gameObject;
 				isCalculating=false;
 			}
 		}
 
-		// A null in h means the tile under the boat, or the tile it is heading to, was destroyed.
+		// A null in tiles means the tile under the boat, or the tile it is heading to, was destroyed.
 		// The boat then explodes and is removed.
-		if(this.h[0] == null ||this.h[1] == null){
+		if(this.tiles[0] == null ||this.tiles[1] == null){
 			//do explosion
 			Vector3 pointInCam = Camera.main.WorldToViewportPoint(transform.position);
 
@@ -149,7 +149,7 @@ public class MoveBoat : MonoBehaviour {
 		Vector3 targetPos = Vector3.zero;
 		if(this.wayPointCalc == 0){
 			if(Physics.Raycast(this.transform.position,new Vector3(0,-1,0),out hit,0.13f)){
-				h[0] = hit.collider.gameObject;
+				tiles[0] = hit.collider.gameObject;
 			}
 			// The int overload gives 0..7, matching the eight ray directions.
 			num = (int)Mathf.Floor(UnityEngine.Random.Range(0,8));
@@ -159,7 +159,7 @@ public class MoveBoat : MonoBehaviour {
 			Debug.Log(currentpos);
 			if(Physics.Raycast(currentpos,rayTable[num],out hit,rayDist[num])){
 				targetTile = hit.collider.gameObject;
-				h[1] = targetTile;
+				tiles[1] = targetTile;
 				this.wayPointCalc = 1;
 			}else{
 				isCalculating = false;
@@ -174,7 +174,7 @@ public class MoveBoat : MonoBehaviour {
 			// The boat may only move onto tiles named "fWater".
 			if(targetTile.name != "fWater"){
 				Debug.Log("Cannot move to that block");
-				h[1] = h[0];
+				tiles[1] = tiles[0];
 				wayPointCalc = 0;
 				isCalculating = false;
 
@@ -217,7 +217,7 @@ public class MoveBoat : MonoBehaviour {
 			// lying flat.
 			if(Vector3.Magnitude(pos0-pos1) <0.3f || Vector3.Magnitude(pos0-pos2) <0.3f || Vector3.Magnitude(pos0-pos3) <0.3f){
 				Debug.Log("The planes orientation is wrong");
-				h[1] = h[0];
+				tiles[1] = tiles[0];
 				wayPointCalc = 0;
 				isCalculating = false;
 			}else{
@@ -231,7 +231,7 @@ public class MoveBoat : MonoBehaviour {
 			// Starts 0.02 below the surface so a block sitting on the tile is hit within 0.4.
 			if(Physics.Raycast(checkpos,new Vector3(0,1,0),0.4f)){
 				Debug.Log("Top is blocked.Cannot move.");
-				h[1] = h[0];
+				tiles[1] = tiles[0];
 				wayPointCalc = 0;
 				isCalculating = false;
 

@@ -19,7 +19,7 @@ public class MoveDog : MonoBehaviour
     private Vector3 storeStartPos; // dog starting pos in build coordinates
     private GameObject currentBlock;
     private GameObject nextBlock;
-    private GameObject[] h;
+    private GameObject[] tiles;
     private GlobalVariables global;
     private SoundManager soundMan;
     private int updateNo;
@@ -34,7 +34,7 @@ public class MoveDog : MonoBehaviour
         updateNo = 0;
         soundMan = (SoundManager)GameObject.Find("SoundManager").GetComponent(typeof(SoundManager));
         global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
-        h = new GameObject[2];
+        tiles = new GameObject[2];
         explosion = GameObject.FindGameObjectWithTag("Explosion");
         build = GameObject.FindGameObjectWithTag("Build");
         wayPointCalc = 0;
@@ -141,13 +141,13 @@ public class MoveDog : MonoBehaviour
             isFirstCheck = false;
             if (Physics.Raycast(this.transform.position, new Vector3(0, -1, 0), out hit, 0.175f))
             {
-                h[0] = hit.collider.gameObject;
-                h[1] = hit.collider.gameObject;
+                tiles[0] = hit.collider.gameObject;
+                tiles[1] = hit.collider.gameObject;
                 isCalculating = false;
             }
         }
 
-        if (h[0] == null || h[1] == null)
+        if (tiles[0] == null || tiles[1] == null)
         {
             Vector3 pointInCam = Camera.main.WorldToViewportPoint(gameObject.transform.position);
 
@@ -189,7 +189,7 @@ public class MoveDog : MonoBehaviour
         if (wayPointCalc == 0)
         {
             if (Physics.Raycast(this.transform.position, new Vector3(0, -1, 0), out hit, 0.175f))
-                h[0] = hit.collider.gameObject;
+                tiles[0] = hit.collider.gameObject;
 
             // Range(int, int) excludes the upper value, so this gives 0 to 7.
             randomNum = (int)Mathf.Floor(UnityEngine.Random.Range(0, 8));
@@ -205,7 +205,7 @@ public class MoveDog : MonoBehaviour
                 if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                 {
                     targetTile = hit.collider.gameObject;
-                    h[1] = targetTile;
+                    tiles[1] = targetTile;
                     wayPointCalc = 1;
                 }
                 else
@@ -219,7 +219,7 @@ public class MoveDog : MonoBehaviour
         {
             if (targetTile.name != "Plane" && targetTile.name != "Cube" && targetTile.name != "fGrass")
             {
-                h[1] = h[0];
+                tiles[1] = tiles[0];
                 wayPointCalc = 0;
                 isCalculating = false;
             }
@@ -265,7 +265,7 @@ public class MoveDog : MonoBehaviour
             // found.
             if (lengthAB < 0.3f || lengthAC < 0.3f || lengthAD < 0.3f)
             {
-                h[1] = h[0];
+                tiles[1] = tiles[0];
                 wayPointCalc = 0;
                 isCalculating = false;
             }
@@ -282,7 +282,7 @@ public class MoveDog : MonoBehaviour
 
             if (Physics.Raycast(hCenter, new Vector3(0, 1, 0), 0.335f))
             {
-                h[1] = h[0];
+                tiles[1] = tiles[0];
                 wayPointCalc = 0;
                 isCalculating = false;
             }
@@ -297,7 +297,7 @@ public class MoveDog : MonoBehaviour
                     StartCoroutine(moveTo(targetTile.transform.TransformPoint(centre)));
                 else
                 {
-                    h[1] = h[0];
+                    tiles[1] = tiles[0];
                     wayPointCalc = 0;
                     isCalculating = false;
                 }

@@ -18,7 +18,7 @@ public partial class MoveHuman : MonoBehaviour {
 	private Vector3 storeStartPos;
 
 	private GameObject currentBlock, nextBlock;
-	private GameObject[] h;
+	private GameObject[] tiles;
 	private bool isOnStairs = false;
 	private bool isSavedOnStairs;
 	private bool isOnStairsNonDoor = false;
@@ -46,7 +46,7 @@ public partial class MoveHuman : MonoBehaviour {
 		updateNo=0;
 		global = (GlobalVariables) GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
 		soundMan = (SoundManager)GameObject.Find("SoundManager").GetComponent(typeof(SoundManager));
-		h = new GameObject[2];
+		tiles = new GameObject[2];
 		explosion = GameObject.FindGameObjectWithTag("Explosion");
 		build = GameObject.FindGameObjectWithTag("Build");
 		wayPointCalc = 0;
@@ -159,14 +159,14 @@ public partial class MoveHuman : MonoBehaviour {
 		Vector3 tempPos = transform.position;
 		
 		tempPos.y -= 0.35f;
-		// Only the first check after Start or a reset seeds h. Later calls just test whether those
-		// tiles still exist.
+		// Only the first check after Start or a reset seeds tiles. Later calls just test whether
+		// those tiles still exist.
 		if (isFirstCheck){
 			isFirstCheck = false;
 			if (isSavedOnStairs){
 				if (Physics.Raycast (transform.position, new Vector3(0,-1,0), out hit, 0.36f)) {
-					h[0] = hit.collider.gameObject;
-					h[1] = hit.collider.gameObject;
+					tiles[0] = hit.collider.gameObject;
+					tiles[1] = hit.collider.gameObject;
 				}
 				else{
 					GameObject[] gameObjects  = GameObject.FindGameObjectsWithTag("Cube");
@@ -175,21 +175,21 @@ public partial class MoveHuman : MonoBehaviour {
 					// 0.35 below the body.
 					for (int k =0;k<gameObjects.Length;k++)
 						if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(tempPos) && gameObjects[k].name == "Singlespike" && Vector3.Distance(gameObjects[k].transform.position, tempPos) < rad){
-							h[0] = gameObjects[k];
-							h[1] = gameObjects[k];
+							tiles[0] = gameObjects[k];
+							tiles[1] = gameObjects[k];
 							rad = Vector3.Distance(gameObjects[k].transform.position, tempPos);
 						}
 				}
 				
-				// On stairs the move loop is released even if no stair was found, so a null h
+				// On stairs the move loop is released even if no stair was found, so a null in tiles
 				// leads straight to removal below.
 				isCalculating = false;
 			}
 			else{
 				if (Physics.Raycast (transform.position, new Vector3(0,-1,0), out hit, 0.36f)) {
-					h[0] = hit.collider.gameObject;
-					h[1] = hit.collider.gameObject;
-					// Seeding h only after a tile is found leaves isCalculating true otherwise, so
+					tiles[0] = hit.collider.gameObject;
+					tiles[1] = hit.collider.gameObject;
+					// Seeding tiles only after a tile is found leaves isCalculating true otherwise, so
 					// no move is started until a later check finds ground.
 					isCalculating = false;
 				}
@@ -197,8 +197,8 @@ public partial class MoveHuman : MonoBehaviour {
 			}
 		}
 		// A destroyed GameObject compares equal to null in Unity, so this also catches tiles
-		// removed after h was filled.
-		if (h[0] == null || h[1] == null){
+		// removed after tiles was filled.
+		if (tiles[0] == null || tiles[1] == null){
 			Debug.Log("Destroying");
 			loseTile();
 		}
@@ -235,7 +235,7 @@ public partial class MoveHuman : MonoBehaviour {
 		pointA.y -= 0.35f;
 		if (isSavedOnStairs){
 			isOnStairs = true;
-			targetTile = h[0];
+			targetTile = tiles[0];
 			// A figure restored onto stairs walks toward whichever stair end is farther away. The
 			// same rule is used below whenever a step fails while on stairs, so it never stops
 			// midway up the stairs.
@@ -265,21 +265,21 @@ public partial class MoveHuman : MonoBehaviour {
 						GameObject[] gameObjects  = GameObject.FindGameObjectsWithTag("Cube");
 						for (int k =0;k<gameObjects.Length;k++)
 							if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(pointOnStairs) && gameObjects[k].name == "Singlespike" &&  pDist >Vector3.Distance(gameObjects[k].transform.position, pointOnStairs)){
-								h[0] = gameObjects[k];
+								tiles[0] = gameObjects[k];
 								pDist = Vector3.Distance(gameObjects[k].transform.position, pointOnStairs);
 							}
 					}
 					if (hits !=null)
 						for (int k =0;k< hits.Length;k++)
 							if (hits[k].collider.name == "Singlespike"){
-								h[0] = hits[k].collider.gameObject;
+								tiles[0] = hits[k].collider.gameObject;
 								isHitStairs = true;
 								break;
 							}
 					
 				}
 				else if (Physics.Raycast (transform.position, new Vector3(0,-1,0), out hit, 0.36f))
-					h[0] = hit.collider.gameObject;
+					tiles[0] = hit.collider.gameObject;
 				
 				
 				// On stairs the figure keeps its stored heading and probes only half a tile ahead.
@@ -303,7 +303,7 @@ public partial class MoveHuman : MonoBehaviour {
 				if (Physics.Raycast (rayStartPoint, rayDir,out hit, rayDistn))
 					if (hit.collider.name == "Singlespike" || hit.collider.name == "Door" || hit.collider.name == "Arch"){	
 						targetTile = hit.collider.gameObject;
-						h[1] = targetTile;
+						tiles[1] = targetTile;
 						wayPointCalc = 2;
 					}
 				if (wayPointCalc == 0){
@@ -313,7 +313,7 @@ public partial class MoveHuman : MonoBehaviour {
 					if (Physics.Raycast (rayStartPoint, rayDir, out hit, rayDistn)){
 						if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog") {
 							targetTile = hit.collider.gameObject;
-							h[1] = targetTile;
+							tiles[1] = targetTile;
 							wayPointCalc = 1;
 						}
 						else {
@@ -335,7 +335,7 @@ public partial class MoveHuman : MonoBehaviour {
 							
 							if (Physics.Raycast (rayStartPoint, rayDir, out hit, rayDistn)){
 								targetTile = hit.collider.gameObject;
-								h[1] = targetTile;
+								tiles[1] = targetTile;
 								wayPointCalc = 1;
 							} 
 							else {
@@ -364,7 +364,7 @@ public partial class MoveHuman : MonoBehaviour {
 						}
 					}
 					else {
-						h[1] = h[0];
+						tiles[1] = tiles[0];
 						wayPointCalc = 0;
 						isCalculating = false;
 					}
@@ -398,7 +398,7 @@ public partial class MoveHuman : MonoBehaviour {
 							StartCoroutine ( moveTo(stairHighPoint, stairLowPoint, 1));
 					}
 					else {
-						h[1] = h[0];
+						tiles[1] = tiles[0];
 						wayPointCalc = 0;
 						isCalculating = false;
 					}
@@ -558,7 +558,7 @@ public partial class MoveHuman : MonoBehaviour {
 								StartCoroutine ( moveTo(stairHighPoint, stairLowPoint, 1));
 						}
 						else {
-							h[1] = h[0];
+							tiles[1] = tiles[0];
 							wayPointCalc = 0;
 							isCalculating = false;
 						}
@@ -598,7 +598,7 @@ public partial class MoveHuman : MonoBehaviour {
 						}
 						else {
 							
-							h[1] = h[0];
+							tiles[1] = tiles[0];
 							wayPointCalc = 0;
 							isCalculating = false;
 						}
@@ -622,7 +622,7 @@ public partial class MoveHuman : MonoBehaviour {
 							}
 							else {
 								
-								h[1] = h[0];
+								tiles[1] = tiles[0];
 								wayPointCalc = 0;
 								isCalculating = false;
 							}
@@ -678,7 +678,7 @@ public partial class MoveHuman : MonoBehaviour {
 							
 						}
 						else {
-							h[1] = h[0];
+							tiles[1] = tiles[0];
 							wayPointCalc = 0;
 							isCalculating = false;
 						}
@@ -706,7 +706,7 @@ public partial class MoveHuman : MonoBehaviour {
 								
 							}
 							else {
-								h[1] = h[0];
+								tiles[1] = tiles[0];
 								wayPointCalc = 0;
 								isCalculating = false;
 							}
@@ -732,7 +732,7 @@ public partial class MoveHuman : MonoBehaviour {
 							
 						}
 						else {
-							h[1] = h[0];
+							tiles[1] = tiles[0];
 							wayPointCalc = 0;
 							isCalculating = false;
 						}
@@ -758,7 +758,7 @@ public partial class MoveHuman : MonoBehaviour {
 								
 							}
 							else {
-								h[1] = h[0];
+								tiles[1] = tiles[0];
 								wayPointCalc = 0;
 								isCalculating = false;
 							}

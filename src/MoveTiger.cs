@@ -19,7 +19,7 @@ public class MoveTiger : MonoBehaviour
     Vector3 storeStartPos;
     GameObject currentBlock, nextBlock;
 
-    GameObject[] h;
+    GameObject[] tiles;
 
     GameObject targetBlock;
     int oldIndex;
@@ -44,7 +44,7 @@ public class MoveTiger : MonoBehaviour
         isOnStairsNonDoor = false;
         updateNo = 0;
         global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
-        h = new GameObject[2];
+        tiles = new GameObject[2];
         explosion = GameObject.FindGameObjectWithTag("Explosion");
         build = GameObject.FindGameObjectWithTag("Build");
         soundMan = (SoundManager)GameObject.Find("SoundManager").GetComponent(typeof(SoundManager));
@@ -305,9 +305,9 @@ public class MoveTiger : MonoBehaviour
     }
 
     /// <summary>
-    /// h[0] is the tile under the creature and h[1] the tile it is heading to; when either has been
-    /// destroyed the creature explodes and removes itself. The first call also finds the starting
-    /// tile and releases planning.
+    /// tiles[0] is the tile under the creature and tiles[1] the tile it is heading to; when either
+    /// has been destroyed the creature explodes and removes itself. The first call also finds the
+    /// starting tile and releases planning.
     /// </summary>
     public void checkIfAlive()
     {
@@ -327,8 +327,8 @@ public class MoveTiger : MonoBehaviour
                 // stair whose bounds contain the feet is used as a fallback.
                 if(Physics.Raycast(transform.position,new Vector3(0,-1,0), out hit,0.29f))
                 {
-                    h[0] = hit.collider.gameObject;
-                    h[1] = hit.collider.gameObject;
+                    tiles[0] = hit.collider.gameObject;
+                    tiles[1] = hit.collider.gameObject;
                 }
                 else
                 {
@@ -337,31 +337,31 @@ public class MoveTiger : MonoBehaviour
                     {
                         if (blockArr[i].GetComponent<MeshCollider>().bounds.Contains(position) && blockArr[i].name == "Singlespike" && Vector3.Distance(blockArr[i].transform.position, position) <min)
                         {
-                            h[0] = blockArr[i];
-                            h[1] = blockArr[i];
+                            tiles[0] = blockArr[i];
+                            tiles[1] = blockArr[i];
                             min = Vector3.Distance(blockArr[i].transform.position, position);
                         }
                     }
                 }
-                Debug.Log("IUSBEFIUEWFB" +  h[0]); 
+                Debug.Log("IUSBEFIUEWFB" +  tiles[0]); 
                 
                 isCalculating = false;
             }
             else
             {
-                // If no tile is found below on the first check, isCalculating stays true and h
+                // If no tile is found below on the first check, isCalculating stays true and tiles
                 // stays null, so the creature dies on this same call.
                 if (Physics.Raycast(transform.position, new Vector3(0, -1, 0), out hit, 0.29f))
                 {
-                    h[0] = hit.collider.gameObject;
-                    h[1] = hit.collider.gameObject;
+                    tiles[0] = hit.collider.gameObject;
+                    tiles[1] = hit.collider.gameObject;
                     isCalculating = false;
                 }
             }
         }
 
         Vector3 viewPoint;
-        if (h[0] == null || h[1] == null)
+        if (tiles[0] == null || tiles[1] == null)
         {
             viewPoint = Camera.main.WorldToViewportPoint(transform.position);
             if (!(viewPoint.x < 0 || viewPoint.x > 1 || viewPoint.y < 0 || viewPoint.y > 1))
@@ -427,7 +427,7 @@ public class MoveTiger : MonoBehaviour
         if (isSavedOnStairs)
         {
             isOnStairs = true;
-            targetTile = h[0];
+            targetTile = tiles[0];
             oldIndex = -1;
             // Retreat rule used throughout: compare distances to the two stair ends and walk to
             // the farther one first, then to the other, so the creature always leaves the stair by
@@ -454,7 +454,7 @@ public class MoveTiger : MonoBehaviour
                         {
                             if (hits[i].collider.name == "Singlespike")
                             {
-                                h[0] = hits[i].collider.gameObject;
+                                tiles[0] = hits[i].collider.gameObject;
                                 isDone = true;
                                 break;
                             }
@@ -471,7 +471,7 @@ public class MoveTiger : MonoBehaviour
                         {
                             if (hits[i].collider.name == "Singlespike")
                             {
-                                h[0] = hits[i].collider.gameObject;
+                                tiles[0] = hits[i].collider.gameObject;
                                 isDone = true;
                                 break;
                             }
@@ -489,7 +489,7 @@ public class MoveTiger : MonoBehaviour
                         {
                             if (blockArr[i].GetComponent<MeshCollider>().bounds.Contains(footPos) && blockArr[i].name == "Singlespike" && Vector3.Distance(blockArr[i].transform.position, footPos) < distance)
                             {
-                                h[0] = blockArr[i];
+                                tiles[0] = blockArr[i];
                                 distance = Vector3.Distance(blockArr[i].transform.position, footPos);
                             }
                         }
@@ -500,10 +500,10 @@ public class MoveTiger : MonoBehaviour
                 else
                 {
                     // On flat ground the standing tile is whatever lies within 0.29 directly below
-                    // the creature; if nothing is hit h[0] keeps its previous value.
+                    // the creature; if nothing is hit tiles[0] keeps its previous value.
                     if (Physics.Raycast(transform.position, new Vector3(0, -1, 0), out hit, 0.29f))
                     {
-                        h[0] = hit.collider.gameObject;
+                        tiles[0] = hit.collider.gameObject;
                     }
                 }
 
@@ -536,7 +536,7 @@ public class MoveTiger : MonoBehaviour
                         if (hit.collider.name == "Singlespike")
                         {
                             targetTile = hit.collider.gameObject;
-                            h[1] = targetTile;
+                            tiles[1] = targetTile;
                             wayPointCalc = 2;
                         }
                     }
@@ -571,7 +571,7 @@ public class MoveTiger : MonoBehaviour
                             else
                             {
                                 targetTile = hit.collider.gameObject;
-                                h[1] = targetTile;
+                                tiles[1] = targetTile;
                                 wayPointCalc = 1;
                             }
                         }
@@ -591,7 +591,7 @@ public class MoveTiger : MonoBehaviour
                                     if (Physics.Raycast(position, direction, out hit, moveDistFor))
                                     {
                                         targetTile = hit.collider.gameObject;
-                                        h[1] = targetTile;
+                                        tiles[1] = targetTile;
                                         wayPointCalc = 1;
                                     }
                                     else
@@ -639,7 +639,7 @@ public class MoveTiger : MonoBehaviour
                                     {
                                         min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
                                         targetTile = hit.collider.gameObject;
-                                        h[1] = targetTile;
+                                        tiles[1] = targetTile;
                                         itr = 2;
                                     }
                                 }
@@ -656,7 +656,7 @@ public class MoveTiger : MonoBehaviour
                                         {
                                             min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
                                             targetTile = hit.collider.gameObject;
-                                            h[1] = targetTile;
+                                            tiles[1] = targetTile;
                                             itr = 1;
                                         }
 
@@ -704,7 +704,7 @@ public class MoveTiger : MonoBehaviour
                                             dirIndex = i;
                                             min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
                                             targetTile = hit.collider.gameObject;
-                                            h[1] = targetTile;
+                                            tiles[1] = targetTile;
                                             itr = 2;
                                         }
                                         else if (hit.collider.name == "aHuman" || hit.collider.name == "aDog")
@@ -720,7 +720,7 @@ public class MoveTiger : MonoBehaviour
                                                             dirIndex = i;
                                                             min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
                                                             targetTile = hit.collider.gameObject;
-                                                            h[1] = targetTile;
+                                                            tiles[1] = targetTile;
                                                             itr = 1;
                                                         }
                                                     }
@@ -744,7 +744,7 @@ public class MoveTiger : MonoBehaviour
                                                     dirIndex = i;
                                                     min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
                                                     targetTile = hit.collider.gameObject;
-                                                    h[1] = targetTile;
+                                                    tiles[1] = targetTile;
                                                     itr = 1;
                                                 }
                                             }
@@ -817,7 +817,7 @@ public class MoveTiger : MonoBehaviour
                     }
                     else
                     {
-                        h[1] = h[0];
+                        tiles[1] = tiles[0];
                         wayPointCalc = 0;
                         isCalculating = false;
                     }
@@ -1144,8 +1144,8 @@ public class MoveTiger : MonoBehaviour
                         if (isOnStairs)
                         {
                             oldIndex = -1;
-                            Debug.Log("Source block     :" + h[0].gameObject.name + " " + h[0].gameObject.transform.GetInstanceID());
-                            Debug.Log("Destination block:" + h[1].gameObject.name + " " + h[1].gameObject.transform.GetInstanceID());
+                            Debug.Log("Source block     :" + tiles[0].gameObject.name + " " + tiles[0].gameObject.transform.GetInstanceID());
+                            Debug.Log("Destination block:" + tiles[1].gameObject.name + " " + tiles[1].gameObject.transform.GetInstanceID());
                             if (Vector3.Distance(stairHighPoint, build.transform.InverseTransformPoint(transform.position)) > Vector3.Distance(stairLowPoint, build.transform.InverseTransformPoint(transform.position)))
                                 StartCoroutine(moveTo(stairLowPoint, stairHighPoint, 1));
                             else
@@ -1153,7 +1153,7 @@ public class MoveTiger : MonoBehaviour
                         }
                         else
                         {
-                            h[1] = h[0];
+                            tiles[1] = tiles[0];
                             wayPointCalc = 0;
                             isCalculating = false;
                         }
@@ -1205,7 +1205,7 @@ public class MoveTiger : MonoBehaviour
                         }
                         else
                         {
-                            h[1] = h[0];
+                            tiles[1] = tiles[0];
                             wayPointCalc = 0;
                             isCalculating = false;
                         }
@@ -1232,7 +1232,7 @@ public class MoveTiger : MonoBehaviour
                             }
                             else
                             {
-                                h[1] = h[0];
+                                tiles[1] = tiles[0];
                                 wayPointCalc = 0;
                                 isCalculating = false;
                             }
@@ -1274,7 +1274,7 @@ public class MoveTiger : MonoBehaviour
                         }
                         else
                         {
-                            h[1] = h[0];
+                            tiles[1] = tiles[0];
                             wayPointCalc = 0;
                             isCalculating = false;
                         }
@@ -1306,7 +1306,7 @@ public class MoveTiger : MonoBehaviour
                             }
                             else
                             {
-                                h[1] = h[0];
+                                tiles[1] = tiles[0];
                                 wayPointCalc = 0;
                                 isCalculating = false;
                             }
@@ -1338,7 +1338,7 @@ public class MoveTiger : MonoBehaviour
                             }
                             else
                             {
-                                h[1] = h[0];
+                                tiles[1] = tiles[0];
                                 wayPointCalc = 0;
                                 // On flat ground the failed direction index is remembered so the
                                 // next targeted search skips it.
@@ -1366,7 +1366,7 @@ public class MoveTiger : MonoBehaviour
                             }
                             else
                             {
-                                h[1] = h[0];
+                                tiles[1] = tiles[0];
                                 wayPointCalc = 0;
                                 oldIndex = dirIndex;
                                 isCalculating = false;
@@ -1397,7 +1397,7 @@ public class MoveTiger : MonoBehaviour
                         }
                         else
                         {
-                            h[1] = h[0];
+                            tiles[1] = tiles[0];
                             wayPointCalc = 0;
                             oldIndex = dirIndex;
                             isCalculating = false;
