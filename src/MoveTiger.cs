@@ -21,7 +21,7 @@ public class MoveTiger : MonoBehaviour
 
     GameObject[] tiles;
 
-    GameObject targetBlock;
+    GameObject prey;
     int oldIndex;
 
     SoundManager soundMan;
@@ -96,7 +96,7 @@ public class MoveTiger : MonoBehaviour
             if(isTargetFound)
             {
                 isTargetFound = false;
-                targetBlock = null;
+                prey = null;
             }
         }
 
@@ -194,7 +194,7 @@ public class MoveTiger : MonoBehaviour
         isFirstCheck = true;
         isWait = true;
         isTargetFound = false;
-        targetBlock = null;
+        prey = null;
         oldIndex = -1;
 
     }
@@ -265,7 +265,7 @@ public class MoveTiger : MonoBehaviour
                                     if (Vector3.Distance(myPos, potentialTargetPos) < min)
                                     {
                                         min = Vector3.Distance(myPos, potentialTargetPos);
-                                        targetBlock = hits[j].collider.gameObject;
+                                        prey = hits[j].collider.gameObject;
                                         isTargetFound = true;
                                     }
                                 }
@@ -275,7 +275,7 @@ public class MoveTiger : MonoBehaviour
                                 if (Vector3.Distance(myPos, potentialTargetPos) < min)
                                 {
                                     min = Vector3.Distance(myPos, potentialTargetPos);
-                                    targetBlock = hits[j].collider.gameObject;
+                                    prey = hits[j].collider.gameObject;
                                     isTargetFound = true;
                                 }
                             }
@@ -289,7 +289,7 @@ public class MoveTiger : MonoBehaviour
         }
         else
         {
-            if(targetBlock != null)
+            if(prey != null)
             {
                 return;
             }
@@ -507,7 +507,7 @@ public class MoveTiger : MonoBehaviour
                     }
                 }
 
-                if (targetBlock == null)
+                if (prey == null)
                 {
 
 
@@ -633,11 +633,11 @@ public class MoveTiger : MonoBehaviour
                             // sets itr to 2, which stops the lower floor cast on later passes too.
                             if (Physics.Raycast(position, direction, out hit, moveDistFor))
                             {
-                                if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                 {
                                     if (hit.collider.name == "Singlespike")
                                     {
-                                        min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                        min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                         targetTile = hit.collider.gameObject;
                                         tiles[1] = targetTile;
                                         itr = 2;
@@ -650,11 +650,11 @@ public class MoveTiger : MonoBehaviour
                                 position.y -= 0.38f;
                                 if (Physics.Raycast(position, direction, out hit, moveDistFor))
                                 {
-                                    if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                    if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                     {
                                         if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                                         {
-                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                             targetTile = hit.collider.gameObject;
                                             tiles[1] = targetTile;
                                             itr = 1;
@@ -697,12 +697,12 @@ public class MoveTiger : MonoBehaviour
                                 position = transform.position;
                                 if (Physics.Raycast(position, rayTable[i], out hit, rayDist[i]))
                                 {
-                                    if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                    if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                     {
                                         if (hit.collider.name == "Singlespike")
                                         {
                                             dirIndex = i;
-                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                             targetTile = hit.collider.gameObject;
                                             tiles[1] = targetTile;
                                             itr = 2;
@@ -712,13 +712,13 @@ public class MoveTiger : MonoBehaviour
                                             position.y -= 0.38f;
                                             if (Physics.Raycast(position, rayTable[i], out hit, rayDist[i]))
                                             {
-                                                if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                                if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                                 {
                                                     if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                                                     {
                                                         {
                                                             dirIndex = i;
-                                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                                             targetTile = hit.collider.gameObject;
                                                             tiles[1] = targetTile;
                                                             itr = 1;
@@ -736,13 +736,13 @@ public class MoveTiger : MonoBehaviour
                                     position.y -= 0.38f;
                                     if (Physics.Raycast(position, rayTable[i], out hit, rayDist[i]))
                                     {
-                                        if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                        if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                         {
                                             if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                                             {
                                                 {
                                                     dirIndex = i;
-                                                    min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                                    min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                                     targetTile = hit.collider.gameObject;
                                                     tiles[1] = targetTile;
                                                     itr = 1;
@@ -1508,7 +1508,7 @@ public class MoveTiger : MonoBehaviour
                 
                 // A locked target makes the creature move faster: 0.02 + 0.04 = 0.06 per frame on
                 // flat ground, three times the idle pace.
-                if (targetBlock == null)
+                if (prey == null)
                     param += speed;
                 else
                     param += speed + 0.04f;
@@ -1529,21 +1529,21 @@ public class MoveTiger : MonoBehaviour
                 // Any target within one unit of the creature is destroyed during the walk, not
                 // only at its end; the explosion effect is shown only when the target is inside
                 // the camera viewport.
-                if (targetBlock != null)
+                if (prey != null)
                 {
-                    if (Vector3.Distance(transform.position, targetBlock.transform.position) < 1.0f)
+                    if (Vector3.Distance(transform.position, prey.transform.position) < 1.0f)
                     {
-                        pointInCam = Camera.main.WorldToViewportPoint(targetBlock.transform.position);
+                        pointInCam = Camera.main.WorldToViewportPoint(prey.transform.position);
                         if (!(pointInCam.x < 0 || pointInCam.x > 1 || pointInCam.y < 0 || pointInCam.y > 1))
                         {
 
-                            explosion.transform.position = targetBlock.transform.position;
+                            explosion.transform.position = prey.transform.position;
                             ((ParticleSystem)explosion.GetComponent(typeof(ParticleSystem))).Play();
                         }
 
                         // Only dog and human names decrement the tracking counters; other names
                         // are destroyed without a count change.
-                        switch (targetBlock.name)
+                        switch (prey.name)
                         {
                             case "aDog":
                                 flurryObj.dogNo -= 1;
@@ -1553,7 +1553,7 @@ public class MoveTiger : MonoBehaviour
                                 flurryObj.humanNo -= 1;
                                 break;
                         }
-                        Destroy(targetBlock);
+                        Destroy(prey);
 
                     }
                 }
@@ -1589,19 +1589,19 @@ public class MoveTiger : MonoBehaviour
             Destroy(transform.parent.gameObject);
         }
 
-        if (targetBlock != null)
+        if (prey != null)
         {
-            if (Vector3.Distance(transform.position, targetBlock.transform.position) < 1.0f)
+            if (Vector3.Distance(transform.position, prey.transform.position) < 1.0f)
             {
-                pointInCam = Camera.main.WorldToViewportPoint(targetBlock.transform.position);
+                pointInCam = Camera.main.WorldToViewportPoint(prey.transform.position);
                 if (!(pointInCam.x < 0 || pointInCam.x > 1 || pointInCam.y < 0 || pointInCam.y > 1))
                 {
 
-                    explosion.transform.position = targetBlock.transform.position;
+                    explosion.transform.position = prey.transform.position;
                     ((ParticleSystem)explosion.GetComponent(typeof(ParticleSystem))).Play();
                 }
 
-                switch (targetBlock.name)
+                switch (prey.name)
                 {
 
 
@@ -1613,7 +1613,7 @@ public class MoveTiger : MonoBehaviour
                         flurryObj.humanNo -= 1;
                         break;
                 }
-                Destroy(targetBlock);
+                Destroy(prey);
 
             }
         }
@@ -1680,19 +1680,19 @@ public class MoveTiger : MonoBehaviour
               transform.forward = build.transform.TransformDirection((tempPos - startPos).normalized);
 
 
-                    if (targetBlock != null)
+                    if (prey != null)
                     {
-                        if (Vector3.Distance(transform.position, targetBlock.transform.position) < 1.0f)
+                        if (Vector3.Distance(transform.position, prey.transform.position) < 1.0f)
                         {
-                            pointInCam = Camera.main.WorldToViewportPoint(targetBlock.transform.position);
+                            pointInCam = Camera.main.WorldToViewportPoint(prey.transform.position);
                             if (!(pointInCam.x < 0 || pointInCam.x > 1 || pointInCam.y < 0 || pointInCam.y > 1))
                             {
 
-                                explosion.transform.position = targetBlock.transform.position;
+                                explosion.transform.position = prey.transform.position;
                                 ((ParticleSystem)explosion.GetComponent(typeof(ParticleSystem))).Play();
                             }
 
-                            switch (targetBlock.name)
+                            switch (prey.name)
                             {
                                 case "aDog":
                                     flurryObj.dogNo -= 1;
@@ -1702,7 +1702,7 @@ public class MoveTiger : MonoBehaviour
                                     flurryObj.humanNo -= 1;
                                     break;
                             }
-                            Destroy(targetBlock);
+                            Destroy(prey);
 
                         }
                     }
@@ -1730,19 +1730,19 @@ public class MoveTiger : MonoBehaviour
                 Destroy(transform.parent.gameObject);
             }
 
-            if (targetBlock != null)
+            if (prey != null)
             {
-                if (Vector3.Distance(transform.position, targetBlock.transform.position) < 1.0f)
+                if (Vector3.Distance(transform.position, prey.transform.position) < 1.0f)
                 {
-                    pointInCam = Camera.main.WorldToViewportPoint(targetBlock.transform.position);
+                    pointInCam = Camera.main.WorldToViewportPoint(prey.transform.position);
                     if (!(pointInCam.x < 0 || pointInCam.x > 1 || pointInCam.y < 0 || pointInCam.y > 1))
                     {
 
-                        explosion.transform.position = targetBlock.transform.position;
+                        explosion.transform.position = prey.transform.position;
                         ((ParticleSystem)explosion.GetComponent(typeof(ParticleSystem))).Play();
                     }
 
-                    switch (targetBlock.name)
+                    switch (prey.name)
                     {
 
 
@@ -1754,7 +1754,7 @@ public class MoveTiger : MonoBehaviour
                             flurryObj.humanNo -= 1;
                             break;
                     }
-                    Destroy(targetBlock);
+                    Destroy(prey);
 
                 }
             }
