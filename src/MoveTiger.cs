@@ -840,8 +840,8 @@ public class MoveTiger : MonoBehaviour
                 float tMin = 0;
                 float tMax = 0;
                 Vector3 fakeVec = Vector3.zero;
-                Vector3 gAvg = Vector3.zero;
-                Vector3 hAvg = Vector3.zero;
+                Vector3 topCentre = Vector3.zero;
+                Vector3 footCentre = Vector3.zero;
                 bool isBlockade = false;
 
                 ArrayList al = new ArrayList();
@@ -870,8 +870,8 @@ public class MoveTiger : MonoBehaviour
                     tMin = 0;
                     tMax = 0;
                     fakeVec = new Vector3();
-                    gAvg = Vector3.zero;
-                    hAvg = Vector3.zero;
+                    topCentre = Vector3.zero;
+                    footCentre = Vector3.zero;
                     isBlockade = false;
 
                     // Only vertices whose normal points straight up in build space are kept, i.e.
@@ -916,53 +916,53 @@ public class MoveTiger : MonoBehaviour
                         fakeVec = build.transform.InverseTransformPoint(targetTile.transform.Find("Stairs").transform.TransformPoint(fakeVec));
                         if (Mathf.Abs(fakeVec.y - tMax) < 0.0001f)
                         {
-                            gAvg += fakeVec;
+                            topCentre += fakeVec;
                         }
 
                         if (Mathf.Abs(fakeVec.y - tMin) < 0.0001f)
                         {
-                            hAvg += fakeVec;
+                            footCentre += fakeVec;
                         }
                     }
 
                     // Each extreme tread is assumed to contribute four vertices, so multiplying by
-                    // 0.25 gives its centre: gAvg is the top tread centre, hAvg the bottom one.
-                    // hAvg is then dropped by one sixth, a third of the half-unit lift moveTo
+                    // 0.25 gives the centres of the top and the bottom tread.
+                    // footCentre is then dropped by one sixth, a third of the half-unit lift moveTo
                     // adds, to get the floor level at the foot.
-                    gAvg = gAvg * 0.25f;
-                    hAvg = hAvg * 0.25f;
-                    hAvg.y -= 0.166666667f;
+                    topCentre = topCentre * 0.25f;
+                    footCentre = footCentre * 0.25f;
+                    footCentre.y -= 0.166666667f;
 
                     Debug.Log("--------------");
                     Debug.Log(direct);
-                    Debug.Log(gAvg.x + " " + hAvg.x);
-                    Debug.Log(gAvg.z + " " + hAvg.z);
-                    Debug.Log(Mathf.Abs(gAvg.x - hAvg.x) + " " + Mathf.Abs(gAvg.z - hAvg.z));
-                    // The axis with the larger top-to-bottom spread is the stair's run; gAvg
-                    // beyond hAvg on that axis says which way is up.
-                    if (Mathf.Abs(gAvg.x - hAvg.x) > Mathf.Abs(gAvg.z - hAvg.z)) // East West
+                    Debug.Log(topCentre.x + " " + footCentre.x);
+                    Debug.Log(topCentre.z + " " + footCentre.z);
+                    Debug.Log(Mathf.Abs(topCentre.x - footCentre.x) + " " + Mathf.Abs(topCentre.z - footCentre.z));
+                    // The axis with the larger top-to-bottom spread is the stair's run; topCentre
+                    // beyond footCentre on that axis says which way is up.
+                    if (Mathf.Abs(topCentre.x - footCentre.x) > Mathf.Abs(topCentre.z - footCentre.z)) // East West
                     {
                         
-                        if (gAvg.x > hAvg.x)
+                        if (topCentre.x > footCentre.x)
                         {
 
                             // Approach must be within 0.04 of the run direction. Walking toward
-                            // the high side climbs, so the foot (hAvg) must be within 0.21 of the
+                            // the high side climbs, so footCentre must be within 0.21 of the
                             // feet height (0.28 below the pivot); walking toward the low side
                             // descends, so the top must match instead.
                             if (Mathf.Abs(direct.x - 1) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 0) < 0.04f)
                             {
 
-                                Debug.Log(Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f));
-                                if (Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                Debug.Log(Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f));
+                                if (Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Up");
                                     // For a climb, moveTo is later given posEnd as the first leg
                                     // and direct as the second, so the walk is foot then top; for
                                     // a descent it is top then foot.
-                                    direct = gAvg;
+                                    direct = topCentre;
 
-                                    posEnd = hAvg;
+                                    posEnd = footCentre;
                                     wayPointCalc = 3;// Go Up
                                 }
                                 else
@@ -976,11 +976,11 @@ public class MoveTiger : MonoBehaviour
                             else if (Mathf.Abs(direct.x - (-1)) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 0) < 0.04f)
                             {
                                 
-                                if (Mathf.Abs(gAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(topCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Down");
-                                    posEnd = gAvg;
-                                    direct = hAvg;
+                                    posEnd = topCentre;
+                                    direct = footCentre;
 
                                     Debug.Log(direct + " " + posEnd);
 
@@ -1004,11 +1004,11 @@ public class MoveTiger : MonoBehaviour
                             if (Mathf.Abs(direct.x - 1) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 0) < 0.04f)
                             {
                                 
-                                if (Mathf.Abs(gAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(topCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Down");
-                                    posEnd = gAvg;
-                                    direct = hAvg;
+                                    posEnd = topCentre;
+                                    direct = footCentre;
 
                                     wayPointCalc = 3;// Go Down
                                 }
@@ -1022,11 +1022,11 @@ public class MoveTiger : MonoBehaviour
                             {
                                 
                    
-                                if (Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Up");
-                                    direct = gAvg;
-                                    posEnd = hAvg;
+                                    direct = topCentre;
+                                    posEnd = footCentre;
                                     wayPointCalc = 3;// Go Up
                                 }
                                 else
@@ -1045,19 +1045,19 @@ public class MoveTiger : MonoBehaviour
                     }
                     else
                     {
-                        if (gAvg.z > hAvg.z)
+                        if (topCentre.z > footCentre.z)
                         {
 
                             if (Mathf.Abs(direct.x - 0) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 1) < 0.04f)
                             {
 
 
-                                if (Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Up");
 
-                                    direct = gAvg;
-                                    posEnd = hAvg;
+                                    direct = topCentre;
+                                    posEnd = footCentre;
                                     wayPointCalc = 3;// Go Up
                                 }
                                 else
@@ -1070,11 +1070,11 @@ public class MoveTiger : MonoBehaviour
                             else if (Mathf.Abs(direct.x - 0) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - (-1)) < 0.04f)
                             {
             
-                                if (Mathf.Abs(gAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(topCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Down");
-                                    posEnd = gAvg;
-                                    direct = hAvg;
+                                    posEnd = topCentre;
+                                    direct = footCentre;
 
                                     wayPointCalc = 3;// Go Down
                                 }
@@ -1096,11 +1096,11 @@ public class MoveTiger : MonoBehaviour
                             if (Mathf.Abs(direct.x - 0) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 1) < 0.04f)
                             {
                                 
-                                if (Mathf.Abs(gAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(topCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Down");
-                                    posEnd = gAvg;
-                                    direct = hAvg;
+                                    posEnd = topCentre;
+                                    direct = footCentre;
                                     Debug.Log(direct + " " + posEnd);
                                     wayPointCalc = 3;// Go Down
                                 }
@@ -1115,11 +1115,11 @@ public class MoveTiger : MonoBehaviour
 
                                 
                
-                                if (Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Up");
-                                    direct = gAvg;
-                                    posEnd = hAvg;
+                                    direct = topCentre;
+                                    posEnd = footCentre;
                                     wayPointCalc = 3;// Go Up
                                 }
                                 else
