@@ -101,11 +101,11 @@ public partial class MoveHuman : MonoBehaviour {
 	public virtual void setPos (Vector3 pos){
 		
 	}
-	public virtual void setData (int isOnSt, Vector3 hP, Vector3 lP){
-		if (isOnSt==0) isSavedOnStairs = false;
+	public virtual void setData (int onStairs, Vector3 highPoint, Vector3 lowPoint){
+		if (onStairs==0) isSavedOnStairs = false;
 		else isSavedOnStairs=true;
-		stairLowPoint = lP;
-		stairHighPoint = hP;
+		stairLowPoint = lowPoint;
+		stairHighPoint = highPoint;
 		storeStartPos = stairLowPoint;
 		
 	}

@@ -131,19 +131,19 @@ public class MoveTiger : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores stair state; a non-zero flag means the creature is on a stair between lP and hP,
-    /// and the low point becomes the reset position.
+    /// Restores stair state; a non-zero onStairs means the creature is on a stair between lowPoint
+    /// and highPoint, and the low point becomes the reset position.
     /// </summary>
-    public void setData(int isOnSt, Vector3 hP, Vector3 lP)
+    public void setData(int onStairs, Vector3 highPoint, Vector3 lowPoint)
     {
         
-        Debug.Log(isOnSt + " " + hP + " " + lP);
-        if (isOnSt == 0)
+        Debug.Log(onStairs + " " + highPoint + " " + lowPoint);
+        if (onStairs == 0)
             isSavedOnStairs = false;
         else
             isSavedOnStairs = true;
-        stairLowPoint = lP;
-        stairHighPoint = hP;
+        stairLowPoint = lowPoint;
+        stairHighPoint = highPoint;
         storeStartPos = stairLowPoint;
     }
     public int getStairs()
@@ -414,7 +414,7 @@ public class MoveTiger : MonoBehaviour
 
 
 
-        int itr = 0;
+        int tileKind = 0;
         Vector3 position = Vector3.zero;
         float moveDistFor;
         Vector3 entryPoint;
@@ -629,8 +629,8 @@ public class MoveTiger : MonoBehaviour
                         position = transform.position;
                         for (int i = 0; i < 2; i++)
                         {
-                            // The candidate kept is the one closest to the target. A stair hit
-                            // sets itr to 2, which stops the lower floor cast on later passes too.
+                            // The candidate kept is the one closest to the target. A stair hit sets
+                            // tileKind to 2, which stops the lower floor cast on later passes too.
                             if (Physics.Raycast(position, direction, out hit, moveDistFor))
                             {
                                 if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
@@ -640,12 +640,12 @@ public class MoveTiger : MonoBehaviour
                                         min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                         targetTile = hit.collider.gameObject;
                                         tiles[1] = targetTile;
-                                        itr = 2;
+                                        tileKind = 2;
                                     }
                                 }
                             }
 
-                            if(itr != 2)
+                            if(tileKind != 2)
                             {
                                 position.y -= 0.38f;
                                 if (Physics.Raycast(position, direction, out hit, moveDistFor))
@@ -657,7 +657,7 @@ public class MoveTiger : MonoBehaviour
                                             min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                             targetTile = hit.collider.gameObject;
                                             tiles[1] = targetTile;
-                                            itr = 1;
+                                            tileKind = 1;
                                         }
 
                                     }
@@ -669,7 +669,7 @@ public class MoveTiger : MonoBehaviour
 
                             // Height is restored, where the lower cast dropped it, before the
                             // direction is flipped for the second pass.
-                            if (itr != 2)
+                            if (tileKind != 2)
                                 position.y += 0.38f;
                             Debug.Log("Shootign rays onstairs " + direction);
                             if (Mathf.Abs(direction.x - 1) < 0.001f)
@@ -705,7 +705,7 @@ public class MoveTiger : MonoBehaviour
                                             min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                             targetTile = hit.collider.gameObject;
                                             tiles[1] = targetTile;
-                                            itr = 2;
+                                            tileKind = 2;
                                         }
                                         else if (hit.collider.name == "aHuman" || hit.collider.name == "aDog")
                                         {
@@ -721,7 +721,7 @@ public class MoveTiger : MonoBehaviour
                                                             min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                                             targetTile = hit.collider.gameObject;
                                                             tiles[1] = targetTile;
-                                                            itr = 1;
+                                                            tileKind = 1;
                                                         }
                                                     }
 
@@ -745,7 +745,7 @@ public class MoveTiger : MonoBehaviour
                                                     min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                                     targetTile = hit.collider.gameObject;
                                                     tiles[1] = targetTile;
-                                                    itr = 1;
+                                                    tileKind = 1;
                                                 }
                                             }
 
@@ -760,12 +760,12 @@ public class MoveTiger : MonoBehaviour
 
                     
 
-                    // itr records what won: 1 a floor tile, 2 a stair tile, 0 nothing reachable.
-                    if (itr == 1)
+                    // tileKind records what won: 1 a floor tile, 2 a stair tile, 0 nothing reachable.
+                    if (tileKind == 1)
                     {
                         wayPointCalc = 1;
                     }
-                    else if (itr == 2)
+                    else if (tileKind == 2)
                     {
 
                         wayPointCalc = 2;
