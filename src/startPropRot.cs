@@ -21,11 +21,10 @@ public class startPropRot : MonoBehaviour
 	/// <summary>
 	/// 0 goes to Rot, 1 to Run, 2 to Idle; any other value is ignored.
 	/// </summary>
-	public void changeState(int i){
-		int j = i;
-		if(j == 0) changeToRot();
-		else if( j == 1) changeToRun();
-		else if( j == 2) changeToIdle();
+	public void changeState(int state){
+		if(state == 0) changeToRot();
+		else if( state == 1) changeToRun();
+		else if( state == 2) changeToIdle();
 
 	}
 	public void changeToRun(){
