@@ -36,12 +36,9 @@ public class AnimObjTextureChanger : MonoBehaviour {
 		int u = index % uvAnimationTileX;
 		int v = index / uvAnimationTileX;
 
-		var uu = (float)u;
-		var vv = (float)v;
-
 		// Size of every tile
-		offset.y = 1.0f - vv * 0.140625f;
-		offset.x = uu * 0.140625f;
+		offset.y = 1.0f - v * 0.140625f;
+		offset.x = u * 0.140625f;
 
 		// The vertex order 2, 0, 1, 3 assumes the quad's vertex layout: top-left, top-right,
 		// bottom-left, bottom-right.

@@ -29,10 +29,8 @@ public class MoveObjs : MonoBehaviour
             startPos = transform.position;
             // The int overload of Random.Range excludes the upper bound, so x and z fall in -10 to
             // 9.
-            float a = Random.Range(-10,10);
-            endPos.x = a;
-            a = Random.Range(-10,10);
-            endPos.z = a;
+            endPos.x = Random.Range(-10,10);
+            endPos.z = Random.Range(-10,10);
             targetG.transform.position = endPos;
             endPos = startPos + (targetG.transform.position -startPos).normalized*20;
             targetG.transform.position = endPos;

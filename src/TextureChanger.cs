@@ -53,15 +53,12 @@ public class TextureChanger : MonoBehaviour
 	    int uIndex = index % uvAnimationTileX;
 	    int vIndex = index / uvAnimationTileX;
 	    
-	    float ut = uIndex;
-	    float vt = vIndex;
-	    
 		// build offset
 	    Vector2 offset = new Vector2 (0, 0);
 		// Tile steps of 0.25 assume a 4x4 sheet whatever uvAnimationTileX/Y are set to; index 7
 		// gives u from 0.75 to 1.0 and v from 0.75 to 1.0.
-		offset.y = 1.0f - vt * 0.25f;
-	   	offset.x = ut * 0.25f;
+		offset.y = 1.0f - vIndex * 0.25f;
+	   	offset.x = uIndex * 0.25f;
 		
 		//Try to change block
 
