@@ -10,8 +10,8 @@ public class Becon : MonoBehaviour {
 	// Update is called once per frame
 	public virtual void Update () {
 		// The rim power moves back and forth between 0 and 2.5, taking 0.625 seconds each way.
-		float rimp = Mathf.PingPong(Time.time*4,2.5f);
-		GetComponent<Renderer>().material.SetFloat("_RimPower", rimp);
+		float rimPower = Mathf.PingPong(Time.time*4,2.5f);
+		GetComponent<Renderer>().material.SetFloat("_RimPower", rimPower);
 	}
 	public virtual void Main (){}
 }
