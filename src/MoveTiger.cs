@@ -839,12 +839,12 @@ public class MoveTiger : MonoBehaviour
                 Mesh mesh = null;
                 float tMin = 0;
                 float tMax = 0;
-                Vector3 fakeVec = Vector3.zero;
+                Vector3 vertex = Vector3.zero;
                 Vector3 topCentre = Vector3.zero;
                 Vector3 footCentre = Vector3.zero;
                 bool isBlockade = false;
 
-                ArrayList al = new ArrayList();
+                ArrayList verts = new ArrayList();
                 float dist1;
                 float dist2;
                 float dist3;
@@ -869,7 +869,7 @@ public class MoveTiger : MonoBehaviour
 
                     tMin = 0;
                     tMax = 0;
-                    fakeVec = new Vector3();
+                    vertex = new Vector3();
                     topCentre = Vector3.zero;
                     footCentre = Vector3.zero;
                     isBlockade = false;
@@ -881,47 +881,47 @@ public class MoveTiger : MonoBehaviour
                     {
                         if (build.transform.InverseTransformDirection(targetTile.transform.Find("Stairs").transform.TransformDirection(mesh.normals[i])) == new Vector3(0, 1, 0)) // Up comparison
                         {
-                            al.Add(mesh.vertices[i]);
+                            verts.Add(mesh.vertices[i]);
                         }
                     }
 
                     // tMin and tMax are the lowest and highest tread heights.
-                    for (int i = 0; i < al.Count; i++)
+                    for (int i = 0; i < verts.Count; i++)
                     {
-                        fakeVec = (Vector3)al[i];
-                        fakeVec = build.transform.InverseTransformPoint(targetTile.transform.Find("Stairs").transform.TransformPoint(fakeVec));
+                        vertex = (Vector3)verts[i];
+                        vertex = build.transform.InverseTransformPoint(targetTile.transform.Find("Stairs").transform.TransformPoint(vertex));
                         if (i == 0)
                         {
-                            tMin = fakeVec.y;
-                            tMax = fakeVec.y;
+                            tMin = vertex.y;
+                            tMax = vertex.y;
                         }
                         else
                         {
-                            if (fakeVec.y < tMin)
+                            if (vertex.y < tMin)
                             {
-                                tMin = fakeVec.y;
+                                tMin = vertex.y;
                             }
 
-                            if (fakeVec.y > tMax)
+                            if (vertex.y > tMax)
                             {
-                                tMax = fakeVec.y;
+                                tMax = vertex.y;
                             }
                         }
 
                     }
 
-                    for (int i = 0; i < al.Count; i++)
+                    for (int i = 0; i < verts.Count; i++)
                     {
-                        fakeVec = (Vector3)al[i];
-                        fakeVec = build.transform.InverseTransformPoint(targetTile.transform.Find("Stairs").transform.TransformPoint(fakeVec));
-                        if (Mathf.Abs(fakeVec.y - tMax) < 0.0001f)
+                        vertex = (Vector3)verts[i];
+                        vertex = build.transform.InverseTransformPoint(targetTile.transform.Find("Stairs").transform.TransformPoint(vertex));
+                        if (Mathf.Abs(vertex.y - tMax) < 0.0001f)
                         {
-                            topCentre += fakeVec;
+                            topCentre += vertex;
                         }
 
-                        if (Mathf.Abs(fakeVec.y - tMin) < 0.0001f)
+                        if (Mathf.Abs(vertex.y - tMin) < 0.0001f)
                         {
-                            footCentre += fakeVec;
+                            footCentre += vertex;
                         }
                     }
 
@@ -1174,22 +1174,22 @@ public class MoveTiger : MonoBehaviour
                         if (build.transform.InverseTransformDirection(targetTile.transform.TransformDirection(mesh.normals[i])) == new Vector3(0, 1, 0)) // Up comparison
                         {
 
-                            al.Add(mesh.vertices[i]);
+                            verts.Add(mesh.vertices[i]);
                         }
                     }
 
 
-                    dist1 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[1]);
+                    dist1 = Vector3.Magnitude((Vector3)verts[0] - (Vector3)verts[1]);
                     if (Mathf.Abs(dist1 - 1.414f) < 0.01f)
-                        targetOffset = ((Vector3)al[0] + (Vector3)al[1]) * 0.5f;
+                        targetOffset = ((Vector3)verts[0] + (Vector3)verts[1]) * 0.5f;
 
-                    dist2 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[2]);
+                    dist2 = Vector3.Magnitude((Vector3)verts[0] - (Vector3)verts[2]);
                     if (Mathf.Abs(dist2 - 1.414f) < 0.01f)
-                        targetOffset = ((Vector3)al[0] + (Vector3)al[2]) * 0.5f;
+                        targetOffset = ((Vector3)verts[0] + (Vector3)verts[2]) * 0.5f;
 
-                    dist3 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[3]);
+                    dist3 = Vector3.Magnitude((Vector3)verts[0] - (Vector3)verts[3]);
                     if (Mathf.Abs(dist3 - 1.414f) < 0.01f)
-                        targetOffset = ((Vector3)al[0] + (Vector3)al[3]) * 0.5f;
+                        targetOffset = ((Vector3)verts[0] + (Vector3)verts[3]) * 0.5f;
 
                     // Any pair closer than 0.3 indicates duplicate or degenerate top vertices, so
                     // the tile is rejected.
