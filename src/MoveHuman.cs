@@ -155,10 +155,10 @@ public partial class MoveHuman : MonoBehaviour {
 	/// </summary>
 	public virtual  void checkIfAlive (){
 		RaycastHit hit = new RaycastHit();
-		float rad = 1000000;
-		Vector3 tempPos = transform.position;
+		float minDist = 1000000;
+		Vector3 footPos = transform.position;
 		
-		tempPos.y -= 0.35f;
+		footPos.y -= 0.35f;
 		// Only the first check after Start or a reset seeds tiles. Later calls just test whether
 		// those tiles still exist.
 		if (isFirstCheck){
@@ -174,10 +174,10 @@ public partial class MoveHuman : MonoBehaviour {
 					// closest "Singlespike" cube whose collider bounds contain the foot point,
 					// 0.35 below the body.
 					for (int k =0;k<gameObjects.Length;k++)
-						if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(tempPos) && gameObjects[k].name == "Singlespike" && Vector3.Distance(gameObjects[k].transform.position, tempPos) < rad){
+						if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(footPos) && gameObjects[k].name == "Singlespike" && Vector3.Distance(gameObjects[k].transform.position, footPos) < minDist){
 							tiles[0] = gameObjects[k];
 							tiles[1] = gameObjects[k];
-							rad = Vector3.Distance(gameObjects[k].transform.position, tempPos);
+							minDist = Vector3.Distance(gameObjects[k].transform.position, footPos);
 						}
 				}
 				
@@ -259,14 +259,14 @@ public partial class MoveHuman : MonoBehaviour {
 						hits = Physics.RaycastAll(transform.position, new Vector3(0,-1,0), 0.6f);
 					}
 					else {
-						float pDist=1000000;
+						float minDist=1000000;
 						Vector3 pointOnStairs = transform.position;
 						pointOnStairs.y -= 0.35f;
 						GameObject[] gameObjects  = GameObject.FindGameObjectsWithTag("Cube");
 						for (int k =0;k<gameObjects.Length;k++)
-							if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(pointOnStairs) && gameObjects[k].name == "Singlespike" &&  pDist >Vector3.Distance(gameObjects[k].transform.position, pointOnStairs)){
+							if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(pointOnStairs) && gameObjects[k].name == "Singlespike" &&  minDist >Vector3.Distance(gameObjects[k].transform.position, pointOnStairs)){
 								tiles[0] = gameObjects[k];
-								pDist = Vector3.Distance(gameObjects[k].transform.position, pointOnStairs);
+								minDist = Vector3.Distance(gameObjects[k].transform.position, pointOnStairs);
 							}
 					}
 					if (hits !=null)
