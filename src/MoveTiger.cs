@@ -31,7 +31,7 @@ public class MoveTiger : MonoBehaviour
     bool isOnStairsNonDoor;
 
     Vector3 stairHighPoint, stairLowPoint;
-    Vector3 storeHumanDirection, storeStairLastPlace;
+    Vector3 storeTigerDirection, storeStairLastPlace;
     Vector3 oldPosition, newPosition;
 
     flurryInt flurryObj;
@@ -515,7 +515,7 @@ public class MoveTiger : MonoBehaviour
                     // ground it picks one of the eight ray directions at random.
                     if (isOnStairs)
                     {
-                        direction = build.transform.TransformDirection(storeHumanDirection);
+                        direction = build.transform.TransformDirection(storeTigerDirection);
                         moveDistFor = 0.51f;
                     }
                     else
@@ -621,7 +621,7 @@ public class MoveTiger : MonoBehaviour
                     if(isOnStairs)
                     {
                         min = 100000;
-                        direction = build.transform.TransformDirection(storeHumanDirection);
+                        direction = build.transform.TransformDirection(storeTigerDirection);
 
                         moveDistFor = 0.51f;
 
@@ -1452,7 +1452,7 @@ public class MoveTiger : MonoBehaviour
         Vector3 endPos = new Vector3();
         float param = 0;
         Vector3 startPos = new Vector3();
-        Vector3 tempPos = new Vector3();
+        Vector3 facePoint = new Vector3();
 
         endPos = pos;
 
@@ -1519,13 +1519,13 @@ public class MoveTiger : MonoBehaviour
                 // than the current leg target, so it does not turn sideways on the tread.
                 if (isOnStairsNonDoor && isOnStairs)
                 {
-                    tempPos = posOpt;
-                    tempPos.y += 0.5f;
+                    facePoint = posOpt;
+                    facePoint.y += 0.5f;
                 }
                 else
-                    tempPos = endPos;
+                    facePoint = endPos;
 
-                transform.forward = build.transform.TransformDirection((tempPos - startPos).normalized);
+                transform.forward = build.transform.TransformDirection((facePoint - startPos).normalized);
                 // Any target within one unit of the creature is destroyed during the walk, not
                 // only at its end; the explosion effect is shown only when the target is inside
                 // the camera viewport.
@@ -1632,7 +1632,7 @@ public class MoveTiger : MonoBehaviour
             param = 0;
 
             startPos = build.transform.InverseTransformPoint(transform.parent.transform.position);
-            storeHumanDirection = (endPos - new Vector3(startPos.x, endPos.y, startPos.z)).normalized;
+            storeTigerDirection = (endPos - new Vector3(startPos.x, endPos.y, startPos.z)).normalized;
             while (param < Vector3.Magnitude(startPos - endPos))
             {
                 if (!global.isAnimatedObjMove)
@@ -1671,13 +1671,13 @@ public class MoveTiger : MonoBehaviour
                     transform.parent.transform.localPosition = startPos + param * (endPos - startPos).normalized;
 
                 if (isOnStairsNonDoor && isOnStairs) {
-                    tempPos = posOpt;
-                    tempPos.y = tempPos.y + 0.5f;
+                    facePoint = posOpt;
+                    facePoint.y = facePoint.y + 0.5f;
                 } else {
-                    tempPos = endPos;
+                    facePoint = endPos;
                 }
 
-              transform.forward = build.transform.TransformDirection((tempPos - startPos).normalized);
+              transform.forward = build.transform.TransformDirection((facePoint - startPos).normalized);
 
 
                     if (prey != null)
