@@ -9,7 +9,7 @@ using UnityEngine;
 public class SpawnAnimObj : MonoBehaviour
 {
     private GlobalVariables global;
-    private AnimObjType animObjType;
+    private AnimObjType anobjs;
     private GameObject bird;
     private GameObject birdGlow;
     private SoundManager soundMan;
@@ -24,7 +24,7 @@ public class SpawnAnimObj : MonoBehaviour
         this.flurryObj = (flurryInt)GameObject.FindGameObjectWithTag("flurry").GetComponent(typeof(flurryInt));
         this.birdGlow = GameObject.FindGameObjectWithTag("birdGlow");
         this.global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
-        this.animObjType = (AnimObjType)GameObject.Find("Blks").GetComponent(typeof(AnimObjType));
+        this.anobjs = (AnimObjType)GameObject.Find("Blks").GetComponent(typeof(AnimObjType));
         this.bird = GameObject.FindGameObjectWithTag("Bird");
         this.soundMan = (SoundManager)GameObject.Find("SoundManager").GetComponent(typeof(SoundManager));
     }
@@ -76,12 +76,12 @@ public class SpawnAnimObj : MonoBehaviour
                                 // runs level.
                                 float spawnPointDist = (10f - ray.origin.y) / ray.direction.y;//finds distance along ray at which the y is 10
                                 Vector3 spawnPoint = ray.origin + spawnPointDist * ray.direction;//multiplies that distance by the distance the ray travels
-                                GameObject clone = Instantiate(animObjType.bird, spawnPoint, Quaternion.identity);
+                                GameObject clone = Instantiate(anobjs.bird, spawnPoint, Quaternion.identity);
                                 clone.SetActive(true);
                                 clone.name = "aBird";
 
-                                ((MeshFilter)clone.transform.Find("Bird").transform.GetChild(0).transform.Find("not_the_right_wing").GetComponent(typeof(MeshFilter))).mesh = animObjType.birdMeshL;
-                                ((MeshFilter)clone.transform.Find("Bird").transform.GetChild(0).transform.Find("Right_wing").GetComponent(typeof(MeshFilter))).mesh = animObjType.birdMeshR;
+                                ((MeshFilter)clone.transform.Find("Bird").transform.GetChild(0).transform.Find("not_the_right_wing").GetComponent(typeof(MeshFilter))).mesh = anobjs.birdMeshL;
+                                ((MeshFilter)clone.transform.Find("Bird").transform.GetChild(0).transform.Find("Right_wing").GetComponent(typeof(MeshFilter))).mesh = anobjs.birdMeshR;
                                 ((startPropRot)clone.transform.Find("Bird").transform.GetChild(0).gameObject.GetComponent(typeof(startPropRot))).startRot();
 
                                 //plays only the anim and not the bird sound
