@@ -41,9 +41,9 @@ public class ManageUiMenu : MonoBehaviour {
 	public Sprite ASspr;
 
 	
-	private GameObject cr;
-	private GameObject cr1;
-	private GameObject cr2;
+	private GameObject reviewButton;
+	private GameObject contactButton;
+	private GameObject helpButton;
 	
 	private GameObject cov;
 
@@ -70,9 +70,9 @@ public class ManageUiMenu : MonoBehaviour {
 		
 		texs.isNoExit = false;
 		
-		cr = GameObject.FindGameObjectWithTag("review");
-		cr1 = GameObject.FindGameObjectWithTag("contact");
-		cr2 = GameObject.FindGameObjectWithTag("menuHelp");
+		reviewButton = GameObject.FindGameObjectWithTag("review");
+		contactButton = GameObject.FindGameObjectWithTag("contact");
+		helpButton = GameObject.FindGameObjectWithTag("menuHelp");
 		
 		cov = GameObject.FindGameObjectWithTag("coverup");
 		
@@ -123,7 +123,7 @@ public class ManageUiMenu : MonoBehaviour {
 	/// sized and placed too.
 	/// </summary>
 	void ScaleUI() {
-		float aspectRatio = (float.Parse(Screen.width.ToString())/Screen.height);
+		float aspectRatio = ((float)Screen.width/Screen.height);
 		
 		menubg.GetComponent<SpriteRenderer>().GetComponent<Renderer>().sortingLayerName = "bg";
 	
@@ -176,9 +176,9 @@ public class ManageUiMenu : MonoBehaviour {
 		
 		// The y scale is multiplied by width/height so these buttons keep their proportions across
 		// aspect ratios.
-		cr.transform.localScale = new Vector3(0.1f,0.1f*aspectRatio,1);
-		cr1.transform.localScale = new Vector3(0.08f,0.08f*aspectRatio,1);
-		cr2.transform.localScale = new Vector3(0.08f,0.08f*aspectRatio,1);
+		reviewButton.transform.localScale = new Vector3(0.1f,0.1f*aspectRatio,1);
+		contactButton.transform.localScale = new Vector3(0.08f,0.08f*aspectRatio,1);
+		helpButton.transform.localScale = new Vector3(0.08f,0.08f*aspectRatio,1);
 		
 		
 		
@@ -439,7 +439,7 @@ public class ManageUiMenu : MonoBehaviour {
 				// Maps the interpolated scale back to an offset between the matching reference
 				// positions, so position and size change together. This divides by a scale
 				// difference, so two equal reference scales would divide by zero.
-				var newPosdwadwa = slotPosList[(int) tempInd] + 
+				var slotOffset = slotPosList[(int) tempInd] + 
 				( slotPosList[(int) otherInd] - slotPosList[(int) tempInd]) * 
 				(tempScale - scaleList[(int) tempInd]) / 
 				(scaleList[(int) otherInd] - scaleList[(int) tempInd]); 
@@ -448,7 +448,7 @@ public class ManageUiMenu : MonoBehaviour {
 				// slot, and lower ones go to the left.
 				if(float.Parse(sl.transform.GetChild(i).name) > index)
 				{
-					var newPos = Mathf.Abs(sl.transform.position.x) - (index-1) * slotPosList[1] +  newPosdwadwa;
+					var newPos = Mathf.Abs(sl.transform.position.x) - (index-1) * slotPosList[1] +  slotOffset;
 					
 					var slotPos = sl.transform.GetChild(i).transform.position;
 					slotPos.x = newPos;
@@ -456,7 +456,7 @@ public class ManageUiMenu : MonoBehaviour {
 				}
 				else
 				{
-					var newPos = Mathf.Abs(sl.transform.position.x) - (index-1) * slotPosList[1] -  newPosdwadwa;
+					var newPos = Mathf.Abs(sl.transform.position.x) - (index-1) * slotPosList[1] -  slotOffset;
 					
 					var slotPos = sl.transform.GetChild(i).transform.position;
 					slotPos.x = newPos;
@@ -753,9 +753,9 @@ public class ManageUiMenu : MonoBehaviour {
 		// Re-enables the cover and the review, contact and help buttons that GenImg disabled while
 		// images were loading.
 		cov.GetComponent<BoxCollider>().enabled = false;
-		((SendToReview)cr.GetComponent(typeof(SendToReview))).isReview=true;
-		((SendToContact)cr1.GetComponent(typeof(SendToContact))).isContact=true;
-		((helpcard)cr2.GetComponent(typeof(helpcard))).isHelp=true;
+		((SendToReview)reviewButton.GetComponent(typeof(SendToReview))).isReview=true;
+		((SendToContact)contactButton.GetComponent(typeof(SendToContact))).isContact=true;
+		((helpcard)helpButton.GetComponent(typeof(helpcard))).isHelp=true;
 	}
 	
 	/// <summary>
@@ -773,9 +773,9 @@ public class ManageUiMenu : MonoBehaviour {
 			// The cover collider and the disabled buttons block input until loading ends in
 			// activateSlot.
 			cov.GetComponent<BoxCollider>().enabled = true;
-			((SendToReview)cr.GetComponent(typeof(SendToReview))).isReview=false;
-			((SendToContact)cr1.GetComponent(typeof(SendToContact))).isContact=false;
-			((helpcard)cr2.GetComponent(typeof(helpcard))).isHelp=false;
+			((SendToReview)reviewButton.GetComponent(typeof(SendToReview))).isReview=false;
+			((SendToContact)contactButton.GetComponent(typeof(SendToContact))).isContact=false;
+			((helpcard)helpButton.GetComponent(typeof(helpcard))).isHelp=false;
 			
 			for(var i = 0;i<sl.transform.childCount;i++)
 			{

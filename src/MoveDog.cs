@@ -19,7 +19,7 @@ public class MoveDog : MonoBehaviour
     private Vector3 storeStartPos; // dog starting pos in build coordinates
     private GameObject currentBlock;
     private GameObject nextBlock;
-    private GameObject[] h;
+    private GameObject[] tiles;
     private GlobalVariables global;
     private SoundManager soundMan;
     private int updateNo;
@@ -34,7 +34,7 @@ public class MoveDog : MonoBehaviour
         updateNo = 0;
         soundMan = (SoundManager)GameObject.Find("SoundManager").GetComponent(typeof(SoundManager));
         global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
-        h = new GameObject[2];
+        tiles = new GameObject[2];
         explosion = GameObject.FindGameObjectWithTag("Explosion");
         build = GameObject.FindGameObjectWithTag("Build");
         wayPointCalc = 0;
@@ -91,7 +91,7 @@ public class MoveDog : MonoBehaviour
             if (!isCalculating)
             {
                 isCalculating = true;
-                moveDog();
+                planStep();
             }
 
             if (isAliveCheck)
@@ -141,13 +141,13 @@ public class MoveDog : MonoBehaviour
             isFirstCheck = false;
             if (Physics.Raycast(this.transform.position, new Vector3(0, -1, 0), out hit, 0.175f))
             {
-                h[0] = hit.collider.gameObject;
-                h[1] = hit.collider.gameObject;
+                tiles[0] = hit.collider.gameObject;
+                tiles[1] = hit.collider.gameObject;
                 isCalculating = false;
             }
         }
 
-        if (h[0] == null || h[1] == null)
+        if (tiles[0] == null || tiles[1] == null)
         {
             Vector3 pointInCam = Camera.main.WorldToViewportPoint(gameObject.transform.position);
 
@@ -173,15 +173,15 @@ public class MoveDog : MonoBehaviour
         isAliveCheck = true;
     }
 
-    public void moveDog()
+    public void planStep()
     {
         updateNo++;
         oldPosition = gameObject.transform.parent.transform.localPosition;
         RaycastHit hit = new RaycastHit();
         int randomNum = 0;
-        Vector3 fromSCenter = Vector3.zero;
-        Vector3 fromSBothInit = new Vector3();
-        Vector3 fromSBothTarget = new Vector3();
+        Vector3 rayStart = Vector3.zero;
+        Vector3 footPos = new Vector3();
+        Vector3 targetTop = new Vector3();
 
         // wayPointCalc steps through the move: 0 picks a random neighbour, 1 checks the tile type,
         // 2 finds the top-face centre, and 3 checks that the tile is clear and at the same height,
@@ -189,23 +189,23 @@ public class MoveDog : MonoBehaviour
         if (wayPointCalc == 0)
         {
             if (Physics.Raycast(this.transform.position, new Vector3(0, -1, 0), out hit, 0.175f))
-                h[0] = hit.collider.gameObject;
+                tiles[0] = hit.collider.gameObject;
 
             // Range(int, int) excludes the upper value, so this gives 0 to 7.
             randomNum = (int)Mathf.Floor(UnityEngine.Random.Range(0, 8));
-            fromSCenter = transform.position;
-            fromSCenter.y -= 0.265f;
-            fromSBothInit = transform.position;
-            fromSBothInit.y -= 0.165f;
+            rayStart = transform.position;
+            rayStart.y -= 0.265f;
+            footPos = transform.position;
+            footPos.y -= 0.165f;
 
 
-            if (Physics.Raycast(fromSCenter, rayTable[randomNum], out hit, rayDist[randomNum]))
+            if (Physics.Raycast(rayStart, rayTable[randomNum], out hit, rayDist[randomNum]))
             {
                 // Another character in that direction blocks the move.
                 if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                 {
                     targetTile = hit.collider.gameObject;
-                    h[1] = targetTile;
+                    tiles[1] = targetTile;
                     wayPointCalc = 1;
                 }
                 else
@@ -219,7 +219,7 @@ public class MoveDog : MonoBehaviour
         {
             if (targetTile.name != "Plane" && targetTile.name != "Cube" && targetTile.name != "fGrass")
             {
-                h[1] = h[0];
+                tiles[1] = tiles[0];
                 wayPointCalc = 0;
                 isCalculating = false;
             }
@@ -257,15 +257,15 @@ public class MoveDog : MonoBehaviour
             float lengthAC = Vector3.Magnitude(a - c);
             if (Mathf.Abs(lengthAC - 1.414f) < 0.01f)
                 centre = (a + c) / 2;
-            float lengthBC = Vector3.Magnitude(a - d);
-            if (Mathf.Abs(lengthBC - 1.414f) < 0.01f)
+            float lengthAD = Vector3.Magnitude(a - d);
+            if (Mathf.Abs(lengthAD - 1.414f) < 0.01f)
                 centre = (a + d) / 2;
 
             // A distance under 0.3 means two of the corners coincide, so no usable centre is
             // found.
-            if (lengthAB < 0.3f || lengthAC < 0.3f || lengthBC < 0.3f)
+            if (lengthAB < 0.3f || lengthAC < 0.3f || lengthAD < 0.3f)
             {
-                h[1] = h[0];
+                tiles[1] = tiles[0];
                 wayPointCalc = 0;
                 isCalculating = false;
             }
@@ -282,22 +282,22 @@ public class MoveDog : MonoBehaviour
 
             if (Physics.Raycast(hCenter, new Vector3(0, 1, 0), 0.335f))
             {
-                h[1] = h[0];
+                tiles[1] = tiles[0];
                 wayPointCalc = 0;
                 isCalculating = false;
             }
             else
             {
 
-                fromSBothTarget = targetTile.transform.TransformPoint(centre);
+                targetTop = targetTile.transform.TransformPoint(centre);
 
                 // The dog moves only onto a tile whose top is level with its own footing, which is
                 // 0.165 below the dog.
-                if (Mathf.Abs(fromSBothInit.y - fromSBothTarget.y) < 0.001f)
+                if (Mathf.Abs(footPos.y - targetTop.y) < 0.001f)
                     StartCoroutine(moveTo(targetTile.transform.TransformPoint(centre)));
                 else
                 {
-                    h[1] = h[0];
+                    tiles[1] = tiles[0];
                     wayPointCalc = 0;
                     isCalculating = false;
                 }
@@ -312,7 +312,6 @@ public class MoveDog : MonoBehaviour
         dogTargetPos.y = dogTargetPos.y + 0.5f;
         float param = 0;
         Vector3 startPos = build.transform.InverseTransformPoint(this.transform.parent.transform.position);
-        Vector3 tempPos = new Vector3();
 
         // param is the distance covered in build space. The loop ends on arrival or when the
         // target tile is destroyed.
@@ -346,7 +345,6 @@ public class MoveDog : MonoBehaviour
                 else
                     param = param + 0.04f;
                 this.transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
-                tempPos = build.transform.TransformPoint(dogTargetPos);
                 this.transform.forward = build.transform.TransformDirection((dogTargetPos - startPos).normalized);
                 yield return null;
             }

@@ -18,7 +18,7 @@ public partial class MoveHuman : MonoBehaviour {
 	private Vector3 storeStartPos;
 
 	private GameObject currentBlock, nextBlock;
-	private GameObject[] h;
+	private GameObject[] tiles;
 	private bool isOnStairs = false;
 	private bool isSavedOnStairs;
 	private bool isOnStairsNonDoor = false;
@@ -46,7 +46,7 @@ public partial class MoveHuman : MonoBehaviour {
 		updateNo=0;
 		global = (GlobalVariables) GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
 		soundMan = (SoundManager)GameObject.Find("SoundManager").GetComponent(typeof(SoundManager));
-		h = new GameObject[2];
+		tiles = new GameObject[2];
 		explosion = GameObject.FindGameObjectWithTag("Explosion");
 		build = GameObject.FindGameObjectWithTag("Build");
 		wayPointCalc = 0;
@@ -91,7 +91,7 @@ public partial class MoveHuman : MonoBehaviour {
 		if (global.isAnimatedObjMove){ 
 			if (!isCalculating){	
 				isCalculating = true;
-				StartCoroutine(moveDog ());
+				StartCoroutine(planStep ());
 			}
 			if (isAliveCheck){
 				isAliveCheck = false;
@@ -101,11 +101,11 @@ public partial class MoveHuman : MonoBehaviour {
 	public virtual void setPos (Vector3 pos){
 		
 	}
-	public virtual void setData (int isOnSt, Vector3 hP, Vector3 lP){
-		if (isOnSt==0) isSavedOnStairs = false;
+	public virtual void setData (int onStairs, Vector3 highPoint, Vector3 lowPoint){
+		if (onStairs==0) isSavedOnStairs = false;
 		else isSavedOnStairs=true;
-		stairLowPoint = lP;
-		stairHighPoint = hP;
+		stairLowPoint = lowPoint;
+		stairHighPoint = highPoint;
 		storeStartPos = stairLowPoint;
 		
 	}
@@ -155,18 +155,18 @@ public partial class MoveHuman : MonoBehaviour {
 	/// </summary>
 	public virtual  void checkIfAlive (){
 		RaycastHit hit = new RaycastHit();
-		float rad = 1000000;
-		Vector3 tempPos = transform.position;
+		float minDist = 1000000;
+		Vector3 footPos = transform.position;
 		
-		tempPos.y -= 0.35f;
-		// Only the first check after Start or a reset seeds h. Later calls just test whether those
-		// tiles still exist.
+		footPos.y -= 0.35f;
+		// Only the first check after Start or a reset seeds tiles. Later calls just test whether
+		// those tiles still exist.
 		if (isFirstCheck){
 			isFirstCheck = false;
 			if (isSavedOnStairs){
 				if (Physics.Raycast (transform.position, new Vector3(0,-1,0), out hit, 0.36f)) {
-					h[0] = hit.collider.gameObject;
-					h[1] = hit.collider.gameObject;
+					tiles[0] = hit.collider.gameObject;
+					tiles[1] = hit.collider.gameObject;
 				}
 				else{
 					GameObject[] gameObjects  = GameObject.FindGameObjectsWithTag("Cube");
@@ -174,22 +174,22 @@ public partial class MoveHuman : MonoBehaviour {
 					// closest "Singlespike" cube whose collider bounds contain the foot point,
 					// 0.35 below the body.
 					for (int k =0;k<gameObjects.Length;k++)
-						if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(tempPos) && gameObjects[k].name == "Singlespike" && Vector3.Distance(gameObjects[k].transform.position, tempPos) < rad){
-							h[0] = gameObjects[k];
-							h[1] = gameObjects[k];
-							rad = Vector3.Distance(gameObjects[k].transform.position, tempPos);
+						if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(footPos) && gameObjects[k].name == "Singlespike" && Vector3.Distance(gameObjects[k].transform.position, footPos) < minDist){
+							tiles[0] = gameObjects[k];
+							tiles[1] = gameObjects[k];
+							minDist = Vector3.Distance(gameObjects[k].transform.position, footPos);
 						}
 				}
 				
-				// On stairs the move loop is released even if no stair was found, so a null h
+				// On stairs the move loop is released even if no stair was found, so a null in tiles
 				// leads straight to removal below.
 				isCalculating = false;
 			}
 			else{
 				if (Physics.Raycast (transform.position, new Vector3(0,-1,0), out hit, 0.36f)) {
-					h[0] = hit.collider.gameObject;
-					h[1] = hit.collider.gameObject;
-					// Seeding h only after a tile is found leaves isCalculating true otherwise, so
+					tiles[0] = hit.collider.gameObject;
+					tiles[1] = hit.collider.gameObject;
+					// Seeding tiles only after a tile is found leaves isCalculating true otherwise, so
 					// no move is started until a later check finds ground.
 					isCalculating = false;
 				}
@@ -197,8 +197,8 @@ public partial class MoveHuman : MonoBehaviour {
 			}
 		}
 		// A destroyed GameObject compares equal to null in Unity, so this also catches tiles
-		// removed after h was filled.
-		if (h[0] == null || h[1] == null){
+		// removed after tiles was filled.
+		if (tiles[0] == null || tiles[1] == null){
 			Debug.Log("Destroying");
 			loseTile();
 		}
@@ -217,7 +217,7 @@ public partial class MoveHuman : MonoBehaviour {
 	/// sets isCalculating false so Update schedules another attempt. wayPointCalc runs 0 (probe), 1
 	/// (validate hit), 2 (compute landing point), 3 (clearance check and move).
 	/// </summary>
-	public virtual IEnumerator moveDog () {
+	public virtual IEnumerator planStep () {
 		Vector3 center = new Vector3();
 		Vector3 center1 = new Vector3();
 		Vector3 center2 = new Vector3();
@@ -235,7 +235,7 @@ public partial class MoveHuman : MonoBehaviour {
 		pointA.y -= 0.35f;
 		if (isSavedOnStairs){
 			isOnStairs = true;
-			targetTile = h[0];
+			targetTile = tiles[0];
 			// A figure restored onto stairs walks toward whichever stair end is farther away. The
 			// same rule is used below whenever a step fails while on stairs, so it never stops
 			// midway up the stairs.
@@ -259,27 +259,27 @@ public partial class MoveHuman : MonoBehaviour {
 						hits = Physics.RaycastAll(transform.position, new Vector3(0,-1,0), 0.6f);
 					}
 					else {
-						float pDist=1000000;
+						float minDist=1000000;
 						Vector3 pointOnStairs = transform.position;
 						pointOnStairs.y -= 0.35f;
 						GameObject[] gameObjects  = GameObject.FindGameObjectsWithTag("Cube");
 						for (int k =0;k<gameObjects.Length;k++)
-							if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(pointOnStairs) && gameObjects[k].name == "Singlespike" &&  pDist >Vector3.Distance(gameObjects[k].transform.position, pointOnStairs)){
-								h[0] = gameObjects[k];
-								pDist = Vector3.Distance(gameObjects[k].transform.position, pointOnStairs);
+							if (gameObjects[k].GetComponent<MeshCollider>().bounds.Contains(pointOnStairs) && gameObjects[k].name == "Singlespike" &&  minDist >Vector3.Distance(gameObjects[k].transform.position, pointOnStairs)){
+								tiles[0] = gameObjects[k];
+								minDist = Vector3.Distance(gameObjects[k].transform.position, pointOnStairs);
 							}
 					}
 					if (hits !=null)
 						for (int k =0;k< hits.Length;k++)
 							if (hits[k].collider.name == "Singlespike"){
-								h[0] = hits[k].collider.gameObject;
+								tiles[0] = hits[k].collider.gameObject;
 								isHitStairs = true;
 								break;
 							}
 					
 				}
 				else if (Physics.Raycast (transform.position, new Vector3(0,-1,0), out hit, 0.36f))
-					h[0] = hit.collider.gameObject;
+					tiles[0] = hit.collider.gameObject;
 				
 				
 				// On stairs the figure keeps its stored heading and probes only half a tile ahead.
@@ -303,7 +303,7 @@ public partial class MoveHuman : MonoBehaviour {
 				if (Physics.Raycast (rayStartPoint, rayDir,out hit, rayDistn))
 					if (hit.collider.name == "Singlespike" || hit.collider.name == "Door" || hit.collider.name == "Arch"){	
 						targetTile = hit.collider.gameObject;
-						h[1] = targetTile;
+						tiles[1] = targetTile;
 						wayPointCalc = 2;
 					}
 				if (wayPointCalc == 0){
@@ -313,7 +313,7 @@ public partial class MoveHuman : MonoBehaviour {
 					if (Physics.Raycast (rayStartPoint, rayDir, out hit, rayDistn)){
 						if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog") {
 							targetTile = hit.collider.gameObject;
-							h[1] = targetTile;
+							tiles[1] = targetTile;
 							wayPointCalc = 1;
 						}
 						else {
@@ -335,7 +335,7 @@ public partial class MoveHuman : MonoBehaviour {
 							
 							if (Physics.Raycast (rayStartPoint, rayDir, out hit, rayDistn)){
 								targetTile = hit.collider.gameObject;
-								h[1] = targetTile;
+								tiles[1] = targetTile;
 								wayPointCalc = 1;
 							} 
 							else {
@@ -364,7 +364,7 @@ public partial class MoveHuman : MonoBehaviour {
 						}
 					}
 					else {
-						h[1] = h[0];
+						tiles[1] = tiles[0];
 						wayPointCalc = 0;
 						isCalculating = false;
 					}
@@ -398,7 +398,7 @@ public partial class MoveHuman : MonoBehaviour {
 							StartCoroutine ( moveTo(stairHighPoint, stairLowPoint, 1));
 					}
 					else {
-						h[1] = h[0];
+						tiles[1] = tiles[0];
 						wayPointCalc = 0;
 						isCalculating = false;
 					}
@@ -558,7 +558,7 @@ public partial class MoveHuman : MonoBehaviour {
 								StartCoroutine ( moveTo(stairHighPoint, stairLowPoint, 1));
 						}
 						else {
-							h[1] = h[0];
+							tiles[1] = tiles[0];
 							wayPointCalc = 0;
 							isCalculating = false;
 						}
@@ -598,7 +598,7 @@ public partial class MoveHuman : MonoBehaviour {
 						}
 						else {
 							
-							h[1] = h[0];
+							tiles[1] = tiles[0];
 							wayPointCalc = 0;
 							isCalculating = false;
 						}
@@ -622,7 +622,7 @@ public partial class MoveHuman : MonoBehaviour {
 							}
 							else {
 								
-								h[1] = h[0];
+								tiles[1] = tiles[0];
 								wayPointCalc = 0;
 								isCalculating = false;
 							}
@@ -655,7 +655,7 @@ public partial class MoveHuman : MonoBehaviour {
 					if (targetTile.name == "Door"){
 						targetTile.transform.Find("DoorSet").gameObject.GetComponent<DoorControl>().openDoor();
 						// Waits one frame at a time until the door reports that the figure may
-						// enter. This is why moveDog is a coroutine.
+						// enter. This is why planStep is a coroutine.
 						while (!targetTile.transform.Find("DoorSet").gameObject.GetComponent<DoorControl>().isEnter)
 							yield return null;
 					}
@@ -678,7 +678,7 @@ public partial class MoveHuman : MonoBehaviour {
 							
 						}
 						else {
-							h[1] = h[0];
+							tiles[1] = tiles[0];
 							wayPointCalc = 0;
 							isCalculating = false;
 						}
@@ -706,7 +706,7 @@ public partial class MoveHuman : MonoBehaviour {
 								
 							}
 							else {
-								h[1] = h[0];
+								tiles[1] = tiles[0];
 								wayPointCalc = 0;
 								isCalculating = false;
 							}
@@ -732,7 +732,7 @@ public partial class MoveHuman : MonoBehaviour {
 							
 						}
 						else {
-							h[1] = h[0];
+							tiles[1] = tiles[0];
 							wayPointCalc = 0;
 							isCalculating = false;
 						}
@@ -758,7 +758,7 @@ public partial class MoveHuman : MonoBehaviour {
 								
 							}
 							else {
-								h[1] = h[0];
+								tiles[1] = tiles[0];
 								wayPointCalc = 0;
 								isCalculating = false;
 							}

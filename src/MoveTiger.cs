@@ -19,9 +19,9 @@ public class MoveTiger : MonoBehaviour
     Vector3 storeStartPos;
     GameObject currentBlock, nextBlock;
 
-    GameObject[] h;
+    GameObject[] tiles;
 
-    GameObject targetBlock;
+    GameObject prey;
     int oldIndex;
 
     SoundManager soundMan;
@@ -31,7 +31,7 @@ public class MoveTiger : MonoBehaviour
     bool isOnStairsNonDoor;
 
     Vector3 stairHighPoint, stairLowPoint;
-    Vector3 storeHumanDirection, storeStairLastPlace;
+    Vector3 storeTigerDirection, storeStairLastPlace;
     Vector3 oldPosition, newPosition;
 
     flurryInt flurryObj;
@@ -44,7 +44,7 @@ public class MoveTiger : MonoBehaviour
         isOnStairsNonDoor = false;
         updateNo = 0;
         global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
-        h = new GameObject[2];
+        tiles = new GameObject[2];
         explosion = GameObject.FindGameObjectWithTag("Explosion");
         build = GameObject.FindGameObjectWithTag("Build");
         soundMan = (SoundManager)GameObject.Find("SoundManager").GetComponent(typeof(SoundManager));
@@ -96,7 +96,7 @@ public class MoveTiger : MonoBehaviour
             if(isTargetFound)
             {
                 isTargetFound = false;
-                targetBlock = null;
+                prey = null;
             }
         }
 
@@ -116,7 +116,7 @@ public class MoveTiger : MonoBehaviour
             if (!isCalculating)
             {
                 isCalculating = true;
-                moveDog();
+                planStep();
             }
 
             if (isAliveCheck)
@@ -131,19 +131,19 @@ public class MoveTiger : MonoBehaviour
     }
 
     /// <summary>
-    /// Restores stair state; a non-zero flag means the creature is on a stair between lP and hP,
-    /// and the low point becomes the reset position.
+    /// Restores stair state; a non-zero onStairs means the creature is on a stair between lowPoint
+    /// and highPoint, and the low point becomes the reset position.
     /// </summary>
-    public void setData(int isOnSt, Vector3 hP, Vector3 lP)
+    public void setData(int onStairs, Vector3 highPoint, Vector3 lowPoint)
     {
         
-        Debug.Log(isOnSt + " " + hP + " " + lP);
-        if (isOnSt == 0)
+        Debug.Log(onStairs + " " + highPoint + " " + lowPoint);
+        if (onStairs == 0)
             isSavedOnStairs = false;
         else
             isSavedOnStairs = true;
-        stairLowPoint = lP;
-        stairHighPoint = hP;
+        stairLowPoint = lowPoint;
+        stairHighPoint = highPoint;
         storeStartPos = stairLowPoint;
     }
     public int getStairs()
@@ -194,7 +194,7 @@ public class MoveTiger : MonoBehaviour
         isFirstCheck = true;
         isWait = true;
         isTargetFound = false;
-        targetBlock = null;
+        prey = null;
         oldIndex = -1;
 
     }
@@ -221,7 +221,7 @@ public class MoveTiger : MonoBehaviour
             myPos.y -= 0.28f;
             Vector3 potentialTargetPos = new Vector3();
 
-            bool isBL = false;
+            bool isBlackListed = false;
             myPos = transform.position;
             myPos.y -= 0.28f;
             float min = 1000000;
@@ -239,14 +239,14 @@ public class MoveTiger : MonoBehaviour
                 {
                     if (hits[j].collider.name == "aDog" || hits[j].collider.name == "aHuman")
                     {
-                        isBL = false;
+                        isBlackListed = false;
                         if (blackList.Count > 0)
                         {
                             for (int k = 0; k < blackList.Count; k++)
                             {
                                 if (hits[j].collider.gameObject.GetInstanceID() == blackList[k])
                                 {
-                                    isBL = true;
+                                    isBlackListed = true;
                                     break;
                                 }
                             }
@@ -254,7 +254,7 @@ public class MoveTiger : MonoBehaviour
 
 
 
-                        if (!isBL)
+                        if (!isBlackListed)
                         {
                             potentialTargetPos = hits[j].collider.gameObject.transform.position;
                             potentialTargetPos.y -= 0.5f;
@@ -265,7 +265,7 @@ public class MoveTiger : MonoBehaviour
                                     if (Vector3.Distance(myPos, potentialTargetPos) < min)
                                     {
                                         min = Vector3.Distance(myPos, potentialTargetPos);
-                                        targetBlock = hits[j].collider.gameObject;
+                                        prey = hits[j].collider.gameObject;
                                         isTargetFound = true;
                                     }
                                 }
@@ -275,7 +275,7 @@ public class MoveTiger : MonoBehaviour
                                 if (Vector3.Distance(myPos, potentialTargetPos) < min)
                                 {
                                     min = Vector3.Distance(myPos, potentialTargetPos);
-                                    targetBlock = hits[j].collider.gameObject;
+                                    prey = hits[j].collider.gameObject;
                                     isTargetFound = true;
                                 }
                             }
@@ -289,7 +289,7 @@ public class MoveTiger : MonoBehaviour
         }
         else
         {
-            if(targetBlock != null)
+            if(prey != null)
             {
                 return;
             }
@@ -305,9 +305,9 @@ public class MoveTiger : MonoBehaviour
     }
 
     /// <summary>
-    /// h[0] is the tile under the creature and h[1] the tile it is heading to; when either has been
-    /// destroyed the creature explodes and removes itself. The first call also finds the starting
-    /// tile and releases planning.
+    /// tiles[0] is the tile under the creature and tiles[1] the tile it is heading to; when either
+    /// has been destroyed the creature explodes and removes itself. The first call also finds the
+    /// starting tile and releases planning.
     /// </summary>
     public void checkIfAlive()
     {
@@ -327,8 +327,8 @@ public class MoveTiger : MonoBehaviour
                 // stair whose bounds contain the feet is used as a fallback.
                 if(Physics.Raycast(transform.position,new Vector3(0,-1,0), out hit,0.29f))
                 {
-                    h[0] = hit.collider.gameObject;
-                    h[1] = hit.collider.gameObject;
+                    tiles[0] = hit.collider.gameObject;
+                    tiles[1] = hit.collider.gameObject;
                 }
                 else
                 {
@@ -337,34 +337,34 @@ public class MoveTiger : MonoBehaviour
                     {
                         if (blockArr[i].GetComponent<MeshCollider>().bounds.Contains(position) && blockArr[i].name == "Singlespike" && Vector3.Distance(blockArr[i].transform.position, position) <min)
                         {
-                            h[0] = blockArr[i];
-                            h[1] = blockArr[i];
+                            tiles[0] = blockArr[i];
+                            tiles[1] = blockArr[i];
                             min = Vector3.Distance(blockArr[i].transform.position, position);
                         }
                     }
                 }
-                Debug.Log("IUSBEFIUEWFB" +  h[0]); 
+                Debug.Log("IUSBEFIUEWFB" +  tiles[0]); 
                 
                 isCalculating = false;
             }
             else
             {
-                // If no tile is found below on the first check, isCalculating stays true and h
+                // If no tile is found below on the first check, isCalculating stays true and tiles
                 // stays null, so the creature dies on this same call.
                 if (Physics.Raycast(transform.position, new Vector3(0, -1, 0), out hit, 0.29f))
                 {
-                    h[0] = hit.collider.gameObject;
-                    h[1] = hit.collider.gameObject;
+                    tiles[0] = hit.collider.gameObject;
+                    tiles[1] = hit.collider.gameObject;
                     isCalculating = false;
                 }
             }
         }
 
-        Vector3 tVect;
-        if (h[0] == null || h[1] == null)
+        Vector3 viewPoint;
+        if (tiles[0] == null || tiles[1] == null)
         {
-            tVect = Camera.main.WorldToViewportPoint(transform.position);
-            if (!(tVect.x < 0 || tVect.x > 1 || tVect.y < 0 || tVect.y > 1))
+            viewPoint = Camera.main.WorldToViewportPoint(transform.position);
+            if (!(viewPoint.x < 0 || viewPoint.x > 1 || viewPoint.y < 0 || viewPoint.y > 1))
             {
 
                 explosion.transform.position = transform.position;
@@ -401,23 +401,23 @@ public class MoveTiger : MonoBehaviour
     /// headroom and height and starts moveTo. Every failure either retreats along the current stair
     /// or clears isCalculating to retry next frame.
     /// </summary>
-    public void moveDog()
+    public void planStep()
     {
         updateNo++;
         oldPosition = transform.parent.transform.localPosition;
 
 
         RaycastHit hit = new RaycastHit();
-        int n = 0;
+        int dirIndex = 0;
         Vector3 direction = Vector3.zero;
         float min = 100000;
 
 
 
-        int itr = 0;
+        int tileKind = 0;
         Vector3 position = Vector3.zero;
         float moveDistFor;
-        Vector3 fakeT;
+        Vector3 entryPoint;
         Vector3 targetOffset = Vector3.zero, direct = Vector3.zero, posEnd = Vector3.zero;
         // The target is refreshed first so this step can steer toward it.
         targetLock();
@@ -427,7 +427,7 @@ public class MoveTiger : MonoBehaviour
         if (isSavedOnStairs)
         {
             isOnStairs = true;
-            targetTile = h[0];
+            targetTile = tiles[0];
             oldIndex = -1;
             // Retreat rule used throughout: compare distances to the two stair ends and walk to
             // the farther one first, then to the other, so the creature always leaves the stair by
@@ -454,7 +454,7 @@ public class MoveTiger : MonoBehaviour
                         {
                             if (hits[i].collider.name == "Singlespike")
                             {
-                                h[0] = hits[i].collider.gameObject;
+                                tiles[0] = hits[i].collider.gameObject;
                                 isDone = true;
                                 break;
                             }
@@ -471,7 +471,7 @@ public class MoveTiger : MonoBehaviour
                         {
                             if (hits[i].collider.name == "Singlespike")
                             {
-                                h[0] = hits[i].collider.gameObject;
+                                tiles[0] = hits[i].collider.gameObject;
                                 isDone = true;
                                 break;
                             }
@@ -481,16 +481,16 @@ public class MoveTiger : MonoBehaviour
                     else
                     {
                         float distance = 1000000;
-                        Vector3 fakePos = transform.position;
-                        fakePos.y -= 0.28f;
+                        Vector3 footPos = transform.position;
+                        footPos.y -= 0.28f;
                         GameObject[] blockArr;
                         blockArr = GameObject.FindGameObjectsWithTag("Cube");
                         for (int i = 0; i < blockArr.Length; i++)
                         {
-                            if (blockArr[i].GetComponent<MeshCollider>().bounds.Contains(fakePos) && blockArr[i].name == "Singlespike" && Vector3.Distance(blockArr[i].transform.position, fakePos) < distance)
+                            if (blockArr[i].GetComponent<MeshCollider>().bounds.Contains(footPos) && blockArr[i].name == "Singlespike" && Vector3.Distance(blockArr[i].transform.position, footPos) < distance)
                             {
-                                h[0] = blockArr[i];
-                                distance = Vector3.Distance(blockArr[i].transform.position, fakePos);
+                                tiles[0] = blockArr[i];
+                                distance = Vector3.Distance(blockArr[i].transform.position, footPos);
                             }
                         }
                     }
@@ -500,14 +500,14 @@ public class MoveTiger : MonoBehaviour
                 else
                 {
                     // On flat ground the standing tile is whatever lies within 0.29 directly below
-                    // the creature; if nothing is hit h[0] keeps its previous value.
+                    // the creature; if nothing is hit tiles[0] keeps its previous value.
                     if (Physics.Raycast(transform.position, new Vector3(0, -1, 0), out hit, 0.29f))
                     {
-                        h[0] = hit.collider.gameObject;
+                        tiles[0] = hit.collider.gameObject;
                     }
                 }
 
-                if (targetBlock == null)
+                if (prey == null)
                 {
 
 
@@ -515,16 +515,16 @@ public class MoveTiger : MonoBehaviour
                     // ground it picks one of the eight ray directions at random.
                     if (isOnStairs)
                     {
-                        direction = build.transform.TransformDirection(storeHumanDirection);
+                        direction = build.transform.TransformDirection(storeTigerDirection);
                         moveDistFor = 0.51f;
                     }
                     else
                     {
-                        // Random.Range with int arguments excludes the upper bound, so n is 0 to 7
-                        // and always indexes the tables.
-                        n = (int)Mathf.Floor(UnityEngine.Random.Range(0, 8));
-                        direction = rayTable[n];
-                        moveDistFor = rayDist[n];
+                        // Random.Range with int arguments excludes the upper bound, so dirIndex is
+                        // 0 to 7 and always indexes the tables.
+                        dirIndex = (int)Mathf.Floor(UnityEngine.Random.Range(0, 8));
+                        direction = rayTable[dirIndex];
+                        moveDistFor = rayDist[dirIndex];
                     }
 
                     position = transform.position;
@@ -536,7 +536,7 @@ public class MoveTiger : MonoBehaviour
                         if (hit.collider.name == "Singlespike")
                         {
                             targetTile = hit.collider.gameObject;
-                            h[1] = targetTile;
+                            tiles[1] = targetTile;
                             wayPointCalc = 2;
                         }
                     }
@@ -571,7 +571,7 @@ public class MoveTiger : MonoBehaviour
                             else
                             {
                                 targetTile = hit.collider.gameObject;
-                                h[1] = targetTile;
+                                tiles[1] = targetTile;
                                 wayPointCalc = 1;
                             }
                         }
@@ -591,7 +591,7 @@ public class MoveTiger : MonoBehaviour
                                     if (Physics.Raycast(position, direction, out hit, moveDistFor))
                                     {
                                         targetTile = hit.collider.gameObject;
-                                        h[1] = targetTile;
+                                        tiles[1] = targetTile;
                                         wayPointCalc = 1;
                                     }
                                     else
@@ -621,7 +621,7 @@ public class MoveTiger : MonoBehaviour
                     if(isOnStairs)
                     {
                         min = 100000;
-                        direction = build.transform.TransformDirection(storeHumanDirection);
+                        direction = build.transform.TransformDirection(storeTigerDirection);
 
                         moveDistFor = 0.51f;
 
@@ -629,35 +629,35 @@ public class MoveTiger : MonoBehaviour
                         position = transform.position;
                         for (int i = 0; i < 2; i++)
                         {
-                            // The candidate kept is the one closest to the target. A stair hit
-                            // sets itr to 2, which stops the lower floor cast on later passes too.
+                            // The candidate kept is the one closest to the target. A stair hit sets
+                            // tileKind to 2, which stops the lower floor cast on later passes too.
                             if (Physics.Raycast(position, direction, out hit, moveDistFor))
                             {
-                                if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                 {
                                     if (hit.collider.name == "Singlespike")
                                     {
-                                        min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                        min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                         targetTile = hit.collider.gameObject;
-                                        h[1] = targetTile;
-                                        itr = 2;
+                                        tiles[1] = targetTile;
+                                        tileKind = 2;
                                     }
                                 }
                             }
 
-                            if(itr != 2)
+                            if(tileKind != 2)
                             {
                                 position.y -= 0.38f;
                                 if (Physics.Raycast(position, direction, out hit, moveDistFor))
                                 {
-                                    if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                    if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                     {
                                         if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                                         {
-                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                             targetTile = hit.collider.gameObject;
-                                            h[1] = targetTile;
-                                            itr = 1;
+                                            tiles[1] = targetTile;
+                                            tileKind = 1;
                                         }
 
                                     }
@@ -669,7 +669,7 @@ public class MoveTiger : MonoBehaviour
 
                             // Height is restored, where the lower cast dropped it, before the
                             // direction is flipped for the second pass.
-                            if (itr != 2)
+                            if (tileKind != 2)
                                 position.y += 0.38f;
                             Debug.Log("Shootign rays onstairs " + direction);
                             if (Mathf.Abs(direction.x - 1) < 0.001f)
@@ -697,31 +697,31 @@ public class MoveTiger : MonoBehaviour
                                 position = transform.position;
                                 if (Physics.Raycast(position, rayTable[i], out hit, rayDist[i]))
                                 {
-                                    if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                    if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                     {
                                         if (hit.collider.name == "Singlespike")
                                         {
-                                            n = i;
-                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                            dirIndex = i;
+                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                             targetTile = hit.collider.gameObject;
-                                            h[1] = targetTile;
-                                            itr = 2;
+                                            tiles[1] = targetTile;
+                                            tileKind = 2;
                                         }
                                         else if (hit.collider.name == "aHuman" || hit.collider.name == "aDog")
                                         {
                                             position.y -= 0.38f;
                                             if (Physics.Raycast(position, rayTable[i], out hit, rayDist[i]))
                                             {
-                                                if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                                if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                                 {
                                                     if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                                                     {
                                                         {
-                                                            n = i;
-                                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                                            dirIndex = i;
+                                                            min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                                             targetTile = hit.collider.gameObject;
-                                                            h[1] = targetTile;
-                                                            itr = 1;
+                                                            tiles[1] = targetTile;
+                                                            tileKind = 1;
                                                         }
                                                     }
 
@@ -736,16 +736,16 @@ public class MoveTiger : MonoBehaviour
                                     position.y -= 0.38f;
                                     if (Physics.Raycast(position, rayTable[i], out hit, rayDist[i]))
                                     {
-                                        if (Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position) < min)
+                                        if (Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position) < min)
                                         {
                                             if (hit.collider.name != "aHuman" && hit.collider.name != "aTiger" && hit.collider.name != "aDog")
                                             {
                                                 {
-                                                    n = i;
-                                                    min = Vector3.Distance(hit.collider.gameObject.transform.position, targetBlock.transform.position);
+                                                    dirIndex = i;
+                                                    min = Vector3.Distance(hit.collider.gameObject.transform.position, prey.transform.position);
                                                     targetTile = hit.collider.gameObject;
-                                                    h[1] = targetTile;
-                                                    itr = 1;
+                                                    tiles[1] = targetTile;
+                                                    tileKind = 1;
                                                 }
                                             }
 
@@ -760,12 +760,12 @@ public class MoveTiger : MonoBehaviour
 
                     
 
-                    // itr records what won: 1 a floor tile, 2 a stair tile, 0 nothing reachable.
-                    if (itr == 1)
+                    // tileKind records what won: 1 a floor tile, 2 a stair tile, 0 nothing reachable.
+                    if (tileKind == 1)
                     {
                         wayPointCalc = 1;
                     }
-                    else if (itr == 2)
+                    else if (tileKind == 2)
                     {
 
                         wayPointCalc = 2;
@@ -817,7 +817,7 @@ public class MoveTiger : MonoBehaviour
                     }
                     else
                     {
-                        h[1] = h[0];
+                        tiles[1] = tiles[0];
                         wayPointCalc = 0;
                         isCalculating = false;
                     }
@@ -839,15 +839,15 @@ public class MoveTiger : MonoBehaviour
                 Mesh mesh = null;
                 float tMin = 0;
                 float tMax = 0;
-                Vector3 fakeVec = Vector3.zero;
-                Vector3 gAvg = Vector3.zero;
-                Vector3 hAvg = Vector3.zero;
+                Vector3 vertex = Vector3.zero;
+                Vector3 topCentre = Vector3.zero;
+                Vector3 footCentre = Vector3.zero;
                 bool isBlockade = false;
 
-                ArrayList al = new ArrayList();
-                float val1;
-                float val2;
-                float val3;
+                ArrayList verts = new ArrayList();
+                float dist1;
+                float dist2;
+                float dist3;
                 if (targetTile.name == "Singlespike")
                 {
                     // Facing the tile gives the approach direction, which must match the stair's
@@ -869,9 +869,9 @@ public class MoveTiger : MonoBehaviour
 
                     tMin = 0;
                     tMax = 0;
-                    fakeVec = new Vector3();
-                    gAvg = Vector3.zero;
-                    hAvg = Vector3.zero;
+                    vertex = new Vector3();
+                    topCentre = Vector3.zero;
+                    footCentre = Vector3.zero;
                     isBlockade = false;
 
                     // Only vertices whose normal points straight up in build space are kept, i.e.
@@ -881,88 +881,88 @@ public class MoveTiger : MonoBehaviour
                     {
                         if (build.transform.InverseTransformDirection(targetTile.transform.Find("Stairs").transform.TransformDirection(mesh.normals[i])) == new Vector3(0, 1, 0)) // Up comparison
                         {
-                            al.Add(mesh.vertices[i]);
+                            verts.Add(mesh.vertices[i]);
                         }
                     }
 
                     // tMin and tMax are the lowest and highest tread heights.
-                    for (int i = 0; i < al.Count; i++)
+                    for (int i = 0; i < verts.Count; i++)
                     {
-                        fakeVec = (Vector3)al[i];
-                        fakeVec = build.transform.InverseTransformPoint(targetTile.transform.Find("Stairs").transform.TransformPoint(fakeVec));
+                        vertex = (Vector3)verts[i];
+                        vertex = build.transform.InverseTransformPoint(targetTile.transform.Find("Stairs").transform.TransformPoint(vertex));
                         if (i == 0)
                         {
-                            tMin = fakeVec.y;
-                            tMax = fakeVec.y;
+                            tMin = vertex.y;
+                            tMax = vertex.y;
                         }
                         else
                         {
-                            if (fakeVec.y < tMin)
+                            if (vertex.y < tMin)
                             {
-                                tMin = fakeVec.y;
+                                tMin = vertex.y;
                             }
 
-                            if (fakeVec.y > tMax)
+                            if (vertex.y > tMax)
                             {
-                                tMax = fakeVec.y;
+                                tMax = vertex.y;
                             }
                         }
 
                     }
 
-                    for (int i = 0; i < al.Count; i++)
+                    for (int i = 0; i < verts.Count; i++)
                     {
-                        fakeVec = (Vector3)al[i];
-                        fakeVec = build.transform.InverseTransformPoint(targetTile.transform.Find("Stairs").transform.TransformPoint(fakeVec));
-                        if (Mathf.Abs(fakeVec.y - tMax) < 0.0001f)
+                        vertex = (Vector3)verts[i];
+                        vertex = build.transform.InverseTransformPoint(targetTile.transform.Find("Stairs").transform.TransformPoint(vertex));
+                        if (Mathf.Abs(vertex.y - tMax) < 0.0001f)
                         {
-                            gAvg += fakeVec;
+                            topCentre += vertex;
                         }
 
-                        if (Mathf.Abs(fakeVec.y - tMin) < 0.0001f)
+                        if (Mathf.Abs(vertex.y - tMin) < 0.0001f)
                         {
-                            hAvg += fakeVec;
+                            footCentre += vertex;
                         }
                     }
 
                     // Each extreme tread is assumed to contribute four vertices, so multiplying by
-                    // 0.25 gives its centre: gAvg is the top tread centre, hAvg the bottom one.
-                    // hAvg is then dropped by one sixth, a third of the half-unit lift moveTo
+                    // 0.25 gives the centres of the top and the bottom tread.
+                    // footCentre is then dropped by one sixth, a third of the half-unit lift moveTo
                     // adds, to get the floor level at the foot.
-                    gAvg = gAvg * 0.25f;
-                    hAvg = hAvg * 0.25f;
-                    hAvg.y -= 0.166666667f;
+                    topCentre = topCentre * 0.25f;
+                    footCentre = footCentre * 0.25f;
+                    footCentre.y -= 0.166666667f;
 
                     Debug.Log("--------------");
                     Debug.Log(direct);
-                    Debug.Log(gAvg.x + " " + hAvg.x);
-                    Debug.Log(gAvg.z + " " + hAvg.z);
-                    Debug.Log(Mathf.Abs(gAvg.x - hAvg.x) + " " + Mathf.Abs(gAvg.z - hAvg.z));
-                    // The axis with the larger top-to-bottom spread is the stair's run; gAvg
-                    // beyond hAvg on that axis says which way is up.
-                    if (Mathf.Abs(gAvg.x - hAvg.x) > Mathf.Abs(gAvg.z - hAvg.z)) // East West
+                    Debug.Log(topCentre.x + " " + footCentre.x);
+                    Debug.Log(topCentre.z + " " + footCentre.z);
+                    Debug.Log(Mathf.Abs(topCentre.x - footCentre.x) + " " + Mathf.Abs(topCentre.z - footCentre.z));
+                    // The axis with the larger top-to-bottom spread is the stair's run; topCentre
+                    // beyond footCentre on that axis says which way is up.
+                    if (Mathf.Abs(topCentre.x - footCentre.x) > Mathf.Abs(topCentre.z - footCentre.z)) // East West
                     {
                         
-                        if (gAvg.x > hAvg.x)
+                        if (topCentre.x > footCentre.x)
                         {
 
                             // Approach must be within 0.04 of the run direction. Walking toward
-                            // the high side climbs, so the foot (hAvg) must be within 0.21 of the
+                            // the high side climbs, so footCentre must be within 0.21 of the
                             // feet height (0.28 below the pivot); walking toward the low side
                             // descends, so the top must match instead.
                             if (Mathf.Abs(direct.x - 1) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 0) < 0.04f)
                             {
 
-                                Debug.Log(Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f));
-                                if (Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                Debug.Log(Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f));
+                                if (Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Up");
                                     // For a climb, moveTo is later given posEnd as the first leg
                                     // and direct as the second, so the walk is foot then top; for
                                     // a descent it is top then foot.
-                                    direct = gAvg;
+                                    direct = topCentre;
 
-                                    posEnd = hAvg;
+                                    posEnd = footCentre;
                                     wayPointCalc = 3;// Go Up
                                 }
                                 else
@@ -976,11 +976,11 @@ public class MoveTiger : MonoBehaviour
                             else if (Mathf.Abs(direct.x - (-1)) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 0) < 0.04f)
                             {
                                 
-                                if (Mathf.Abs(gAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(topCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Down");
-                                    posEnd = gAvg;
-                                    direct = hAvg;
+                                    posEnd = topCentre;
+                                    direct = footCentre;
 
                                     Debug.Log(direct + " " + posEnd);
 
@@ -1004,11 +1004,11 @@ public class MoveTiger : MonoBehaviour
                             if (Mathf.Abs(direct.x - 1) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 0) < 0.04f)
                             {
                                 
-                                if (Mathf.Abs(gAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(topCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Down");
-                                    posEnd = gAvg;
-                                    direct = hAvg;
+                                    posEnd = topCentre;
+                                    direct = footCentre;
 
                                     wayPointCalc = 3;// Go Down
                                 }
@@ -1022,11 +1022,11 @@ public class MoveTiger : MonoBehaviour
                             {
                                 
                    
-                                if (Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Up");
-                                    direct = gAvg;
-                                    posEnd = hAvg;
+                                    direct = topCentre;
+                                    posEnd = footCentre;
                                     wayPointCalc = 3;// Go Up
                                 }
                                 else
@@ -1045,19 +1045,19 @@ public class MoveTiger : MonoBehaviour
                     }
                     else
                     {
-                        if (gAvg.z > hAvg.z)
+                        if (topCentre.z > footCentre.z)
                         {
 
                             if (Mathf.Abs(direct.x - 0) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 1) < 0.04f)
                             {
 
 
-                                if (Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Up");
 
-                                    direct = gAvg;
-                                    posEnd = hAvg;
+                                    direct = topCentre;
+                                    posEnd = footCentre;
                                     wayPointCalc = 3;// Go Up
                                 }
                                 else
@@ -1070,11 +1070,11 @@ public class MoveTiger : MonoBehaviour
                             else if (Mathf.Abs(direct.x - 0) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - (-1)) < 0.04f)
                             {
             
-                                if (Mathf.Abs(gAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(topCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Down");
-                                    posEnd = gAvg;
-                                    direct = hAvg;
+                                    posEnd = topCentre;
+                                    direct = footCentre;
 
                                     wayPointCalc = 3;// Go Down
                                 }
@@ -1096,11 +1096,11 @@ public class MoveTiger : MonoBehaviour
                             if (Mathf.Abs(direct.x - 0) < 0.04f && Mathf.Abs(direct.y - 0) < 0.04f && Mathf.Abs(direct.z - 1) < 0.04f)
                             {
                                 
-                                if (Mathf.Abs(gAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(topCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Down");
-                                    posEnd = gAvg;
-                                    direct = hAvg;
+                                    posEnd = topCentre;
+                                    direct = footCentre;
                                     Debug.Log(direct + " " + posEnd);
                                     wayPointCalc = 3;// Go Down
                                 }
@@ -1115,11 +1115,11 @@ public class MoveTiger : MonoBehaviour
 
                                 
                
-                                if (Mathf.Abs(hAvg.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
+                                if (Mathf.Abs(footCentre.y - build.transform.InverseTransformPoint(transform.position).y + 0.28f) < 0.21f)
                                 {
                                     Debug.Log("Going Up");
-                                    direct = gAvg;
-                                    posEnd = hAvg;
+                                    direct = topCentre;
+                                    posEnd = footCentre;
                                     wayPointCalc = 3;// Go Up
                                 }
                                 else
@@ -1144,8 +1144,8 @@ public class MoveTiger : MonoBehaviour
                         if (isOnStairs)
                         {
                             oldIndex = -1;
-                            Debug.Log("Source block     :" + h[0].gameObject.name + " " + h[0].gameObject.transform.GetInstanceID());
-                            Debug.Log("Destination block:" + h[1].gameObject.name + " " + h[1].gameObject.transform.GetInstanceID());
+                            Debug.Log("Source block     :" + tiles[0].gameObject.name + " " + tiles[0].gameObject.transform.GetInstanceID());
+                            Debug.Log("Destination block:" + tiles[1].gameObject.name + " " + tiles[1].gameObject.transform.GetInstanceID());
                             if (Vector3.Distance(stairHighPoint, build.transform.InverseTransformPoint(transform.position)) > Vector3.Distance(stairLowPoint, build.transform.InverseTransformPoint(transform.position)))
                                 StartCoroutine(moveTo(stairLowPoint, stairHighPoint, 1));
                             else
@@ -1153,7 +1153,7 @@ public class MoveTiger : MonoBehaviour
                         }
                         else
                         {
-                            h[1] = h[0];
+                            tiles[1] = tiles[0];
                             wayPointCalc = 0;
                             isCalculating = false;
                         }
@@ -1174,26 +1174,26 @@ public class MoveTiger : MonoBehaviour
                         if (build.transform.InverseTransformDirection(targetTile.transform.TransformDirection(mesh.normals[i])) == new Vector3(0, 1, 0)) // Up comparison
                         {
 
-                            al.Add(mesh.vertices[i]);
+                            verts.Add(mesh.vertices[i]);
                         }
                     }
 
 
-                    val1 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[1]);
-                    if (Mathf.Abs(val1 - 1.414f) < 0.01f)
-                        targetOffset = ((Vector3)al[0] + (Vector3)al[1]) * 0.5f;
+                    dist1 = Vector3.Magnitude((Vector3)verts[0] - (Vector3)verts[1]);
+                    if (Mathf.Abs(dist1 - 1.414f) < 0.01f)
+                        targetOffset = ((Vector3)verts[0] + (Vector3)verts[1]) * 0.5f;
 
-                    val2 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[2]);
-                    if (Mathf.Abs(val2 - 1.414f) < 0.01f)
-                        targetOffset = ((Vector3)al[0] + (Vector3)al[2]) * 0.5f;
+                    dist2 = Vector3.Magnitude((Vector3)verts[0] - (Vector3)verts[2]);
+                    if (Mathf.Abs(dist2 - 1.414f) < 0.01f)
+                        targetOffset = ((Vector3)verts[0] + (Vector3)verts[2]) * 0.5f;
 
-                    val3 = Vector3.Magnitude((Vector3)al[0] - (Vector3)al[3]);
-                    if (Mathf.Abs(val3 - 1.414f) < 0.01f)
-                        targetOffset = ((Vector3)al[0] + (Vector3)al[3]) * 0.5f;
+                    dist3 = Vector3.Magnitude((Vector3)verts[0] - (Vector3)verts[3]);
+                    if (Mathf.Abs(dist3 - 1.414f) < 0.01f)
+                        targetOffset = ((Vector3)verts[0] + (Vector3)verts[3]) * 0.5f;
 
                     // Any pair closer than 0.3 indicates duplicate or degenerate top vertices, so
                     // the tile is rejected.
-                    if (val1 < 0.3f || val2 < 0.3f || val3 < 0.3f)
+                    if (dist1 < 0.3f || dist2 < 0.3f || dist3 < 0.3f)
                     {
                         if(isOnStairs)
                         {
@@ -1205,7 +1205,7 @@ public class MoveTiger : MonoBehaviour
                         }
                         else
                         {
-                            h[1] = h[0];
+                            tiles[1] = tiles[0];
                             wayPointCalc = 0;
                             isCalculating = false;
                         }
@@ -1232,7 +1232,7 @@ public class MoveTiger : MonoBehaviour
                             }
                             else
                             {
-                                h[1] = h[0];
+                                tiles[1] = tiles[0];
                                 wayPointCalc = 0;
                                 isCalculating = false;
                             }
@@ -1250,18 +1250,18 @@ public class MoveTiger : MonoBehaviour
             // feet height before starting the move.
             if (wayPointCalc == 3)
             {
-                Vector3 newTargPos;
-                float zOffset = 0.4f;
+                Vector3 rayCastPoint;
+                float castDist = 0.4f;
 
                 if (targetTile.name == "Singlespike")
                 {
                     // For stairs the probe point is the midpoint of foot and top, and 0.6 of
                     // clearance is required above it.
-                    newTargPos = build.transform.TransformPoint((posEnd + direct) * 0.5f);
-                    zOffset = 0.6f;
+                    rayCastPoint = build.transform.TransformPoint((posEnd + direct) * 0.5f);
+                    castDist = 0.6f;
 
 
-                    if(Physics.Raycast(newTargPos, new Vector3(0,1,0),out hit, zOffset * 1f))
+                    if(Physics.Raycast(rayCastPoint, new Vector3(0,1,0),out hit, castDist))
                     {
                         if (isOnStairs)
                         {
@@ -1274,21 +1274,21 @@ public class MoveTiger : MonoBehaviour
                         }
                         else
                         {
-                            h[1] = h[0];
+                            tiles[1] = tiles[0];
                             wayPointCalc = 0;
                             isCalculating = false;
                         }
                     }
                     else
                     {
-                        fakeT = build.transform.TransformPoint(posEnd);
+                        entryPoint = build.transform.TransformPoint(posEnd);
 
                         position = transform.position;
                         position.y -= 0.28f;
 
                         // Feet must match the entry height within 0.01 on flat ground, or within
                         // 0.08 while already on stairs where positions drift along the slope.
-                        if ((Mathf.Abs(position.y - fakeT.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - fakeT.y) < 0.08f && isOnStairs))
+                        if ((Mathf.Abs(position.y - entryPoint.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - entryPoint.y) < 0.08f && isOnStairs))
                         {
                             isOnStairs = true;
                             oldIndex = -1;
@@ -1306,7 +1306,7 @@ public class MoveTiger : MonoBehaviour
                             }
                             else
                             {
-                                h[1] = h[0];
+                                tiles[1] = tiles[0];
                                 wayPointCalc = 0;
                                 isCalculating = false;
                             }
@@ -1317,14 +1317,14 @@ public class MoveTiger : MonoBehaviour
                 }
                 else
                 {
-                    newTargPos = targetTile.transform.TransformPoint(targetOffset);
-                    newTargPos.y -= 0.05f;
-                    zOffset = 0.4f;
+                    rayCastPoint = targetTile.transform.TransformPoint(targetOffset);
+                    rayCastPoint.y -= 0.05f;
+                    castDist = 0.4f;
 
                     RaycastHit blockHit = new RaycastHit();
                     // A floor tile needs 0.4 of clearance, measured from 0.05 below its top; a dog
                     // or human in that space does not block it, since walking into it destroys it.
-                    if (Physics.Raycast(newTargPos, new Vector3(0, 1, 0), out blockHit, zOffset * 1f))
+                    if (Physics.Raycast(rayCastPoint, new Vector3(0, 1, 0), out blockHit, castDist))
                     {
                         if (blockHit.collider.name != "aHuman" && blockHit.collider.name != "aDog")
                         {
@@ -1338,20 +1338,20 @@ public class MoveTiger : MonoBehaviour
                             }
                             else
                             {
-                                h[1] = h[0];
+                                tiles[1] = tiles[0];
                                 wayPointCalc = 0;
                                 // On flat ground the failed direction index is remembered so the
                                 // next targeted search skips it.
-                                oldIndex = n;
+                                oldIndex = dirIndex;
                                 isCalculating = false;
                             }
                         }
                         else
                         {
-                            fakeT = targetTile.transform.TransformPoint(targetOffset);
+                            entryPoint = targetTile.transform.TransformPoint(targetOffset);
                             position = transform.position;
                             position.y -= 0.28f;
-                            if ((Mathf.Abs(position.y - fakeT.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - fakeT.y) < 0.08f && isOnStairs))
+                            if ((Mathf.Abs(position.y - entryPoint.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - entryPoint.y) < 0.08f && isOnStairs))
                             {
                                 oldIndex = -1;
                                 isOnStairs = false;
@@ -1366,22 +1366,22 @@ public class MoveTiger : MonoBehaviour
                             }
                             else
                             {
-                                h[1] = h[0];
+                                tiles[1] = tiles[0];
                                 wayPointCalc = 0;
-                                oldIndex = n;
+                                oldIndex = dirIndex;
                                 isCalculating = false;
                             }
                         }
                     }
                     else
                     {
-                        fakeT = targetTile.transform.TransformPoint(targetOffset);
+                        entryPoint = targetTile.transform.TransformPoint(targetOffset);
 
 
                         position = transform.position;
                         position.y -= 0.28f;
 
-                        if ((Mathf.Abs(position.y - fakeT.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - fakeT.y) < 0.08f && isOnStairs))
+                        if ((Mathf.Abs(position.y - entryPoint.y) < 0.01f && !isOnStairs) || (Mathf.Abs(position.y - entryPoint.y) < 0.08f && isOnStairs))
                         {
                             oldIndex = -1;
                             isOnStairs = false;
@@ -1397,9 +1397,9 @@ public class MoveTiger : MonoBehaviour
                         }
                         else
                         {
-                            h[1] = h[0];
+                            tiles[1] = tiles[0];
                             wayPointCalc = 0;
-                            oldIndex = n;
+                            oldIndex = dirIndex;
                             isCalculating = false;
 
                         }
@@ -1418,7 +1418,7 @@ public class MoveTiger : MonoBehaviour
     /// Moves the parent along a straight line in build-local space, advancing param by a fixed
     /// amount per frame. climb &gt; 0 walks to pos and then on to posOpt as a two-leg stair
     /// traversal and records both ends as the stair's low and high points; climb 0 walks a single
-    /// leg at half the speed. Every path ends by clearing isCalculating, so moveDog runs again on
+    /// leg at half the speed. Every path ends by clearing isCalculating, so planStep runs again on
     /// the next frame that movement is enabled.
     /// </summary>
     public IEnumerator moveTo(Vector3 pos, Vector3 posOpt, int climb)
@@ -1449,17 +1449,17 @@ public class MoveTiger : MonoBehaviour
             ((Animator)transform.GetComponent(typeof(Animator))).speed = 1.0f;
         }
 
-        Vector3 dogTargetPos = new Vector3();
+        Vector3 endPos = new Vector3();
         float param = 0;
         Vector3 startPos = new Vector3();
-        Vector3 tempPos = new Vector3();
+        Vector3 facePoint = new Vector3();
 
-        dogTargetPos = pos;
+        endPos = pos;
 
         // Targets are floor or tread heights, so the parent is lifted half a unit to stand on
         // them. Both callers pass climb 0 or 1, so this always applies.
         if(climb >= 0)
-            dogTargetPos.y += 0.5f;
+            endPos.y += 0.5f;
 
         param = 0;
 
@@ -1470,7 +1470,7 @@ public class MoveTiger : MonoBehaviour
         // Loop ends when the distance covered reaches the straight-line length. With speed 0.02
         // and a one-unit step that is 50 frames; the last step can overshoot by up to one
         // increment, since param is not clamped.
-        while (param < Vector3.Magnitude(startPos - dogTargetPos))
+        while (param < Vector3.Magnitude(startPos - endPos))
         {
             // While animated objects are paused the coroutine only yields, so param is frozen and
             // the walk resumes where it stopped.
@@ -1492,11 +1492,11 @@ public class MoveTiger : MonoBehaviour
                     startPos = build.transform.InverseTransformPoint(startPos);
 
 
-                    dogTargetPos = build.transform.TransformPoint(dogTargetPos);
-                    dogTargetPos -= global.animObjOffset;
-                    dogTargetPos = build.transform.InverseTransformPoint(dogTargetPos);
+                    endPos = build.transform.TransformPoint(endPos);
+                    endPos -= global.animObjOffset;
+                    endPos = build.transform.InverseTransformPoint(endPos);
 
-                    transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
+                    transform.parent.transform.localPosition = startPos + param * (endPos - startPos).normalized;
 
                     global.animObjOffset = Vector3.zero;
                 }
@@ -1508,42 +1508,42 @@ public class MoveTiger : MonoBehaviour
                 
                 // A locked target makes the creature move faster: 0.02 + 0.04 = 0.06 per frame on
                 // flat ground, three times the idle pace.
-                if (targetBlock == null)
+                if (prey == null)
                     param += speed;
                 else
                     param += speed + 0.04f;
 
-                transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
+                transform.parent.transform.localPosition = startPos + param * (endPos - startPos).normalized;
 
                 // After a climb leg, on stairs it keeps facing the far end of the stair rather
                 // than the current leg target, so it does not turn sideways on the tread.
                 if (isOnStairsNonDoor && isOnStairs)
                 {
-                    tempPos = posOpt;
-                    tempPos.y += 0.5f;
+                    facePoint = posOpt;
+                    facePoint.y += 0.5f;
                 }
                 else
-                    tempPos = dogTargetPos;
+                    facePoint = endPos;
 
-                transform.forward = build.transform.TransformDirection((tempPos - startPos).normalized);
+                transform.forward = build.transform.TransformDirection((facePoint - startPos).normalized);
                 // Any target within one unit of the creature is destroyed during the walk, not
                 // only at its end; the explosion effect is shown only when the target is inside
                 // the camera viewport.
-                if (targetBlock != null)
+                if (prey != null)
                 {
-                    if (Vector3.Distance(transform.position, targetBlock.transform.position) < 1.0f)
+                    if (Vector3.Distance(transform.position, prey.transform.position) < 1.0f)
                     {
-                        pointInCam = Camera.main.WorldToViewportPoint(targetBlock.transform.position);
+                        pointInCam = Camera.main.WorldToViewportPoint(prey.transform.position);
                         if (!(pointInCam.x < 0 || pointInCam.x > 1 || pointInCam.y < 0 || pointInCam.y > 1))
                         {
 
-                            explosion.transform.position = targetBlock.transform.position;
+                            explosion.transform.position = prey.transform.position;
                             ((ParticleSystem)explosion.GetComponent(typeof(ParticleSystem))).Play();
                         }
 
                         // Only dog and human names decrement the tracking counters; other names
                         // are destroyed without a count change.
-                        switch (targetBlock.name)
+                        switch (prey.name)
                         {
                             case "aDog":
                                 flurryObj.dogNo -= 1;
@@ -1553,7 +1553,7 @@ public class MoveTiger : MonoBehaviour
                                 flurryObj.humanNo -= 1;
                                 break;
                         }
-                        Destroy(targetBlock);
+                        Destroy(prey);
 
                     }
                 }
@@ -1589,19 +1589,19 @@ public class MoveTiger : MonoBehaviour
             Destroy(transform.parent.gameObject);
         }
 
-        if (targetBlock != null)
+        if (prey != null)
         {
-            if (Vector3.Distance(transform.position, targetBlock.transform.position) < 1.0f)
+            if (Vector3.Distance(transform.position, prey.transform.position) < 1.0f)
             {
-                pointInCam = Camera.main.WorldToViewportPoint(targetBlock.transform.position);
+                pointInCam = Camera.main.WorldToViewportPoint(prey.transform.position);
                 if (!(pointInCam.x < 0 || pointInCam.x > 1 || pointInCam.y < 0 || pointInCam.y > 1))
                 {
 
-                    explosion.transform.position = targetBlock.transform.position;
+                    explosion.transform.position = prey.transform.position;
                     ((ParticleSystem)explosion.GetComponent(typeof(ParticleSystem))).Play();
                 }
 
-                switch (targetBlock.name)
+                switch (prey.name)
                 {
 
 
@@ -1613,7 +1613,7 @@ public class MoveTiger : MonoBehaviour
                         flurryObj.humanNo -= 1;
                         break;
                 }
-                Destroy(targetBlock);
+                Destroy(prey);
 
             }
         }
@@ -1623,17 +1623,17 @@ public class MoveTiger : MonoBehaviour
        
 
         // Second stair leg: from pos to posOpt. The stored direction is flattened onto the target
-        // height so later stair planning in moveDog casts horizontally.
+        // height so later stair planning in planStep casts horizontally.
         if (climb > 0)
         {
-            dogTargetPos = posOpt;
-            dogTargetPos.y += 0.5f;
+            endPos = posOpt;
+            endPos.y += 0.5f;
 
             param = 0;
 
             startPos = build.transform.InverseTransformPoint(transform.parent.transform.position);
-            storeHumanDirection = (dogTargetPos - new Vector3(startPos.x, dogTargetPos.y, startPos.z)).normalized;
-            while (param < Vector3.Magnitude(startPos - dogTargetPos))
+            storeTigerDirection = (endPos - new Vector3(startPos.x, endPos.y, startPos.z)).normalized;
+            while (param < Vector3.Magnitude(startPos - endPos))
             {
                 if (!global.isAnimatedObjMove)
                 {
@@ -1649,11 +1649,11 @@ public class MoveTiger : MonoBehaviour
                         startPos = build.transform.InverseTransformPoint(startPos);
 
 
-                        dogTargetPos = build.transform.TransformPoint(dogTargetPos);
-                        dogTargetPos -= global.animObjOffset;
-                        dogTargetPos = build.transform.InverseTransformPoint(dogTargetPos);
+                        endPos = build.transform.TransformPoint(endPos);
+                        endPos -= global.animObjOffset;
+                        endPos = build.transform.InverseTransformPoint(endPos);
 
-                        transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
+                        transform.parent.transform.localPosition = startPos + param * (endPos - startPos).normalized;
 
                         global.animObjOffset = Vector3.zero;
                     }
@@ -1668,31 +1668,31 @@ public class MoveTiger : MonoBehaviour
                     else
                         param += speed + 0.04f;
 
-                    transform.parent.transform.localPosition = startPos + param * (dogTargetPos - startPos).normalized;
+                    transform.parent.transform.localPosition = startPos + param * (endPos - startPos).normalized;
 
                 if (isOnStairsNonDoor && isOnStairs) {
-                    tempPos = posOpt;
-                    tempPos.y = tempPos.y + 0.5f;
+                    facePoint = posOpt;
+                    facePoint.y = facePoint.y + 0.5f;
                 } else {
-                    tempPos = dogTargetPos;
+                    facePoint = endPos;
                 }
 
-              transform.forward = build.transform.TransformDirection((tempPos - startPos).normalized);
+              transform.forward = build.transform.TransformDirection((facePoint - startPos).normalized);
 
 
-                    if (targetBlock != null)
+                    if (prey != null)
                     {
-                        if (Vector3.Distance(transform.position, targetBlock.transform.position) < 1.0f)
+                        if (Vector3.Distance(transform.position, prey.transform.position) < 1.0f)
                         {
-                            pointInCam = Camera.main.WorldToViewportPoint(targetBlock.transform.position);
+                            pointInCam = Camera.main.WorldToViewportPoint(prey.transform.position);
                             if (!(pointInCam.x < 0 || pointInCam.x > 1 || pointInCam.y < 0 || pointInCam.y > 1))
                             {
 
-                                explosion.transform.position = targetBlock.transform.position;
+                                explosion.transform.position = prey.transform.position;
                                 ((ParticleSystem)explosion.GetComponent(typeof(ParticleSystem))).Play();
                             }
 
-                            switch (targetBlock.name)
+                            switch (prey.name)
                             {
                                 case "aDog":
                                     flurryObj.dogNo -= 1;
@@ -1702,7 +1702,7 @@ public class MoveTiger : MonoBehaviour
                                     flurryObj.humanNo -= 1;
                                     break;
                             }
-                            Destroy(targetBlock);
+                            Destroy(prey);
 
                         }
                     }
@@ -1730,19 +1730,19 @@ public class MoveTiger : MonoBehaviour
                 Destroy(transform.parent.gameObject);
             }
 
-            if (targetBlock != null)
+            if (prey != null)
             {
-                if (Vector3.Distance(transform.position, targetBlock.transform.position) < 1.0f)
+                if (Vector3.Distance(transform.position, prey.transform.position) < 1.0f)
                 {
-                    pointInCam = Camera.main.WorldToViewportPoint(targetBlock.transform.position);
+                    pointInCam = Camera.main.WorldToViewportPoint(prey.transform.position);
                     if (!(pointInCam.x < 0 || pointInCam.x > 1 || pointInCam.y < 0 || pointInCam.y > 1))
                     {
 
-                        explosion.transform.position = targetBlock.transform.position;
+                        explosion.transform.position = prey.transform.position;
                         ((ParticleSystem)explosion.GetComponent(typeof(ParticleSystem))).Play();
                     }
 
-                    switch (targetBlock.name)
+                    switch (prey.name)
                     {
 
 
@@ -1754,13 +1754,13 @@ public class MoveTiger : MonoBehaviour
                             flurryObj.humanNo -= 1;
                             break;
                     }
-                    Destroy(targetBlock);
+                    Destroy(prey);
 
                 }
             }
 
             // The stair ends are sorted by height so stairLowPoint.y is always at most
-            // stairHighPoint.y, which moveDog relies on to choose which end to retreat to.
+            // stairHighPoint.y, which planStep relies on to choose which end to retreat to.
             storeStairLastPlace = pos;
 
             if (pos.y > posOpt.y)
@@ -1795,7 +1795,7 @@ public class MoveTiger : MonoBehaviour
         }
         // The end point becomes the new reset position, so resetPos returns the creature to its
         // last completed step.
-        storeStartPos = dogTargetPos;
+        storeStartPos = endPos;
         // Clearing wayPointCalc and isCalculating hands control back to Update so the next step is
         // planned.
         wayPointCalc = 0;

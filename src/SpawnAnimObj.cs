@@ -76,9 +76,7 @@ public class SpawnAnimObj : MonoBehaviour
                                 // runs level.
                                 float spawnPointDist = (10f - ray.origin.y) / ray.direction.y;//finds distance along ray at which the y is 10
                                 Vector3 spawnPoint = ray.origin + spawnPointDist * ray.direction;//multiplies that distance by the distance the ray travels
-                                GameObject clone;
-                                clone = null;
-                                clone = Instantiate(anobjs.bird, spawnPoint, Quaternion.identity);
+                                GameObject clone = Instantiate(anobjs.bird, spawnPoint, Quaternion.identity);
                                 clone.SetActive(true);
                                 clone.name = "aBird";
 
