@@ -17,7 +17,7 @@ public class OpenLoadMenu : MonoBehaviour
 
 	private PlaybackMode pm;
 
-	private GlobalVariables @global;
+	private GlobalVariables global;
 
 	public virtual void Awake()
 	{
@@ -26,14 +26,14 @@ public class OpenLoadMenu : MonoBehaviour
 		// Awake throws if no object carries the "PlaybackMode" or "GlobalVariables" names, so both
 		// must exist in the scene before this component wakes.
 		pm = (PlaybackMode)GameObject.FindGameObjectWithTag("PlaybackMode").GetComponent(typeof(PlaybackMode));
-		@global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
+		global = (GlobalVariables)GameObject.Find("GlobalVariables").GetComponent(typeof(GlobalVariables));
 	}
 
 	public virtual void ShowLoadingIcon()
 	{
 		pm.enabled = false;
 		loadGUI.SetTextureOn();
-		StartCoroutine(@global.DisableUIButtons());
+		StartCoroutine(global.DisableUIButtons());
 		// The grid moves after a 0.1 second wait, so it lags the loading texture and the UI-button
 		// coroutine by at least one frame.
 		StartCoroutine(MoveGridIntoView());
